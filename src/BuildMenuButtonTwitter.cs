@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+public class BuildMenuButtonTwitter : ButtonBase
+{
+	public override void WakeUp_DontCallMeManually()
+    {
+        base.WakeUp_DontCallMeManually();
+        // The icon is removed and the button kept Locked on every wake.
+        IconImageObject = null;
+        if (buttonIcon != null)
+        {
+            buttonIcon.ReturnToPool();
+            buttonIcon = null;
+        }
+        State = ButtonState.Locked;
+    }
+
+    protected override void Action()
+	{
+        if (!Main.ThereIsConnection)
+        {
+            return;
+        }
+        SocialNetworkingManager.Instance.TwitterPostMessage(Strings.Get(6000));
+        // Handler is added on each press, so repeated shares stack subscriptions.
+        SocialNetworkingManager.Instance.EventSuccess += OnTwitterPosted;
+        GlobalStats.Log(FlurryEvents.ShareTwitter);
+	}
+
+    private void OnTwitterPosted()
+    {
+        
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ButtonByuStars : BlinkingButton
+{
+    public override void WakeUp_DontCallMeManually()
+    {
+        base.WakeUp_DontCallMeManually();
+
+        Blinker.Blink(Time.realtimeSinceStartup);
+    }
+
+    protected override void Action()
+    {
+        // Records where the donate screen was opened from so it can return to planets or missions.
+        MenuDonate.Precursor = myGUI.IsActiveMenu("MenuPlanets") ? MenuDonate.PrecursorType.fromPlanets : MenuDonate.PrecursorType.fromMissions;
+
+        myGUI.HideAllMenus();
+
+        myGUI.ShowMenu("MenuDonate");
+    }
+}

@@ -1,0 +1,9 @@
+using Debug = Const.Debug;
+using UnityEngine;
+
+public class ButtonPurchaseNo : ButtonBase
+{
+    protected override void Action() 
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Debug = Const.Debug;
+
+public class ButtonPurchaseYes : ButtonBase
+{
+	protected override void Action() 
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+public class BuyLifeButtonOk : ButtonBase
+{
+	//===========================================================================
+	protected override void Action()
+	{		
+		GamePlay.enableGame();
+		GamePlay.SwitchPause();
+		myGUI.HideMenu("MenuBuyLifeConfirm");
+		myGUI.HideMenu("MenuBuyResourceConfirm"); 
+		myGUI.HideMenu("MenuBuyMoneyConfirm");
+		
+		// Deducts the diamond cost with no balance check, so the saved count can go below zero.
+		int diamoneds = PlayerPrefs.GetInt(Const.Diamonds);
+		diamoneds -= Const.ConsumeDiamond;
+		PlayerPrefs.SetInt(Const.Diamonds,diamoneds);
+		
+		// Gives five lives once the diamonds are taken.
+		GamePlay.RenbemexChangeLives(5);
+	}
+	//===========================================================================
+}

@@ -1,0 +1,11 @@
+using System;
+
+public class MenuUnlockedPopupTipsButton : ButtonBase
+{
+	/// <summary>
+	/// Deliberately does nothing when pressed.
+	/// </summary>
+	protected override void Action()
+	{
+	}
+}

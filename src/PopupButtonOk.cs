@@ -1,0 +1,11 @@
+public class PopupButtonOk : ButtonBase
+{
+    /// <summary>
+    /// Closes the gift popup and returns to the planet map.
+    /// </summary>
+    protected override void Action()
+    {
+        myGUI.HideMenu("MenuGiftPopup");
+        myGUI.ShowMenu("MenuPlanets");
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members here.
+/// </summary>
+public class SuicideBombController
+{
+}

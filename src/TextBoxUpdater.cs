@@ -1,0 +1,29 @@
+using System.Globalization;
+using UnityEngine;
+
+public class TextBoxUpdater : ContainerComponent
+{
+	private TextBox	_tb;
+
+	public override void Init_DontCallMeManually()
+	{
+	}
+	
+	public override void WakeUp_DontCallMeManually()
+	{
+		_tb = parentContainer.myGameObject.GetComponent<TextBox>();
+		// The handler is added on every wake-up and Hibernate never removes it.
+		EventManager.onSkillPointsChange += UpdateSkillPointsTextBox;
+		UpdateSkillPointsTextBox(GamePlay.SkillManager.SkillPoints);
+	}
+	
+	public override void Hibernate_DontCallMeManually()
+	{
+	}
+
+	public void UpdateSkillPointsTextBox(float skillPoints)
+	{
+		_tb.SetText(skillPoints.ToString(CultureInfo.InvariantCulture));
+		_tb.UpdateText();
+	}
+}
