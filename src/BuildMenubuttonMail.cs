@@ -88,7 +88,7 @@ public class BuildMenuButtonMail : BlinkingButton
             {
                 // When no mail sender is built in, the button opens a social page picked by
                 // language.
-                if (Strings.Language == Lang.RU)
+                if (Strings.Language == Lang.Ru)
                 {
                     Application.OpenURL("https://www.facebook.com/ExampleGamePage");
                 }

@@ -12,7 +12,7 @@ public class ButtonByuStars : BlinkingButton
     protected override void Action()
     {
         // Records where the donate screen was opened from so it can return to planets or missions.
-        MenuDonate.Precursor = myGUI.IsActiveMenu("MenuPlanets") ? MenuDonate.PrecursorType.fromPlanets : MenuDonate.PrecursorType.fromMissions;
+        MenuDonate.Precursor = myGUI.IsActiveMenu("MenuPlanets") ? MenuDonate.PrecursorType.MenuPlanets : MenuDonate.PrecursorType.MenuMissionSelection;
 
         myGUI.HideAllMenus();
 

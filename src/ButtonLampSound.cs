@@ -53,11 +53,15 @@ public class ButtonLampSound : ButtonTriggerBase
                 SoundManager.instance.fx.SetVolume((float)Index / (float)btnLampSoundList.Count);
                 SoundManager.instance.stackedFx.SetVolume((float)Index / (float)btnLampSoundList.Count);
                 SoundManager.instance.speech.SetVolume((float)Index / (float)btnLampSoundList.Count);
+                Persist.SetValue(SavedParam.FxVolume.ToString(), (float)Index / (float)btnLampSoundList.Count);
                 break;
             case SoundType.Music:
                 SoundManager.instance.background.SetVolume((float)Index / (float)btnLampSoundList.Count);
+                Persist.SetValue(SavedParam.MusicVolume.ToString(), (float)Index / (float)btnLampSoundList.Count);
                 break;
         }
+        // The player's choice is kept for the next start (SoundManager reads it back).
+        Persist.Save();
        
         WakeUpTextBoxCurrentSoundValue();
 

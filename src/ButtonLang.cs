@@ -3,7 +3,7 @@ using System;
 public class ButtonLang : ButtonBase
 {
     [UnityEngine.SerializeField]
-    private Lang _language = Lang.EN;
+    private Lang _language = Lang.En;
 
     public override void WakeUp_DontCallMeManually()
     {

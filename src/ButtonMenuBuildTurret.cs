@@ -7,12 +7,12 @@ using System.Collections.Generic;
 /// </summary>
 public class ButtonMenuBuildTurret : ButtonBase
 {
-	static List<XmlTags.UnitType> _towerTypes = new List<XmlTags.UnitType>()
+	static List<XmlTagsUnitType> _towerTypes = new List<XmlTagsUnitType>()
 	{
-		XmlTags.UnitType.minigun,
-		XmlTags.UnitType.rlauncher,
-		XmlTags.UnitType.diz,
-		XmlTags.UnitType.radar
+		XmlTagsUnitType.minigun,
+		XmlTagsUnitType.rlauncher,
+		XmlTagsUnitType.diz,
+		XmlTagsUnitType.radar
 	};
 
 	public override void Init_DontCallMeManually()

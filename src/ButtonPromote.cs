@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using UnityEngine;
 
 public sealed class ButtonPromote : ButtonBase
 {

@@ -1,4 +1,3 @@
-using Debug = Const.Debug;
 using UnityEngine;
 
 public class ButtonPurchaseNo : ButtonBase

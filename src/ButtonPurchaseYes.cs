@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debug = Const.Debug;
 
 public class ButtonPurchaseYes : ButtonBase
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Debug = Const.Debug;
 
 public class ButtonRestorePurchases : ButtonBase
 {

@@ -31,8 +31,8 @@ public class ButtonSell : ButtonBase
 		{
 			selectedTower = (parentMenu as MenuUpgradeTurret).SelectedTower;
 			selectedTurretGunController = (parentMenu as MenuUpgradeTurret).SelectedTurretScript;
-			towerType = selectedTurretGunController.UnitType;
-			sellCost = CalculateSellCost(selectedTurretGunController.Rank, towerType);
+			towerType = selectedTower.Shoot.UnitType;
+			sellCost = CalculateSellCost(selectedTower.Shoot.Rank, towerType);
 			SetButtonName(string.Format(Strings.Get(StringID), (int)sellCost), FontType.Small);
 			doCalculation = false;
 		}

@@ -1,4 +1,3 @@
-using GamePlay;
 using UnityEngine;
 
 public class ButtonSkillsMenu : BlinkingButton

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Debug = Const.Debug;
 
 /// <summary>
 /// Клас для управління кнопкою біля звуку

@@ -18,7 +18,7 @@ public class BuyLifeButtonOk : ButtonBase
 		PlayerPrefs.SetInt(Const.Diamonds,diamoneds);
 		
 		// Gives five lives once the diamonds are taken.
-		GamePlay.RenbemexChangeLives(5);
+		GamePlay.IfreeChangeLives(5);
 	}
 	//===========================================================================
 }

@@ -344,6 +344,9 @@ public class GamePlay : MonoBehaviour
             EventManager.onBeforeSave += () => Persist.SetValue(SavedParam.Money.ToString(), Money);
             EventManager.onBeforeSave += () => Persist.SetValue(SavedParam.Lives.ToString(), Lives);
             EventManager.onBeforeSave += () => Persist.SetValue(SavedParam.Tech.ToString(), Tech);
+            // The map of an unfinished mission, which ButtonPlay offers to resume; a won or lost
+            // mission saves it empty.
+            EventManager.onBeforeSave += () => Persist.SetValue(SavedParam.MapName.ToString(), State == GameState.Win || State == GameState.Loose ? string.Empty : Application.loadedLevelName);
         }
 
         #endregion

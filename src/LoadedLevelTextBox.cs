@@ -58,7 +58,7 @@ public class LoadedLevelTextBox:TextBox
         
 
         // Mission codes are one-based while the planet mission index is zero-based, hence the +1.
-        MissionsData curMission=GameSettings.settings.system.mission_list.FirstOrDefault(x => x.planet == GamePlay.PlanetType && x.code == MenuMissionSelection.GetCurrentPlanetMissionIndex(GamePlay.PlanetType) + 1);
+        XmlMission curMission=GameSettings.settings.system.mission_list.FirstOrDefault(x => x.planet == GamePlay.PlanetType && x.code == MenuMissionSelection.GetCurrentPlanetMissionIndex(GamePlay.PlanetType) + 1);
 
 	    // Indexes into _headers and _vals assume the inspector arrays hold at least five headers
 	    // and three values, each with a TextBox.

@@ -108,7 +108,7 @@ public abstract class MenuBase : ContainerComponent, IColliderController
     {
     	gameObject.layer = 8;
     	
-    	myTransform.parent = this.myGUI.MyTransform;
+    	myTransform.parent = myGUI.MyTransform;
     	
     	SetMenuPosition();
     	CreateButtons();

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections;
 using UnityEngine;
-using GamePlay;
 
 public class MenuPlanetSelection : MainSceneSlidingMenu
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Application = UnityEngine.Application;
-using Debug = Const.Debug;
 
 [Serializable]
 public class PlanetStatusObject

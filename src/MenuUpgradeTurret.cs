@@ -93,6 +93,7 @@ public sealed class MenuUpgradeTurret : MenuBase
 		}
 		if (args.Contains("ReplaceTurret"))
 		{
+			selectedTurret.Tower.Replace((GameObject)args["ReplaceTurret"]);
 			// After a replacement the old container is stale, so focus is dropped.
 			FocusLost = true;
 		}

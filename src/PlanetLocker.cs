@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using GamePlay;
 
 public class PlanetLocker : MonoBehaviour
 {

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of damage passed to HPController.receiveDamage.
+/// </summary>
+public enum CastableEffectType
+{
+    KineticDamage,
+}

@@ -1,0 +1,22 @@
+/// <summary>
+/// Opens the Game Center leaderboards and achievements.
+/// </summary>
+public static class InnerGameCenterManager
+{
+    /// <summary>
+    /// Asks the player to sign in to Game Center when not signed in yet; does nothing where Game
+    /// Center is not available.
+    /// </summary>
+    public static void ShowGameCenterDialog()
+    {
+        if (!GameCenterBinding.isGameCenterAvailable())
+        {
+            return;
+        }
+
+        if (!GameCenterBinding.isPlayerAuthenticated())
+        {
+            GameCenterBinding.authenticateLocalPlayer();
+        }
+    }
+}

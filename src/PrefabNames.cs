@@ -1,0 +1,7 @@
+/// <summary>
+/// Prefab names compared with Container.Prefab.name.
+/// </summary>
+public enum PrefabNames
+{
+    Bridge,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Priority of a tile.
+/// </summary>
+public enum TilePriority
+{
+    Low,
+    Normal,
+    High,
+}

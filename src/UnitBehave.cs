@@ -1,0 +1,8 @@
+/// <summary>
+/// Movement state of a unit.
+/// </summary>
+public enum UnitBehave
+{
+    Idle,
+    Move,
+}

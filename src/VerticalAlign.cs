@@ -1,0 +1,8 @@
+/// <summary>
+/// Vertical alignment of text relative to its anchor.
+/// </summary>
+public enum VerticalAlign
+{
+    Center,
+    Bottom,
+}

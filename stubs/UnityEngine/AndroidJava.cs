@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine (UnityEngine): AndroidJavaObject and AndroidJavaClass, the Android
+// Java bridge. No Java runs here: every call and static field read is recorded in CallLog and
+// written with Debug.Log, and nothing calls back into the game (so BillingReq on
+// "org.renbemex.MainActivity.AndroidInterface" never pays). Results: a string is "", an object is a
+// new AndroidJavaObject named after the member that gave it (e.g.
+// "com.unity3d.player.UnityPlayer.currentActivity"), anything else the type's default.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine;
+
+public class AndroidJavaObject
+{
+    /// <summary>
+    /// Stand-in only: every call made through the bridge, oldest first, e.g.
+    /// "org.renbemex.MainActivity.AndroidInterface.BillingReq(com.unity3d.player.UnityPlayer.currentActivity, 4, Main)".
+    /// </summary>
+    public static readonly List<string> CallLog = new List<string>();
+
+    private readonly string className;
+
+    public AndroidJavaObject(string className)
+    {
+        this.className = className;
+    }
+
+    public ReturnType Call<ReturnType>(string methodName, params object[] args)
+    {
+        Record(methodName + "(" + Join(args) + ")");
+        return Result<ReturnType>(methodName);
+    }
+
+    public void CallStatic(string methodName, params object[] args)
+    {
+        Record(methodName + "(" + Join(args) + ")");
+    }
+
+    public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+    {
+        Record(methodName + "(" + Join(args) + ")");
+        return Result<ReturnType>(methodName);
+    }
+
+    public FieldType GetStatic<FieldType>(string fieldName)
+    {
+        Record(fieldName);
+        return Result<FieldType>(fieldName);
+    }
+
+    public override string ToString()
+    {
+        return className;
+    }
+
+    private void Record(string member)
+    {
+        string call = className + "." + member;
+        CallLog.Add(call);
+        Debug.Log("[Android bridge stand-in] " + call);
+    }
+
+    private T Result<T>(string member)
+    {
+        if (typeof(T) == typeof(string))
+            return (T)(object)"";
+        if (typeof(T) == typeof(AndroidJavaObject))
+            return (T)(object)new AndroidJavaObject(className + "." + member);
+        return default(T);
+    }
+
+    private static string Join(object[] args)
+    {
+        return args == null ? "" : string.Join(", ", args.Select(a => a == null ? "null" : a.ToString()));
+    }
+}
+
+public class AndroidJavaClass : AndroidJavaObject
+{
+    public AndroidJavaClass(string className) : base(className)
+    {
+    }
+}

@@ -1,0 +1,110 @@
+// Stand-in for the Unity engine (UnityEngine): EngineHost exists only for the console start and the tests; it is not Unity API.
+// It plays the engine's own part: scenes and prefabs, stepping frames, feeding input, and reading what the game asked for.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine;
+
+public static class EngineHost
+{
+    // Destroys everything, forgets the scenes and resets time, input and the recorded requests;
+    // saved values go to <workFolder>/PlayerPrefs.txt (read again from disk), files to <workFolder>/persistent.
+    public static void Reset(string workFolder)
+    {
+        Runtime.Reset();
+        Time.Reset();
+        Input.Reset();
+        Application.openedUrls.Clear();
+        Application.quitRequested = false;
+        Application.language = SystemLanguage.English;
+        Screen.width = 1024;
+        Screen.height = 768;
+        var folder = Path.GetFullPath(workFolder);
+        Directory.CreateDirectory(folder);
+        PlayerPrefs.FilePath = Path.Combine(folder, "PlayerPrefs.txt");
+        Application.persistentDataPath = Path.Combine(folder, "persistent");
+    }
+
+    // ---- scenes ----
+
+    // Registers a scene; its index is the order of registration. The build action creates the scene's objects.
+    public static int RegisterScene(string name, Action build)
+    {
+        Runtime.scenes.Add((name, build));
+        return Runtime.scenes.Count - 1;
+    }
+
+    public static IReadOnlyList<string> SceneNames => Runtime.scenes.ConvertAll(s => s.name);
+
+    // At once when no frame is running, else at the end of the running frame (as Application.LoadLevel).
+    public static void LoadScene(string name) => Application.LoadLevel(name);
+    public static void LoadScene(int index) => Application.LoadLevel(index);
+
+    // ---- frames ----
+
+    public static float FrameLength { get; set; } = 1f / 30f;
+    public static bool InFrame => Runtime.inFrame;
+
+    public static void Step(int frames = 1)
+    {
+        for (int i = 0; i < frames; i++) Runtime.Step(FrameLength);
+    }
+
+    // ---- input for the next frame only ----
+
+    public static void QueueTouch(Touch touch) => Input.queued.touches.Add(touch);
+
+    public static void QueueTouch(Vector2 position, TouchPhase phase, int fingerId = 0) =>
+        QueueTouch(new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1, deltaTime = FrameLength });
+
+    // A key pressed in the next frame: GetKeyDown and GetKey are true then.
+    public static void QueueKeyDown(KeyCode key) { Input.queued.down.Add(key); Input.queued.held.Add(key); }
+    public static void QueueKeyHeld(KeyCode key) => Input.queued.held.Add(key);
+    public static void QueueKeyUp(KeyCode key) => Input.queued.up.Add(key);
+
+    public static void QueueMouse(Vector3 position, int button = 0, bool down = false, bool held = false, bool up = false)
+    {
+        var q = Input.queued;
+        q.mousePosition = position;
+        if (button < 0 || button > 2) return;
+        q.mouseDown[button] |= down;
+        q.mouseHeld[button] |= held || down;
+        q.mouseUp[button] |= up;
+    }
+
+    public static void QueueAxis(string axisName, float value) => Input.queued.axes[axisName] = value;
+
+    // ---- objects ----
+
+    // A prefab asset: outside every scene, never found or sent messages, kept across scene loads; Instantiate it to use it.
+    public static GameObject Prefab(string name) => new GameObject(name) { prefabAsset = true };
+    public static bool IsPrefab(GameObject gameObject) => gameObject != null && gameObject.IsPrefab;
+
+    // Active and inactive scene objects (roots and children), in creation order.
+    public static IReadOnlyList<GameObject> AllSceneObjects => Runtime.objects.FindAll(go => !go.IsPrefab);
+
+    public static bool IsDontDestroyOnLoad(GameObject gameObject) => gameObject != null && gameObject.transform.root.gameObject.dontDestroy;
+
+    // Sends a message such as OnApplicationPause(true) or OnApplicationFocus(false) to every active scene script that has it.
+    public static void SendToAll(string message, object arg = null) => Runtime.SendToAll(message, arg);
+
+    // ---- environment ----
+
+    public static Action<LogType, string> LogSink { get => Runtime.logSink; set => Runtime.logSink = value; }
+    public static IReadOnlyList<string> OpenedUrls => Application.openedUrls.ToArray();
+    public static bool QuitRequested => Application.quitRequested;
+    public static SystemLanguage SystemLanguage { get => Application.language; set => Application.language = value; }
+    public static string ResourcesFolder { get => Resources.folder; set => Resources.folder = value; }
+    public static string PersistentDataPath { get => Application.persistentDataPath; set => Application.persistentDataPath = value; }
+    public static string PlayerPrefsPath { get => PlayerPrefs.FilePath; set => PlayerPrefs.FilePath = value; }
+
+    public static void SetScreenSize(int width, int height)
+    {
+        Screen.width = width;
+        Screen.height = height;
+    }
+
+    // The saved key/value pairs (int, float or string values), sorted by key.
+    public static IReadOnlyList<KeyValuePair<string, object>> PlayerPrefsEntries() => PlayerPrefs.Entries();
+}
