@@ -51,6 +51,7 @@ public class AchievementManager
 
         _earned.Add(type);
         PlayerPrefs.SetInt(Key(type), 1);
+        GameCenterBinding.reportAchievement(Const.IOSAchievements[type], 100f);
     }
 
     /// <summary>

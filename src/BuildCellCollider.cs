@@ -1,32 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Collider that Tile adds to a map cell so touches on the map can be found: the point a touch
-/// hits is sent to the menus (MenuBuildTurret places its build cursor there).
+/// Marks the collider that Tile adds to a map cell, so a touch on the map hits the cell (the touch
+/// dispatcher then tells the menus the world point hit).
 /// </summary>
-public class BuildCellCollider : MonoBehaviour, IColliderController
+public class BuildCellCollider : MonoBehaviour
 {
-    public void OnTouchDown()
-    {
-    }
-
-    public void OnTouchUp()
-    {
-    }
-
-    public void OnTouchDrag(TouchEventArgs eventArgs)
-    {
-    }
-
-    public void OnTouchCancel()
-    {
-    }
-
-    /// <summary>
-    /// The world point a touch hit on this cell.
-    /// </summary>
-    public void WorldPointOfHit(Vector3 worldPoint)
-    {
-        myGUI.Command(iTween.Hash("WorldHitPoint", worldPoint));
-    }
 }

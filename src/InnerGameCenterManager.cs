@@ -4,8 +4,8 @@
 public static class InnerGameCenterManager
 {
     /// <summary>
-    /// Asks the player to sign in to Game Center when not signed in yet; does nothing where Game
-    /// Center is not available.
+    /// Shows the leaderboards, or asks the player to sign in to Game Center when not signed in yet;
+    /// does nothing where Game Center is not available.
     /// </summary>
     public static void ShowGameCenterDialog()
     {
@@ -17,6 +17,10 @@ public static class InnerGameCenterManager
         if (!GameCenterBinding.isPlayerAuthenticated())
         {
             GameCenterBinding.authenticateLocalPlayer();
+        }
+        else
+        {
+            GameCenterBinding.showLeaderboards();
         }
     }
 }

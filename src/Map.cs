@@ -165,7 +165,15 @@ public class Map : MonoBehaviour
         }
 
         Pathing.UpdateTerrainResistanceMaps();
+        // The mission is played from the moment its briefing closes until it is won or lost.
+        EventManager.onDestroyLoadedLevelTextBox += OnBriefingClosed;
         Loaded = true;
+    }
+
+    private static void OnBriefingClosed()
+    {
+        EventManager.onDestroyLoadedLevelTextBox -= OnBriefingClosed;
+        GamePlay.State = GameState.Playing;
     }
 
     /// <summary>

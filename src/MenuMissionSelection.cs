@@ -31,11 +31,16 @@ public class MenuMissionSelection : MenuBase
     private PlanetType _planet;
 
     /// <summary>
-    /// Zero-based index of the mission last chosen on the planet, 0 if none was.
+    /// Zero-based index of the planet's mission being played (the loaded scene), else of the one
+    /// last chosen on the planet, 0 if none was.
     /// </summary>
     public static int GetCurrentPlanetMissionIndex(PlanetType planet)
     {
-        int index;
+        int index = System.Array.FindIndex(Const.PlanetMissionDict[planet], x => x.SceneName == Application.loadedLevelName);
+        if (index >= 0)
+        {
+            return index;
+        }
         return _planetMissionIndexes.TryGetValue(planet, out index) ? index : 0;
     }
 

@@ -23,6 +23,13 @@ public class RadarGunController : ShootController
     public override void WakeUp_DontCallMeManually()
     {
         base.WakeUp_DontCallMeManually();
+        // Radars destroyed with an earlier scene compare equal to null; with none left awake, no
+        // tile of this map owes its power to a radar.
+        _radars.RemoveAll(radar => radar == null);
+        if (_radars.Count == 0)
+        {
+            _radarPoweredTiles.Clear();
+        }
         _radars.Add(this);
         PowerTiles();
     }

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,7 +14,7 @@ public class TowerController : ContainerComponent
     }
 
     /// <summary>
-    /// Towers awake now.
+    /// Towers awake now (and, until the next tower wakes, destroyed ones of an earlier scene).
     /// </summary>
     public static List<Container> towerList { get; private set; }
 
@@ -23,6 +22,8 @@ public class TowerController : ContainerComponent
 
     public override void WakeUp_DontCallMeManually()
     {
+        // Towers destroyed with an earlier scene compare equal to null.
+        towerList.RemoveAll(tower => tower == null);
         towerList.Add(parentContainer);
         _tile = Map.Tiles[parentContainer.myTransform.position];
         _tile.Unit = parentContainer;
@@ -48,7 +49,7 @@ public class TowerController : ContainerComponent
     public void OnSelect()
     {
         myGUI.ShowMenu("MenuUpgradeTurret");
-        myGUI.Command(new Hashtable { { "TurretSelected", parentContainer } });
+        myGUI.Command(iTween.Hash("TurretSelected", parentContainer));
     }
 
     /// <summary>

@@ -46,8 +46,9 @@ public static class TowerCost
     }
 
     /// <summary>
-    /// Money cost of the upgrade offered at the given kit (upgrade_list[kit]); 0 when that kit
-    /// offers none, which ButtonUpgradeTear2 takes as "no upgrade".
+    /// Money cost of upgrading the type to one of its upgrade_list towers: every branch costs the
+    /// same at any kit; 0 when the type has no upgrade, which ButtonUpgradeTear2 takes as "no
+    /// upgrade".
     /// </summary>
     public static int GetUpgradeCostForKitByType(XmlTagsUnitType type, int kit)
     {
@@ -56,7 +57,7 @@ public static class TowerCost
     }
 
     /// <summary>
-    /// Tech cost of the upgrade offered at the given kit; 0 when there is none.
+    /// Tech cost of upgrading the type; 0 when it has no upgrade.
     /// </summary>
     public static int GetTechUpgradeCostForKitByType(XmlTagsUnitType type, int kit)
     {
@@ -74,6 +75,6 @@ public static class TowerCost
     private static XmlBuildingUpgrade GetUpgrade(XmlTagsUnitType type, int kit)
     {
         List<XmlBuildingUpgrade> upgrades = GameSettings.settings.parsed_building_list[type].upgrade_list;
-        return upgrades != null && kit < upgrades.Count ? upgrades[kit] : null;
+        return upgrades != null && upgrades.Count > 0 ? upgrades[0] : null;
     }
 }

@@ -2,12 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// Movement of an enemy unit (the iMove on a unit prefab): drives cell by cell along its wave map
-/// (Pathing) to the base at the speed of the terrain under it, reserving the next cell and waiting
-/// while that cell is taken. A unit with no path over the tiles, as on a map without tiles, drives
-/// straight to the rally point. At the base it enters it (UnitController.EnterBase).
+/// (Pathing) to the base at the speed of the terrain under it, reserving the next cell, waiting
+/// while that cell is taken and holding the cell it reached (Tile.Unit). A unit with no path over
+/// the tiles, as on a map without tiles, drives straight to the rally point. At the base it enters
+/// it (UnitController.EnterBase).
 /// </summary>
 public class UnitMove : iMove
 {
+    private Tile _heldTile;
+
     public override void DebugInfo()
     {
         Debug.Log(string.Format("{0}: cell {1},{2}, {3}, wave value {4}, idle {5}", name, currentTile.myCell.x, currentTile.myCell.z, Behaviour, CurrentWaveMapValue, IdleTime));
@@ -21,8 +24,9 @@ public class UnitMove : iMove
         {
             if (DriveTo(nextTile.Center))
             {
-                currentTile = nextTile;
                 ReservedTile = null;
+                Hold(nextTile);
+                currentTile = nextTile;
             }
             return;
         }
@@ -50,6 +54,27 @@ public class UnitMove : iMove
         if ((currentTile.myCell.x == Map.RallyCell.x && currentTile.myCell.z == Map.RallyCell.z) || DriveTo(RallyPoint.RallyPointPosition))
         {
             parentContainer.Unit.EnterBase();
+        }
+    }
+
+    protected override void PostHibernate()
+    {
+        Hold(null);
+    }
+
+    /// <summary>
+    /// Holds tile as the unit's cell, letting go of the one held before.
+    /// </summary>
+    private void Hold(Tile tile)
+    {
+        if (_heldTile != null && _heldTile.Unit == parentContainer)
+        {
+            _heldTile.Unit = null;
+        }
+        _heldTile = tile;
+        if (tile != null)
+        {
+            tile.Unit = parentContainer;
         }
     }
 

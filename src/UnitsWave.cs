@@ -4,8 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Enemy waves of the current mission (the settings' mission of GamePlay.PlanetType and
-/// GamePlay.MissionIndex): the current and last wave, the units in each wave, and starting the
+/// Enemy waves of the current mission (the settings' mission of the loaded scene): the current and last wave, the units in each wave, and starting the
 /// next one. A wave's units appear one by one at the map's spawn point.
 /// </summary>
 public static class UnitsWave
@@ -46,9 +45,17 @@ public static class UnitsWave
         get { return CurrentWave >= MaxWave && _spawning == 0; }
     }
 
+    /// <summary>
+    /// The mission of the loaded scene, found as GamePlay.PlanetType is: GamePlay.MissionIndex
+    /// follows the mission menu and is not yet updated after Main.LoadNextLevel.
+    /// </summary>
     public static XmlMission CurrentMission
     {
-        get { return GameSettings.settings.system.mission_list.FirstOrDefault(x => x.planet == GamePlay.PlanetType && x.code == GamePlay.MissionIndex); }
+        get
+        {
+            int code = System.Array.FindIndex(Const.PlanetMissionDict[GamePlay.PlanetType], x => x.SceneName == Application.loadedLevelName) + 1;
+            return GameSettings.settings.system.mission_list.FirstOrDefault(x => x.planet == GamePlay.PlanetType && x.code == code);
+        }
     }
 
     private static List<XmlWave> Waves

@@ -9,6 +9,13 @@ public static class GameCenterBinding
     public static bool isPlayerAuthenticated() { return false; }
 
     public static void authenticateLocalPlayer() { PluginCalls.Record("GameCenterBinding", "authenticateLocalPlayer"); }
+
+    public static void reportAchievement(string achievementId, float percentComplete)
+    {
+        PluginCalls.Record("GameCenterBinding", "reportAchievement", achievementId, percentComplete);
+    }
+
+    public static void showLeaderboards() { PluginCalls.Record("GameCenterBinding", "showLeaderboards"); }
 }
 
 public static class FlurryBinding

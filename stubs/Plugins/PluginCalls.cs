@@ -25,7 +25,8 @@ public static class PluginCalls
         if (value is byte[]) return "byte[" + ((byte[])value).Length + "]";
         if (value is IDictionary)
         {
-            var pairs = ((IDictionary)value).Cast<DictionaryEntry>().Select(e => e.Key + "=" + Format(e.Value));
+            var pairs = new List<string>();
+            foreach (DictionaryEntry e in (IDictionary)value) pairs.Add(e.Key + "=" + Format(e.Value));
             return "{" + string.Join(", ", pairs) + "}";
         }
         if (value is IEnumerable)
