@@ -72,12 +72,14 @@ public sealed partial class Menus
     private void AddMenuSceneMenus()
     {
         // MenuMain: the bottom panel holds play, new game, options, the shops, the little gift
-        // (index 5: only on the first wake ever), more games / quit and the "Facebook" (more
-        // games) button; the purchase hand holds the purchase and restore buttons.
+        // (index 5: only on the first wake ever), more games / quit, the "Facebook" (more games)
+        // button and the credits (a ButtonShowMenu); the purchase hand holds the purchase and
+        // restore buttons.
         GameObject mainMenu = Menu<MenuMain>("MenuMain");
-        mainMenu.Set<MainSceneSlidingMenu>("_bottomSliderPrefab", BottomPanel("MenuMainBottomPanel", 125f,
-            Button<ButtonPlay>(115), Button<ButtonNewGame>(115), Button<ButtonOptions>(115), Button<ButtonShopMenu>(115),
-            Button<ButtonGiftMenu>(115), Button<ButtonlittleGiftMenu>(115), Button<MoreGamesButton>(115), Button<BuildMenuButtonFacebook>(115)));
+        mainMenu.Set<MainSceneSlidingMenu>("_bottomSliderPrefab", BottomPanel("MenuMainBottomPanel", 110f,
+            Button<ButtonPlay>(100), Button<ButtonNewGame>(100), Button<ButtonOptions>(100), Button<ButtonShopMenu>(100),
+            Button<ButtonGiftMenu>(100), Button<ButtonlittleGiftMenu>(100), Button<MoreGamesButton>(100), Button<BuildMenuButtonFacebook>(100),
+            Button<ButtonShowMenu>(100).Set<ButtonShowMenu>("menu", "MenuCredits")));
         mainMenu.Set<MenuMain>("_gameLogoPrefab", GameLogo());
         mainMenu.Set<MenuMain>("_purchaseRobotHandPrefab", Hand("PurchaseHand", false, 220, 160,
             Content<FadeableContainerComponent>("PurchaseHandContent",
@@ -151,9 +153,9 @@ public sealed partial class Menus
 
         Add(Menu<MenuGameSlots>("MenuGameSlots").Set<MenuCleanRobotHand>("_robotHandPrefab", Hand("GameSlotsHand", true, 560, 280,
             Content<FadeableContainerComponent>("GameSlotsContent",
-                Item(Button<ButtonGameSlot>(suffix: "1").Set<ButtonGameSlot>("SlotType", PersistSlot.Slot1), -170, 80),
-                Item(Button<ButtonGameSlot>(suffix: "2").Set<ButtonGameSlot>("SlotType", PersistSlot.Slot2), 0, 80),
-                Item(Button<ButtonGameSlot>(suffix: "3").Set<ButtonGameSlot>("SlotType", PersistSlot.Slot3), 170, 80),
+                Item(Button<ButtonGameSlot>(suffix: "1").Set<ButtonGameSlot>("SlotType", PersistSlot.Slot1).Set<ButtonBase>("StringID", 61), -170, 80),
+                Item(Button<ButtonGameSlot>(suffix: "2").Set<ButtonGameSlot>("SlotType", PersistSlot.Slot2).Set<ButtonBase>("StringID", 61), 0, 80),
+                Item(Button<ButtonGameSlot>(suffix: "3").Set<ButtonGameSlot>("SlotType", PersistSlot.Slot3).Set<ButtonBase>("StringID", 61), 170, 80),
                 Item(Button<ButtonClearSlot>(suffix: "1").Set<ButtonClearSlot>("_slot", PersistSlot.Slot1), -170, 0),
                 Item(Button<ButtonClearSlot>(suffix: "2").Set<ButtonClearSlot>("_slot", PersistSlot.Slot2), 0, 0),
                 Item(Button<ButtonClearSlot>(suffix: "3").Set<ButtonClearSlot>("_slot", PersistSlot.Slot3), 170, 0),

@@ -20,7 +20,44 @@ public class Container : MonoBehaviour
     /// <summary>
     /// True while the object lies in ObjectPool, waiting to be handed out again.
     /// </summary>
-    internal bool InPool { get; set; }
+    internal bool InPool
+    {
+        get { return _inPool; }
+        set
+        {
+            // A parked object stays active, so that a script on it can still start a coroutine
+            // once it is put away (ButtonShowMenu shows the next menu after its own menu has put
+            // it away); the coroutines it ran before end and its enabled scripts are switched off
+            // instead, so nothing in the pool updates.
+            _inPool = value;
+            if (value)
+            {
+                foreach (MonoBehaviour script in GetComponentsInChildren<MonoBehaviour>(true))
+                {
+                    script.StopAllCoroutines();
+                    if (script.enabled)
+                    {
+                        script.enabled = false;
+                        _parkedScripts.Add(script);
+                    }
+                }
+            }
+            else
+            {
+                foreach (MonoBehaviour script in _parkedScripts)
+                {
+                    if (script != null)
+                    {
+                        script.enabled = true;
+                    }
+                }
+                _parkedScripts.Clear();
+            }
+        }
+    }
+
+    private bool _inPool;
+    private readonly List<MonoBehaviour> _parkedScripts = new List<MonoBehaviour>();
 
     public GameObject myGameObject { get; private set; }
 

@@ -30,7 +30,6 @@ public static class ObjectPool
                 pooled.RemoveAt(pooled.Count - 1);
                 container.InPool = false;
                 container.myTransform.parent = null;
-                container.myGameObject.SetActive(true);
                 return container;
             }
         }
@@ -42,8 +41,9 @@ public static class ObjectPool
     }
 
     /// <summary>
-    /// Takes back a hibernated copy: it is parked, inactive, under the GUI's "UnusedObjects"; past
-    /// its prefab's limit it is destroyed after the limiter's TimeInterval instead.
+    /// Takes back a hibernated copy: it is parked (see Container.InPool) under the GUI's
+    /// "UnusedObjects"; past its prefab's limit it is destroyed after the limiter's TimeInterval
+    /// instead.
     /// </summary>
     internal static void Return(Container container)
     {
@@ -56,14 +56,13 @@ public static class ObjectPool
         }
         pooled.RemoveAll(c => c == null);
 
-        container.InPool = true;
         if (_unusedObjects == null)
         {
             GameObject unused = GameObject.Find("UnusedObjects");
             _unusedObjects = unused != null ? unused.transform : null;
         }
         container.myTransform.parent = _unusedObjects;
-        container.myGameObject.SetActive(false);
+        container.InPool = true;
 
         ObjectPoolLimiter limiter = FindLimiter(prefab);
         if (limiter != null && pooled.Count >= limiter.LimitedTo)
