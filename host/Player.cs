@@ -261,13 +261,13 @@ public static class Player
         {
             return false;
         }
-        // As FingerManager: the nearest Container up the hierarchy must be alive.
+        // As FingerManager: every Container up the hierarchy must be alive.
         for (Transform t = go.transform; t != null; t = t.parent)
         {
             Container container = t.GetComponent<Container>();
-            if (container != null)
+            if (container != null && !container.alive)
             {
-                return container.alive;
+                return false;
             }
         }
         return true;

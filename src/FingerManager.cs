@@ -180,7 +180,8 @@ public class FingerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// False for destroyed or inactive objects and for those whose Container is not alive.
+    /// False for destroyed or inactive objects and for those with a Container up the hierarchy
+    /// that is not alive (a parked or hidden object keeps its children).
     /// </summary>
     private static bool IsReachable(IColliderController controller)
     {
@@ -192,9 +193,9 @@ public class FingerManager : MonoBehaviour
         for (Transform t = component.transform; t != null; t = t.parent)
         {
             Container container = t.GetComponent<Container>();
-            if (container != null)
+            if (container != null && !container.alive)
             {
-                return container.alive;
+                return false;
             }
         }
         return true;
