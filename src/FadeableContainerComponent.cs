@@ -20,7 +20,8 @@ public class FadeableContainerComponent : ContainerComponent
 
     /// <summary>
     /// The menu showing this content; the buttons of the content (such as those of its static
-    /// content) get it as their parent menu.
+    /// content) get it as their parent menu, or, while none is given, the menu the content is
+    /// woken under (MenuSkillsIPhone gives none).
     /// </summary>
     public MenuBase ParentMenu
     {
@@ -76,9 +77,10 @@ public class FadeableContainerComponent : ContainerComponent
 
     private void SetButtonsParentMenu()
     {
+        MenuBase menu = _parentMenu ?? GetComponentInParent<MenuBase>();
         foreach (ButtonBase button in GetComponentsInChildren<ButtonBase>())
         {
-            button.SetParentMenu(_parentMenu);
+            button.SetParentMenu(menu);
         }
     }
 
