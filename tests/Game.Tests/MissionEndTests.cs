@@ -1,0 +1,233 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests;
+
+public class MissionEndTests
+{
+    /// <summary>
+    /// Plays green mission 1 at x2 speed, as a player does once the briefing has closed.
+    /// </summary>
+    private static void PlayFast(int lives = 0)
+    {
+        Play.Start();
+        Play.PlayGreenMission();
+        Play.Wait(30);
+        if (lives > 0)
+        {
+            GamePlay.Lives = lives;
+        }
+        Play.Tap("BuildMenuButtonTime");
+    }
+
+    private static void Lose()
+    {
+        PlayFast(lives: 1);
+        Play.UntilMenu("MenuEndMission", 1200);
+    }
+
+    // G11: nothing in this build shows MenuBuyGateLifeConfirm; shown here as the buy buttons show
+    // theirs. OK asks the billing bridge for item 8; only the answer "8" adds the restorations.
+    [Fact]
+    public void BuyingTheGateRestorationAddsItOnlyWhenTheBillingAnswers()
+    {
+        PlayFast();
+        int count = GamePlay.GateRestorationCount, restored = 0;
+        EventManager.OnRestoreGate += () => restored++;
+        GamePlay.SwitchBillingPause();
+        myGUI.ShowMenu("MenuBuyGateLifeConfirm");
+        Play.Tap("BuyGateButtonOk");
+
+        Assert.Contains(Play.BridgeCalls("BillingReq"), c => c.Contains(", 8, Main)"));
+        Assert.Equal(count, GamePlay.GateRestorationCount);
+        Assert.False(GamePlay.IsPaused() || Player.IsMenuActive("MenuBuyGateLifeConfirm"));
+
+        GameObject.Find("Main").SendMessage("OnCallback", "8");
+        Assert.Equal(count + 2, GamePlay.GateRestorationCount);
+        Assert.Equal(1, restored);
+        Assert.Empty(Play.Errors);
+    }
+
+    // G12: quit asks first; No stays, OK saves and goes back to the mission menu.
+    [Fact]
+    public void QuittingTheMissionSavesAndReturnsToTheMenu()
+    {
+        PlayFast();
+        Play.Tap("BuildMenuButtonQuit");
+        Play.Tap("QuitMenuButtonNo");
+        Play.Until(() => !Player.IsMenuActive("MenuQuit"), "quit menu closed");
+        Assert.False(PlayerPrefs.HasKey("Slot1_Parts"));
+
+        Play.Tap("BuildMenuButtonQuit");
+        Play.Tap("QuitMenuButtonOk");
+        Play.UntilMenu("MenuMissions");
+        Assert.Equal("MainMenu", Player.Scene);
+        Assert.True(PlayerPrefs.HasKey("Slot1_Parts"));
+        Assert.Equal((int)GameState.Idle, Persist.GetValue<int>(SavedParam.LastGameState));
+        Assert.Empty(Play.Errors);
+    }
+
+    // G13: the end screen's retry reloads the mission at once; the confirm menu it shows
+    // elsewhere (no pause menu carries the button in this build) does the same on OK.
+    [Fact]
+    public void RetryLogsTheRetryAndReloadsTheMission()
+    {
+        Lose();
+        Play.Tap("ButtonMenuEndMissionRetry");
+        Play.UntilMenu("LevelInfoMenu");
+        Assert.Equal("Map01Green", Player.Scene);
+        Assert.Single(PluginCalls.Log, c => c.Contains("\"Game_Retry\"") && c.Contains("Level=\"Map01Green\""));
+
+        Play.Tap("HUD_DummyButton");
+        Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
+        myGUI.ShowMenu("MenuRestart");
+        Play.Tap("RestartMenuButtonOk");
+        Play.UntilMenu("LevelInfoMenu");
+        Assert.Equal(GameState.Idle, GamePlay.State);
+        Assert.Equal(2, PluginCalls.Log.Count(c => c.Contains("\"Game_Retry\"")));
+        Assert.Empty(Play.Errors);
+    }
+
+    // G14: the help button opens the help screen, its close button closes it, and its reset
+    // forgets the tutorial was seen, so the help screen comes back by itself.
+    [Fact]
+    public void HelpScreenOpensClosesAndResetBringsTheTutorialBack()
+    {
+        PlayFast();
+        Play.Tap("ButtonHelp");
+        Assert.True(TutorialController.HelpScreenActive);
+        Play.Tap("ButtonHideHelpScreen");
+        Assert.False(TutorialController.HelpScreenActive);
+
+        Play.Tap("ButtonHelp");
+        Play.Tap("ButtonResetTutorial");
+        Play.Until(() => TutorialController.HelpScreenActive, "the tutorial shows again", 30);
+        Assert.Equal(1, PlayerPrefs.GetInt("TutorialSeen"));
+        Assert.Empty(Play.Errors);
+    }
+
+    // G15: the music button in the sound options opens the device's music picker and mutes the
+    // game.
+    [Fact]
+    public void DeviceMusicOpensThePickerAndMutesTheGame()
+    {
+        PlayFast();
+        SoundManager sound = SoundManager.instance;
+        Assert.NotEqual(0f, sound.background.GetVolume());
+        Play.Tap("BuildMenuButtonSetting");
+        Play.Tap("ButtonIPOD");
+
+        Assert.Contains("MediaPlayerBinding.showMediaPicker()", PluginCalls.Log);
+        Assert.All(new[] { sound.background, sound.fx, sound.speech }, c => Assert.Equal(0f, c.GetVolume()));
+        Play.Until(() => !Player.IsMenuActive("MenuSoundGame"), "sound options closed");
+    }
+
+    // G16: while paused the screenshot button captures the screen into persistentDataPath and
+    // shows the share screen (this Android build gives the loader no path: alert 2800 too); the
+    // end screen's button opens it and back returns to the end screen.
+    [Fact]
+    public void ScreenshotShowsTheShareScreen()
+    {
+        PlayFast();
+        Play.Tap("BuildMenuButtonPause");
+        Play.Tap("BuildMenuButtonScreen");
+        Play.UntilMenu("ScreenMenu");
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
+        Assert.Equal(Strings.Get(2800), EtceteraAndroid.OpenDialog.Title);
+        Play.Answer("OK");
+        Play.Tap("ScreenMenuButtonBack");
+        Play.Until(() => !Player.IsMenuActive("ScreenMenu"), "share screen closed");
+
+        Play.Tap("BuildMenuButtonPause");
+        GamePlay.Lives = 1;
+        Play.UntilMenu("MenuEndMission", 1200);
+        Play.Tap("ButtonMenuEndMissionScreenshot");
+        Play.UntilMenu("ScreenMenu");
+        Assert.False(Player.IsMenuActive("MenuEndMission"));
+        Play.Tap("ScreenMenuButtonBack");
+        Play.UntilMenu("MenuEndMission");
+    }
+
+    // G17: the tweet button is locked on every wake: a tap posts nothing, even online.
+    [Fact]
+    public void TheLockedTweetButtonPostsNothing()
+    {
+        PlayFast();
+        typeof(Main).GetProperty("ThereIsConnection").SetValue(null, true);
+        Play.Tap("BuildMenuButtonTwitter");
+
+        Assert.DoesNotContain(PluginCalls.Log, c => c.Contains("Twitter"));
+        Assert.Empty(Play.Errors);
+    }
+
+    // G18: all waves out with lives left wins: stars, +3 skill points on the first completion,
+    // progress saved; Continue plays the next mission.
+    [Fact]
+    public void WinningShowsTheEndScreenSavesProgressAndContinues()
+    {
+        PlayFast();
+        Play.UntilMenu("MenuEndMission", 2400);
+        Assert.Equal(GameState.Win, GamePlay.State);
+        Assert.Equal(3, GamePlay.SkillManager.SkillPoints);
+
+        Play.Tap("ButtonMenuEndMissionContinue");
+        Play.UntilMenu("LevelInfoMenu");
+        Assert.Equal("Map02Green", Player.Scene);
+        // Read back from the save, which the new scene loaded again.
+        Assert.Equal(1, GamePlay.GameProgress.GetStars(PlanetType.Planet1Green, 1));
+        Assert.Equal(3, Persist.GetValue<int>(SavedParam.SkillPoints));
+        Assert.Empty(Play.Errors);
+    }
+
+    // G18: lives run out as units reach the base: the end screen without Continue; Escape goes
+    // back to the menu.
+    [Fact]
+    public void LosingShowsTheEndScreenAndEscapeGoesToTheMenu()
+    {
+        Lose();
+        Assert.Equal(GameState.Loose, GamePlay.State);
+        Assert.Null(Player.Find("ButtonMenuEndMissionContinue"));
+        Assert.Equal((int)GameState.Loose, Persist.GetValue<int>(SavedParam.LastGameState));
+
+        Play.Tap("ButtonMenuEndMissionEscape");
+        Play.UntilMenu("MenuMissions");
+        Assert.Equal("MainMenu", Player.Scene);
+        Assert.Empty(Play.Errors);
+    }
+
+    // G19: nothing in src shows the notice; shown by the command its code reads, it lists the
+    // missions the new stars unlock, and OK hides it.
+    [Fact]
+    public void ContentUnlockedNoticeListsTheNewlyUnlockedMissions()
+    {
+        Play.Start();
+        GamePlay.GameProgress.SetValue(PlanetType.Planet1Green, 1, GamePlay.SelectedDifficult, 0, 3);
+        myGUI.Command(new Hashtable { { "ActivateMenu", "MenuContentUnlocked" }, { "LastStarsCount", 1 } });
+        Play.UntilMenu("MenuContentUnlocked");
+
+        string text = Object.FindObjectsOfType<MenuContentUnlocked>()[0].GetComponentsInChildren<TextBox>()
+            .Select(t => t.Text).Single(t => t != null && t.Contains(Strings.Get(201)));
+        Assert.DoesNotContain(Strings.Get(203), text);
+        Play.Tap("ButtonContentOk");
+        Play.Until(() => !Player.IsMenuActive("MenuContentUnlocked"), "notice closed");
+        Assert.Empty(Play.Errors);
+    }
+
+    // G20: a new save gets the first-launch diamonds and bombs once.
+    [Fact]
+    public void FirstLaunchGrantsDiamondsAndBombsOnce()
+    {
+        string save = Play.Start();
+        Assert.Equal(60, PlayerPrefs.GetInt(Const.Diamonds));
+        Assert.Equal(2, PlayerPrefs.GetInt(Const.BombTimes));
+
+        PlayerPrefs.SetInt(Const.Diamonds, 5);
+        PlayerPrefs.Save();
+        Play.Start(save);
+        Assert.Equal(5, PlayerPrefs.GetInt(Const.Diamonds));
+    }
+}
