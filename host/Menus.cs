@@ -248,7 +248,7 @@ public sealed partial class Menus
         Add(Menu<MenuDonate>("MenuDonate")
             .Set<MenuCleanRobotHand>("_robotHandPrefab", Hand("DonateHand", true, 560, 200,
                 Content<FadeableContainerComponent>("DonateContent",
-                    Item(Button<ButtonDonate>(suffix: "0").Set<ButtonDonate>("_donateQuality", StoreProducts.Donate05), -170, 40),
+                    Item(Button<ButtonDonate>(suffix: "0").Set<ButtonDonate>("_donateQuality", StoreProducts.Donate0), -170, 40),
                     Item(Button<ButtonDonate>(suffix: "1").Set<ButtonDonate>("_donateQuality", StoreProducts.Donate1), 0, 40),
                     Item(Button<ButtonDonate>(suffix: "2").Set<ButtonDonate>("_donateQuality", StoreProducts.Donate2), 170, 40),
                     Item(Button<ButtonDonateBack>(), 0, -50))))

@@ -2,7 +2,6 @@ public class MenuDiamondShopButtonNo : ButtonBase
 {
     protected override void Action()
     {
-        // Closes the restart menu.
-        myGUI.HideMenu("MenuRestart");
+        myGUI.HideMenu("MenuDiamondShop");
     }
 }

@@ -432,7 +432,7 @@ public class PurchaseManager : MonoBehaviour
 			return;
 		}
 
-		if (product == StoreProducts.Donate05 || product == StoreProducts.Donate1 || product == StoreProducts.Donate2)
+		if (product == StoreProducts.Donate0 || product == StoreProducts.Donate1 || product == StoreProducts.Donate2)
 		{
 			myGUI.BlockInterface();
 
