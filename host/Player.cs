@@ -47,6 +47,27 @@ public static class Player
     }
 
     /// <summary>
+    /// A one-finger swipe from the screen's centre by dx pixels (positive: to the right) over a
+    /// few frames of moving touch, as OrbitRotator reads a swipe of the planet ring; then a few
+    /// frames.
+    /// </summary>
+    public static void Swipe(float dx)
+    {
+        const int steps = 6;
+        Vector2 point = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        EngineHost.QueueTouch(point, TouchPhase.Began);
+        EngineHost.Step(1);
+        for (int i = 0; i < steps; i++)
+        {
+            point.x += dx / steps;
+            EngineHost.QueueTouch(new Touch { position = point, deltaPosition = new Vector2(dx / steps, 0f), phase = TouchPhase.Moved, tapCount = 1, deltaTime = EngineHost.FrameLength });
+            EngineHost.Step(1);
+        }
+        EngineHost.QueueTouch(point, TouchPhase.Ended);
+        EngineHost.Step(1 + FramesAfterInput);
+    }
+
+    /// <summary>
     /// Presses a key (a KeyCode name such as Escape or Menu) for one frame, then runs a few frames.
     /// Returns null when done, else why not.
     /// </summary>

@@ -16,7 +16,7 @@ public static class Program
     private const string WorkFolder = "playerdata";
 
     private const string Help =
-        "commands: menus | tap NAME (or NAME#2, MENU/NAME) | key KEY | wait N | answer BUTTON | prefs | quit";
+        "commands: menus | tap NAME (or NAME#2, MENU/NAME) | key KEY | swipe DX | wait N | answer BUTTON | app pause|resume | prefs | quit";
 
     private static string _lastLog;
     private static int _repeats;
@@ -77,6 +77,16 @@ public static class Program
             case "key":
                 error = argument.Length == 0 ? "which key?" : Player.Key(argument);
                 break;
+            case "swipe":
+                if (float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float dx))
+                {
+                    Player.Swipe(dx);
+                }
+                else
+                {
+                    error = "swipe how many pixels (negative: to the left)?";
+                }
+                break;
             case "wait":
                 if (int.TryParse(argument, out int frames) && frames >= 0)
                 {
@@ -89,6 +99,20 @@ public static class Program
                 break;
             case "answer":
                 error = Player.Answer(argument.Length == 0 ? null : argument);
+                break;
+            case "app":
+                // The device sends the app to the background (pause) or brings it back (resume).
+                if (argument == "pause" || argument == "resume")
+                {
+                    bool pause = argument == "pause";
+                    EngineHost.SendToAll("OnApplicationFocus", !pause);
+                    EngineHost.SendToAll("OnApplicationPause", pause);
+                    Player.Wait(Player.FramesAfterInput);
+                }
+                else
+                {
+                    error = "app pause or app resume?";
+                }
                 break;
             case "prefs":
                 FlushLog();

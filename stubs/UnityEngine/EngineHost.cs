@@ -9,6 +9,7 @@ namespace UnityEngine;
 public static class EngineHost
 {
     // Destroys everything, forgets the scenes and resets time, input and the recorded requests;
+    // the system language is kept (English unless set), so that it can be set before a start;
     // saved values go to <workFolder>/PlayerPrefs.txt (read again from disk), files to <workFolder>/persistent.
     public static void Reset(string workFolder)
     {
@@ -17,7 +18,6 @@ public static class EngineHost
         Input.Reset();
         Application.openedUrls.Clear();
         Application.quitRequested = false;
-        Application.language = SystemLanguage.English;
         Screen.width = 1024;
         Screen.height = 768;
         var folder = Path.GetFullPath(workFolder);

@@ -1,0 +1,144 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests;
+
+public class MenuTests
+{
+    // C2: back in the menu after a win on an even mission, the review prompt opens and the new
+    // skill points choose MenuSkills as the first menu.
+    [Fact]
+    public void AWinOnAnEvenMissionAsksForAReviewBackInTheMenu()
+    {
+        Play.Start();
+        Play.PlayGreenMission(2);
+        Play.Wait(60);
+        Play.Tap("BuildMenuButtonTime");
+        Play.Until(() => GamePlay.State == GameState.Win, "the mission is won", 2400);
+
+        Play.Tap("ButtonMenuEndMissionEscape");
+        Play.UntilMenu("MenuSkills");
+
+        Assert.Equal(EtceteraAndroid.DialogKind.Review, EtceteraAndroid.OpenDialog.Kind);
+        Assert.Equal(Strings.Get(520), EtceteraAndroid.OpenDialog.Title);
+        Assert.Empty(Play.Errors);
+    }
+
+    // C3: Main.LoadLevel takes a green mission through the Loader scene; a red one on a fresh save
+    // shows MenuPurchase instead.
+    [Fact]
+    public void LoadLevelPassesTheLoaderButStopsAtAnUnboughtPlanet()
+    {
+        Play.Start();
+        Main.LoadLevel("Map01Red");
+        Play.Wait(5);
+        Assert.Equal("MainMenu", Player.Scene);
+        Assert.True(Player.IsMenuActive("MenuPurchase"));
+
+        Main.LoadLevel("Map01Green");
+        Assert.Equal("Loader", Player.Scene);
+        Play.UntilMenu("LevelInfoMenu");
+        Assert.Equal("Map01Green", Player.Scene);
+        Assert.Empty(Play.Errors);
+    }
+
+    // M1: a mission quit from its menu is saved; at the next start Play offers MenuLoadGame, and
+    // OK resumes that mission with its saved money.
+    [Fact]
+    public void PlayResumesTheMissionSavedOnQuit()
+    {
+        string folder = QuitAMissionAfterBuyingMoney(out int money);
+        Play.Start(folder);
+
+        Play.Tap("ButtonPlay");
+        Play.Tap("ButtonLoadGameOk");
+        Play.UntilMenu("LevelInfoMenu");
+
+        Assert.Equal("Map02Green", Player.Scene);
+        Assert.False(GamePlay.IsNewGame);
+        Assert.Equal(money, GamePlay.Money);
+        Assert.Empty(Play.Errors);
+    }
+
+    // M2: New game over a saved game opens the planets (no load dialog), and its mission starts
+    // with the starting money, not the saved money.
+    [Fact]
+    public void NewGameStartsAfreshOverASavedGame()
+    {
+        string folder = QuitAMissionAfterBuyingMoney(out _);
+        Play.Start(folder);
+
+        Play.Tap("ButtonNewGame");
+        Assert.True(Player.IsMenuActive("MenuPlanets"));
+        Assert.False(Player.IsMenuActive("MenuLoadGame"));
+        Play.Tap("ButtonSelect");
+        Play.Tap("TriggerButtonMission2");
+        Play.UntilMenu("LevelInfoMenu");
+
+        Assert.Equal((int)GameSettings.settings.system.starting_money, GamePlay.Money);
+    }
+
+    // M3: a tap on a planet turns the ring to it and a second tap opens its missions; a swipe
+    // turns the ring to another planet, whose missions ButtonSelect opens.
+    [Fact]
+    public void PlanetsAreChosenByTapAndBySwipe()
+    {
+        Play.Start();
+        Play.Tap("ButtonNewGame");
+        Play.Tap("PlanetRed");
+        Play.Wait(60);
+        Play.Tap("PlanetRed");
+        Play.UntilMenu("MenuMissions");
+        Assert.Equal(PlanetType.Planet2Red, GamePlay.LastSelectedPlanet);
+
+        Play.Wait(30);
+        Play.Key("Escape");
+        Play.UntilMenu("MenuPlanets");
+        Play.Wait(30);
+        Player.Swipe(-300);
+        Play.Wait(60);
+        Play.Tap("ButtonSelect");
+        Play.UntilMenu("MenuMissions");
+
+        Assert.NotEqual(PlanetType.Planet2Red, GamePlay.LastSelectedPlanet);
+        Assert.Empty(Play.Errors);
+    }
+
+    // M4: a locked mission button does not start its mission; an open one loads its scene.
+    [Fact]
+    public void AnOpenMissionStartsAndALockedOneDoesNot()
+    {
+        Play.Start();
+        Play.Tap("ButtonNewGame");
+        Play.Tap("ButtonSelect");
+
+        Play.Tap("TriggerButtonMission4");
+        Assert.Equal("MainMenu", Player.Scene);
+        Assert.True(Player.IsMenuActive("MenuMissions"));
+
+        Play.Tap("TriggerButtonMission3");
+        Play.UntilMenu("LevelInfoMenu");
+        Assert.Equal("Map03Green", Player.Scene);
+        Assert.Equal(3, GamePlay.MissionIndex);
+        Assert.Empty(Play.Errors);
+    }
+
+    /// <summary>
+    /// Plays green mission 2 on a new save, buys money in it and quits it to the menu, which
+    /// shows the missions again; returns the save's folder and the money at the quit.
+    /// </summary>
+    private static string QuitAMissionAfterBuyingMoney(out int money)
+    {
+        string folder = Play.Start();
+        Play.PlayGreenMission(2);
+        Play.Tap("BuildMenuButtonBuyMoney");
+        Play.Tap("BuyMoneyButtonOk");
+        money = GamePlay.Money;
+        Play.Tap("BuildMenuButtonQuit");
+        Play.Tap("QuitMenuButtonOk");
+        Play.UntilMenu("MenuMissions");
+        Assert.True(money > (int)GameSettings.settings.system.starting_money);
+        return folder;
+    }
+}
