@@ -44,10 +44,13 @@ public sealed partial class Menus
         Add(build);
 
         // MenuUpgradeTurret: its code places promote, the two upgrades and sell around its centre;
-        // a touch outside it hides it.
+        // a touch outside it hides it. Promote shows its name (ButtonPromote relabels it); each
+        // upgrade puts its own turret in the selected one's place (here the minigun's two).
         GameObject upgrade = Menu<MenuUpgradeTurret>("MenuUpgradeTurret", 512, 384, new[]
         {
-            Button<ButtonPromote>(150, 60), Button<ButtonUpgradeTear2>(150, 60), Button<ButtonUpgradeTear2>(150, 60, "T3"),
+            Button<ButtonPromote>(150, 60).Set<ButtonPromote>("StringID", 5), // "Promote"
+            Button<ButtonUpgradeTear2>(150, 60).Set<ButtonUpgradeTear2>("TurretToSpawn", Turret(XmlTagsUnitType.spark, typeof(TowerGunController))),
+            Button<ButtonUpgradeTear2>(150, 60, "T3").Set<ButtonUpgradeTear2>("TurretToSpawn", Turret(XmlTagsUnitType.mortar, typeof(TowerGunController))),
             Button<ButtonSell>(150, 60).Set<ButtonSell>("StringID", 7), // "Sell {0}"
         });
         upgrade.GetComponent<MenuBase>().hideOnFocusLoss = true;
@@ -108,7 +111,8 @@ public sealed partial class Menus
                 .Set<BuildMenuButtonScreen>("imageScreen", new Material((Shader)null)),                                                  // 7
             Button<BuildMenuButtonTwitter>(90, 60),                                                                                      // 8: kept off screen
             Button<ButtonHelp>(90, 60),                                                                                                  // 9
-            Button<BuildMenuButtonBomb>(100, 80),                                                                                        // 10
+            Button<BuildMenuButtonBomb>(100, 80).Set<BuildMenuButtonBomb>("explosion", Pooled("Explosion"))
+                .Set<BuildMenuButtonBomb>("explosion1", Pooled("UnitExplosion")),                                                        // 10: the blast and each unit's
             Button<BuildMenuButtonFire>(100, 80),                                                                                        // 11
             Button<BuildMenuButtonFreeze>(100, 80),                                                                                      // 12
         });
@@ -116,7 +120,7 @@ public sealed partial class Menus
         Hud h = hud.GetComponent<Hud>();
         h.ButtonPositions = new List<Vector2>
         {
-            new Vector2(-86, -45), new Vector2(14, -45), new Vector2(114, -45), new Vector2(676, 723),
+            new Vector2(-86, -45), new Vector2(14, -45), new Vector2(114, -45), new Vector2(514, -45),
             new Vector2(512, 560), new Vector2(86, -45), new Vector2(186, -45), new Vector2(414, -45),
             new Vector2(386, -45), new Vector2(-514, -250), new Vector2(-514, -330), new Vector2(-514, -410),
         };

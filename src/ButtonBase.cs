@@ -135,13 +135,12 @@ public class ButtonBase : ContainerComponent, IColliderController
         }
     }
 
+    /// <summary>
+    /// The name label stays with the button, as scripts still read it while their button is put
+    /// away (ButtonPromote.Update); the next name replaces it.
+    /// </summary>
     public override void Hibernate_DontCallMeManually()
     {
-        if (buttonName != null)
-        {
-            buttonName.ReturnToPool();
-            buttonName = null;
-        }
         if (_subString != null)
         {
             _subString.ReturnToPool();

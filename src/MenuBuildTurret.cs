@@ -173,9 +173,10 @@ public sealed class MenuBuildTurret : MenuBase
 
         // позиционируем кнопки подтвержения 
         Camera cameraGame = CameraGame.Get();
-        // Maps the world build point to GUI world space through the shared viewport coordinates.
+        // Maps the world build point to GUI world space through the shared viewport coordinates,
+        // then into the menu's own space, as the buttons are its children.
         Vector3 cursor2DPosition = cameraGame.WorldToViewportPoint(_pointToBuild); // расчет местной позиции окна выбора относительно выбранной клетки карты? 
-        cursor2DPosition = CameraGUI.Get().ViewportToWorldPoint(cursor2DPosition);
+        cursor2DPosition = myTransform.InverseTransformPoint(CameraGUI.Get().ViewportToWorldPoint(cursor2DPosition));
 
         // OK appears only over a buildable tile; Cancel is always offered, 80 units to the right.
         if (Map.Tiles[_pointToBuild].Buildable)
