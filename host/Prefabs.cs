@@ -109,8 +109,9 @@ public sealed class Prefabs
     }
 
     /// <summary>
-    /// A mission's map. Level layouts are scene content, so the Map has no tiles (size 0); it
-    /// holds the enemy unit prefabs the settings' waves name. GamePlay lives here: its Start needs
+    /// A mission's map. Level layouts are scene content, so the Map has no tiles (size 0): units
+    /// drive straight from the spawn point to the base; it holds the enemy unit prefabs the
+    /// settings' waves name. GamePlay lives here: its Start needs
     /// GamePlay.Initialize (Main stage 0) to have run, and the Map comes at stage 4 of mission
     /// scenes only; TutorialPrefab is its tutorial, whose help screen carries (as parts of itself)
     /// the buttons that close it and reset the tutorial.
@@ -126,6 +127,9 @@ public sealed class Prefabs
             .Set<TutorialController>("HelpScreenPrefab", helpScreen);
         GameObject map = Prefab("Map", typeof(global::Map), typeof(GamePlay));
         map.GetComponent<GamePlay>().TutorialPrefab = tutorial;
+        // Units appear away from the base and drive to it.
+        map.GetComponent<global::Map>().SpawnPosition = new Vector3(10f, 0f, 10f);
+        map.GetComponent<global::Map>().RallyPosition = Vector3.zero;
         GameObject techBox = Pooled("TechBox", typeof(BoxCollider), typeof(TechBox));
         map.GetComponent<global::Map>().UnitPrefabs = new[]
         {

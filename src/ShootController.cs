@@ -13,6 +13,7 @@ public class ShootController : ContainerComponent
     private float _fastShootingEnd;
     private int _fastShotsLeft;
     private float _fastReload;
+    private bool _frenzy;
 
     /// <summary>
     /// The current kit index, which also indexes the building's kit_list.
@@ -41,15 +42,16 @@ public class ShootController : ContainerComponent
     }
 
     /// <summary>
-    /// Seconds between shots: the kit's reload, or the boost's reload while a boost lasts and is
-    /// shorter.
+    /// Seconds between shots: the kit's reload (halved during a frenzy), or the boost's reload
+    /// while a boost lasts and is shorter.
     /// </summary>
     protected float ReloadTime
     {
         get
         {
+            float reload = _frenzy ? Kit.reload / 2f : Kit.reload;
             bool fast = _fastShotsLeft > 0 && Time.time < _fastShootingEnd;
-            return fast ? Mathf.Min(Kit.reload, _fastReload) : Kit.reload;
+            return fast ? Mathf.Min(reload, _fastReload) : reload;
         }
     }
 
@@ -60,6 +62,26 @@ public class ShootController : ContainerComponent
             ? new RankingController(building, OnKitChanged)
             : null;
         _fastShotsLeft = 0;
+        _frenzy = false;
+        // The frenzy (ButtonFrenzy) makes every tower fire twice as fast while it lasts.
+        EventManager.FrenzyStarted += OnFrenzyStarted;
+        EventManager.FrenzyEnded += OnFrenzyEnded;
+    }
+
+    public override void Hibernate_DontCallMeManually()
+    {
+        EventManager.FrenzyStarted -= OnFrenzyStarted;
+        EventManager.FrenzyEnded -= OnFrenzyEnded;
+    }
+
+    private void OnFrenzyStarted()
+    {
+        _frenzy = true;
+    }
+
+    private void OnFrenzyEnded()
+    {
+        _frenzy = false;
     }
 
     /// <summary>
