@@ -47,7 +47,7 @@ public sealed partial class Menus
         // a touch outside it hides it.
         GameObject upgrade = Menu<MenuUpgradeTurret>("MenuUpgradeTurret", 512, 384, new[]
         {
-            Button<ButtonPromote>(150, 60), Button<ButtonUpgradeTear2>(150, 60), Button<ButtonUpgradeTear2>(150, 60, "T3"),
+            Button<ButtonPromote>(150, 60).Set<ButtonPromote>("StringID", 5), Button<ButtonUpgradeTear2>(150, 60), Button<ButtonUpgradeTear2>(150, 60, "T3"),
             Button<ButtonSell>(150, 60).Set<ButtonSell>("StringID", 7), // "Sell {0}"
         });
         upgrade.GetComponent<MenuBase>().hideOnFocusLoss = true;
