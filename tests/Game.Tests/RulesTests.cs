@@ -366,6 +366,8 @@ public class RulesTests
             UnitsWave.StartNextWave();
         }
         Play.Wait(90);
+        KillUnits();
+        Play.Wait(20);
         Assert.Equal(0, count); // the last wave (6 units, one a second) still coming
         UnitController.UnitCount++;
         Play.Until(() => UnitsWave.AllWavesOut, "the last wave out");
@@ -373,8 +375,17 @@ public class RulesTests
         Assert.Equal(0, count); // a unit left
         GamePlay.Lives = lives;
         UnitController.UnitCount--;
+        KillUnits();
         Play.Wait(60);
         Assert.Equal(fired, count);
+    }
+
+    private static void KillUnits()
+    {
+        foreach (Container unit in UnitController.unitList.ToArray())
+        {
+            unit.HP.receiveDamage(CastableEffectType.KineticDamage, 1e6f);
+        }
     }
 
     // Main.LoadLevel: a mission of an unpurchased planet shows MenuPurchase (preceded by the
