@@ -177,11 +177,15 @@ public class Container : MonoBehaviour
     }
 
     /// <summary>
-    /// Wakes the object at a position relative to its current parent.
+    /// Wakes the object at a position relative to its current parent; an object already awake
+    /// stays where it is (myGUI.ShowMenu on a menu still sliding away lets it slide back in).
     /// </summary>
     public void WakeUp(Vector3 position)
     {
-        myTransform.localPosition = position;
+        if (!alive)
+        {
+            myTransform.localPosition = position;
+        }
         Wake();
     }
 
