@@ -236,6 +236,7 @@ public sealed partial class Menus
         GameObject end = Menu<MenuEndMission>("MenuEndMission", 512, 384);
         MenuEndMission m = end.GetComponent<MenuEndMission>();
         GameObject scores = Pooled("ScoresBlock", typeof(ScoresBlock))
+            .Set<ScoresBlock>("backgroundPrefab", _image)
             .Set<ScoresBlock>("captionPrefab", Text("ScoresCaption"))
             .Set<ScoresBlock>("keyPrefab", Text("ScoresKey"))
             .Set<ScoresBlock>("valuePrefab", Text("ScoresValue"))
