@@ -273,25 +273,8 @@ public static class Player
 
     private static bool IsTappable(GameObject go)
     {
-        if (!go.activeInHierarchy)
-        {
-            return false;
-        }
         Collider collider = go.GetComponent<Collider>();
-        if (collider == null || !collider.enabled)
-        {
-            return false;
-        }
-        // As FingerManager: every Container up the hierarchy must be alive.
-        for (Transform t = go.transform; t != null; t = t.parent)
-        {
-            Container container = t.GetComponent<Container>();
-            if (container != null && !container.alive)
-            {
-                return false;
-            }
-        }
-        return true;
+        return collider != null && collider.enabled && FingerManager.IsReachable(go);
     }
 
     private static bool OnScreen(GameObject go)

@@ -10,7 +10,7 @@ using UnityEngine;
 /// began on. A world touch that is not handled also tells the menus the world point under the
 /// finger (Command "WorldHitPoint") while the finger is down. Then myGUI.ProcessTouch gets the
 /// touch, so menus see after their colliders whether the touch was outside them.
-/// Objects whose Container is not alive get no events.
+/// Objects under a Container that is not alive get no events.
 /// </summary>
 public class FingerManager : MonoBehaviour
 {
@@ -179,18 +179,23 @@ public class FingerManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// False for destroyed or inactive objects and for those with a Container up the hierarchy
-    /// that is not alive (a parked or hidden object keeps its children).
-    /// </summary>
     private static bool IsReachable(IColliderController controller)
     {
         Component component = controller as Component;
-        if (component == null || !component.gameObject.activeInHierarchy)
+        return component != null && IsReachable(component.gameObject);
+    }
+
+    /// <summary>
+    /// False for destroyed or inactive objects and for those with a Container up the hierarchy
+    /// that is not alive (a parked or hidden object keeps its children): such objects get no touch.
+    /// </summary>
+    public static bool IsReachable(GameObject gameObject)
+    {
+        if (gameObject == null || !gameObject.activeInHierarchy)
         {
             return false;
         }
-        for (Transform t = component.transform; t != null; t = t.parent)
+        for (Transform t = gameObject.transform; t != null; t = t.parent)
         {
             Container container = t.GetComponent<Container>();
             if (container != null && !container.alive)

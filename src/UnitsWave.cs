@@ -53,7 +53,7 @@ public static class UnitsWave
     {
         get
         {
-            int code = System.Array.FindIndex(Const.PlanetMissionDict[GamePlay.PlanetType], x => x.SceneName == Application.loadedLevelName) + 1;
+            int code = MenuMissionSelection.GetCurrentPlanetMissionIndex(GamePlay.PlanetType) + 1;
             return GameSettings.settings.system.mission_list.FirstOrDefault(x => x.planet == GamePlay.PlanetType && x.code == code);
         }
     }
