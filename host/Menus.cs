@@ -162,10 +162,10 @@ public sealed partial class Menus
                 Item(Button<ButtonBackToMainMenu>(), 0, -90)))));
 
         // MenuCredits moves itself to the screen centre when shown (its close button is there) and
-        // starts the credits 300 below where it stood, so it stands at the origin before: no slide.
+        // starts the credits 300 below where it stood, so it comes without a slide from the origin.
         GameObject credits = Menu<MenuCredits>("MenuCredits", buttons: new[] { Button<ButtonBackToMainMenu>() })
             .Set<MenuCredits>("creditsPrefab", Text("CreditsText"))
-            .Set<MenuCredits>("InitialPosition", Vector3.zero);
+            .Set<MenuCredits>("animateAppear", false);
         Child(credits, "Line", typeof(MeshRenderer));
         Add(credits);
 
@@ -578,7 +578,7 @@ public sealed partial class Menus
         b.ButtonLampMute = Button<ButtonLampSound>(26, 40, kind + "0").Set<ButtonLampSound>("Index", 0);
         b.ButtonLampSound = Button<ButtonLampSound>(26, 40, kind);
         b.TextBoxSoundBlockName = Text(name + "Name");
-        b.TextBoxCurrentSoundValue = Text(name + "Value");
+        b.TextBoxCurrentSoundValue = Text("TextBoxCurrentSoundValue");
         b.BackgroundSoundWindow = _imageBlock;
     }
 

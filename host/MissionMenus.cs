@@ -63,7 +63,12 @@ public sealed partial class Menus
 
         Add(EndMission());
 
-        Add(ConfirmMenu("MenuQuit", Block<QuitBlock>(), Block<ButtonBlock>(Button<QuitMenuButtonOk>(), Button<QuitMenuButtonNo>())));
+        // MenuQuit also offers the retry (ButtonMenuEndMissionRetry asks through MenuRestart when
+        // it is pressed outside the end screen), as a part of itself under OK and No.
+        GameObject quit = ConfirmMenu("MenuQuit", Block<QuitBlock>(), Block<ButtonBlock>(Button<QuitMenuButtonOk>(), Button<QuitMenuButtonNo>()));
+        Child(quit, "ButtonMenuEndMissionRetry", typeof(ButtonMenuEndMissionRetry)).At(0, -90)
+            .Set<ButtonBase>("ButtonSize", new Vector2(140, 50)).Set<BlinkingButton>("_blinkPrefab", _image);
+        Add(quit);
         Add(ConfirmMenu("MenuRestart", Block<RestartBlock>(), Block<ButtonBlock>(Button<RestartMenuButtonOk>(), Button<RestartMenuButtonNo>())));
         Add(ConfirmMenu("MenuBuyLifeConfirm", Block<PopupButtonBlock>(Button<BuyLifeButtonOk>(), Button<PopupButtonNo>())));
         Add(ConfirmMenu("MenuBuyMoneyConfirm", Block<PopupButtonBlock>(Button<BuyMoneyButtonOk>(), Button<PopupButtonNo>())));
@@ -110,7 +115,7 @@ public sealed partial class Menus
             Button<BuildMenuButtonScreen>(90, 60).Set<BuildMenuButtonScreen>("LoadingTextbox", Text("ScreenshotLoading"))
                 .Set<BuildMenuButtonScreen>("imageScreen", new Material((Shader)null)),                                                  // 7
             Button<BuildMenuButtonTwitter>(90, 60),                                                                                      // 8: kept off screen
-            Button<ButtonHelp>(90, 60),                                                                                                  // 9
+            Button<ButtonHelp>(90, 60),                                                                                                  // 9: at ButtonPositions[8], the slot ButtonMenuBuildTurret leaves
             Button<BuildMenuButtonBomb>(100, 80).Set<BuildMenuButtonBomb>("explosion", Pooled("Explosion"))
                 .Set<BuildMenuButtonBomb>("explosion1", Pooled("UnitExplosion")),                                                        // 10: the blast and each unit's
             Button<BuildMenuButtonFire>(100, 80),                                                                                        // 11
@@ -122,7 +127,7 @@ public sealed partial class Menus
         {
             new Vector2(-86, -45), new Vector2(14, -45), new Vector2(114, -45), new Vector2(514, -45),
             new Vector2(512, 560), new Vector2(86, -45), new Vector2(186, -45), new Vector2(414, -45),
-            new Vector2(386, -45), new Vector2(-514, -250), new Vector2(-514, -330), new Vector2(-514, -410),
+            new Vector2(-14, -45), new Vector2(-514, -250), new Vector2(-514, -330), new Vector2(-514, -410),
         };
         h.Icons = new[] { Button<BuildMenuButtonBuyMoney>(80, 48), Button<BuildMenuButtonBuyResource>(80, 48), Button<BuildMenuButtonBuyLife>(80, 48) };
         h.PopupMessagePrefab = PopupMessage();

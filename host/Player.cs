@@ -26,10 +26,14 @@ public static class Player
     }
 
     /// <summary>
+    /// Frames a finger rests on the screen in a tap, between touching down and lifting.
+    /// </summary>
+    public const int TapFrames = 3;
+
+    /// <summary>
     /// Touches the named object (a button or another object with a collider; the name may carry
-    /// "(Clone)" or not, and may be prefixed by a menu name: "OptionsSound/ButtonBackToMainMenu"):
-    /// a Began frame and an Ended frame at its screen point, then a few frames.
-    /// Returns null when done, else why the tap could not be made.
+    /// "(Clone)" or not, and may be prefixed by a menu name: "OptionsSound/ButtonBackToMainMenu")
+    /// at its screen point. Returns null when done, else why the tap could not be made.
     /// </summary>
     public static string Tap(string name)
     {
@@ -38,12 +42,72 @@ public static class Player
         {
             return "nothing named " + name + " can be tapped";
         }
-        Vector3 point = ScreenPoint(target);
-        EngineHost.QueueTouch(new Vector2(point.x, point.y), TouchPhase.Began);
+        return TapAt(ScreenPoint(target)) ? null : name + " is off screen";
+    }
+
+    /// <summary>
+    /// Touches cell (x, z) of the mission's map where its touch collider lies. Returns null when
+    /// done, else why not.
+    /// </summary>
+    public static string TapCell(int x, int z)
+    {
+        if (global::Map.Instance == null || !global::Map.Tiles.Contains(x, z))
+        {
+            return "no map cell " + x + " " + z;
+        }
+        Vector3 centre = global::Map.Tiles[x, z].Center;
+        return TapAt(CameraGame.Get().WorldToScreenPoint(new Vector3(centre.x, Tile.HEIGHT_PLATO, centre.z))) ? null : "the cell is off screen";
+    }
+
+    /// <summary>
+    /// A finger's tap at a screen point: down, resting TapFrames frames, up; then a few frames.
+    /// False, with nothing done, for a point off the screen.
+    /// </summary>
+    private static bool TapAt(Vector3 point)
+    {
+        if (!OnScreen(point))
+        {
+            return false;
+        }
+        Vector2 position = new Vector2(point.x, point.y);
+        EngineHost.QueueTouch(position, TouchPhase.Began);
         EngineHost.Step(1);
-        EngineHost.QueueTouch(new Vector2(point.x, point.y), TouchPhase.Ended);
+        for (int i = 0; i < TapFrames; i++)
+        {
+            EngineHost.QueueTouch(position, TouchPhase.Stationary);
+            EngineHost.Step(1);
+        }
+        EngineHost.QueueTouch(position, TouchPhase.Ended);
         EngineHost.Step(1 + FramesAfterInput);
-        return null;
+        return true;
+    }
+
+    /// <summary>
+    /// The mission's map, a row of cells per z from the units' side down to the base (z = 0),
+    /// x from 0: B a cell a turret can be built on now, T a tower, U a unit, R road, S spawn,
+    /// H the base, . any other cell. Empty outside a mission.
+    /// </summary>
+    public static IReadOnlyList<string> MapRows()
+    {
+        var rows = new List<string>();
+        if (global::Map.Instance == null)
+        {
+            return rows;
+        }
+        for (int z = global::Map.Length - 1; z >= 0; z--)
+        {
+            var row = new System.Text.StringBuilder();
+            for (int x = 0; x < global::Map.Width; x++)
+            {
+                Tile tile = global::Map.Tiles[x, z];
+                Container holder = tile.Unit;
+                row.Append(holder != null && holder.Tower != null ? 'T' : holder != null && holder.Unit != null ? 'U'
+                    : x == global::Map.RallyCell.x && z == global::Map.RallyCell.z ? 'H' : tile.Buildable ? 'B'
+                    : tile.TerrType == TerrainType.Road ? 'R' : tile.TerrType == TerrainType.Spawn ? 'S' : '.');
+            }
+            rows.Add("z " + z.ToString().PadLeft(2) + "  " + row);
+        }
+        return rows;
     }
 
     /// <summary>
@@ -161,6 +225,21 @@ public static class Player
     }
 
     /// <summary>
+    /// The texts on screen in each live menu (shown menus first, then awake ones).
+    /// </summary>
+    public static IReadOnlyList<KeyValuePair<string, IReadOnlyList<string>>> Texts()
+    {
+        return EngineHost.AllSceneObjects
+            .Select(go => go.GetComponent<tk2dTextMesh>())
+            .Where(mesh => mesh != null && !string.IsNullOrWhiteSpace(mesh.text) && FingerManager.IsReachable(mesh.gameObject) && OnScreen(mesh.transform.position))
+            .Select(mesh => (menu: NearestMenu(mesh.gameObject), text: mesh.text))
+            .Where(t => t.menu != null && t.menu.parentContainer != null && t.menu.parentContainer.alive)
+            .GroupBy(t => t.menu).OrderBy(g => Rank(g.Key))
+            .Select(g => new KeyValuePair<string, IReadOnlyList<string>>(MenuName(g.Key), g.Select(t => t.text).ToList()))
+            .ToList();
+    }
+
+    /// <summary>
     /// The live scene object a tap on this name would touch, or null. The name may be prefixed by
     /// a menu ("MenuName/Name") and suffixed by a count ("Name#2": the second of that name, in the
     /// order of the menus list); without a count, one on the screen is preferred.
@@ -209,7 +288,7 @@ public static class Player
                 continue;
             }
             MenuBase menu = NearestMenu(go);
-            if (menu != null && !(menu.parentContainer != null && menu.parentContainer.alive))
+            if ((menu != null && !(menu.parentContainer != null && menu.parentContainer.alive)) || IsCovered(go))
             {
                 continue;
             }
@@ -271,23 +350,37 @@ public static class Player
         return null;
     }
 
+    /// <summary>
+    /// Whether a touch at the object's screen point would go to something else in front of it
+    /// (a button over a world object, say), so that the object cannot be tapped.
+    /// </summary>
+    private static bool IsCovered(GameObject go)
+    {
+        Vector3 point = ScreenPoint(go);
+        return OnScreen(point) && !FingerManager.ControllersAt(new Vector2(point.x, point.y)).Contains(go.GetComponent<IColliderController>());
+    }
+
     private static bool IsTappable(GameObject go)
     {
         Collider collider = go.GetComponent<Collider>();
         return collider != null && collider.enabled && FingerManager.IsReachable(go);
     }
 
-    private static bool OnScreen(GameObject go)
+    public static bool OnScreen(GameObject go)
     {
         try
         {
-            Vector3 p = ScreenPoint(go);
-            return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+            return OnScreen(ScreenPoint(go));
         }
         catch (Exception)
         {
             return false;
         }
+    }
+
+    private static bool OnScreen(Vector3 p)
+    {
+        return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
     }
 
     private static string Describe(GameObject go)

@@ -91,7 +91,7 @@ public sealed class Prefabs
         Child(scene, "SpaceScene", typeof(SpaceScene));
         GameObject orbit = Child(scene, "Orbit", typeof(OrbitRotator));
         PlanetType[] planets = { PlanetType.Planet1Green, PlanetType.Planet2Red, PlanetType.Planet3Brown, PlanetType.Planet4Black };
-        float[] heights = { 0f, 3f, 6f, -3f };
+        float[] heights = { 0f, 3f, 6f, -1f };
         var entries = new List<object>();
         for (int i = 0; i < planets.Length; i++)
         {
@@ -109,9 +109,12 @@ public sealed class Prefabs
     }
 
     /// <summary>
-    /// A mission's map. Level layouts are scene content, so the Map has no tiles (size 0): units
-    /// drive straight from the spawn point to the base; it holds the enemy unit prefabs the
-    /// settings' waves name. GamePlay lives here: its Start needs
+    /// A mission's map, the same plain layout for every mission (level layouts are scene
+    /// content): a road of MapLength cells along z at x = 1 from the units' spawn cell (z =
+    /// MapLength - 1) to the base (cell 1, 0), with a buildable plateau on either side (x = 0 and
+    /// x = 2) under the base's radar, so that turrets built there shoot the units that pass. Each
+    /// cell gets a blank landscape object, which gives it its touch collider. The Map holds the
+    /// enemy unit prefabs the settings' waves name. GamePlay lives here: its Start needs
     /// GamePlay.Initialize (Main stage 0) to have run, and the Map comes at stage 4 of mission
     /// scenes only; TutorialPrefab is its tutorial, whose help screen carries (as parts of itself)
     /// the buttons that close it and reset the tutorial.
@@ -127,11 +130,18 @@ public sealed class Prefabs
             .Set<TutorialController>("HelpScreenPrefab", helpScreen);
         GameObject map = Prefab("Map", typeof(global::Map), typeof(GamePlay));
         map.GetComponent<GamePlay>().TutorialPrefab = tutorial;
-        // Units appear away from the base and drive to it.
-        map.GetComponent<global::Map>().SpawnPosition = new Vector3(10f, 0f, 10f);
-        map.GetComponent<global::Map>().RallyPosition = Vector3.zero;
+        global::Map m = map.GetComponent<global::Map>();
+        m.MapWidth = 3;
+        m.MapLength = 12;
+        TerrainType side = TerrainType.Plato | TerrainType.Buildable;
+        m.Terrain = Enumerable.Range(0, m.MapWidth * m.MapLength)
+            .Select(i => i % m.MapWidth != 1 ? side : i / m.MapWidth == m.MapLength - 1 ? TerrainType.Spawn : TerrainType.Road).ToArray();
+        m.RallyPosition = new Vector3(1.5f, 0f, 0.5f);
+        m.BaseRadarRadius = m.MapLength;
+        m.LandscapePrefab = Prefab("Landscape");
+        m.GridCellPrefab = Pooled("GridCell");
         GameObject techBox = Pooled("TechBox", typeof(BoxCollider), typeof(TechBox));
-        map.GetComponent<global::Map>().UnitPrefabs = new[]
+        m.UnitPrefabs = new[]
         {
             Unit("Trike", XmlTagsUnitType.trike, techBox), Unit("Buggy", XmlTagsUnitType.buggy, techBox),
             Unit("Ifv", XmlTagsUnitType.ifv, techBox), Unit("Transporter", XmlTagsUnitType.transporter, techBox),

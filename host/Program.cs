@@ -16,7 +16,7 @@ public static class Program
     private const string WorkFolder = "playerdata";
 
     private const string Help =
-        "commands: menus | tap NAME (or NAME#2, MENU/NAME) | key KEY | swipe DX | wait N | answer BUTTON | app pause|resume | prefs | quit";
+        "commands: menus | texts | tap NAME (or NAME#2, MENU/NAME) | cell X Z | key KEY | swipe DX | wait N | answer BUTTON | app pause|resume | prefs | quit";
 
     private static string _lastLog;
     private static int _repeats;
@@ -70,9 +70,25 @@ public static class Program
                 {
                     Console.Out.WriteLine("  " + menu.Key + ": " + (menu.Value.Count == 0 ? "-" : string.Join(", ", menu.Value)));
                 }
+                foreach (string row in Player.MapRows())
+                {
+                    Console.Out.WriteLine("  map " + row);
+                }
+                break;
+            case "texts":
+                FlushLog();
+                foreach (var menu in Player.Texts())
+                {
+                    Console.Out.WriteLine("  " + menu.Key + ": " + string.Join(", ", menu.Value.Select(t => "\"" + t.Replace("\n", " ") + "\"")));
+                }
                 break;
             case "tap":
                 error = argument.Length == 0 ? "tap what?" : Player.Tap(argument);
+                break;
+            case "cell":
+                string[] xz = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                error = xz.Length == 2 && int.TryParse(xz[0], out int x) && int.TryParse(xz[1], out int z)
+                    ? Player.TapCell(x, z) : "cell X Z?";
                 break;
             case "key":
                 error = argument.Length == 0 ? "which key?" : Player.Key(argument);
@@ -136,8 +152,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The scene, the shown and awake menus, the open native dialog and the URLs opened since the
-    /// last status.
+    /// The scene, the shown and awake menus, a mission's money, tech and lives, the open native
+    /// dialog and the URLs opened since the last status.
     /// </summary>
     private static void PrintStatus()
     {
@@ -145,6 +161,10 @@ public static class Program
         IReadOnlyList<string> awake = Player.AwakeMenus();
         Console.Out.WriteLine("[" + Player.Scene + "] menus: " + Join(Player.ActiveMenus())
             + (awake.Count > 0 ? " (awake: " + Join(awake) + ")" : ""));
+        if (global::Map.Instance != null)
+        {
+            Console.Out.WriteLine("  money " + GamePlay.Money + ", tech " + GamePlay.Tech + ", lives " + GamePlay.Lives);
+        }
         EtceteraAndroid.Dialog dialog = EtceteraAndroid.OpenDialog;
         if (dialog != null && dialog != _dialogShown)
         {

@@ -9,7 +9,9 @@ using UnityEngine;
 /// touch handled (HPColliderHolder.ActionHandled). Moves, ends and cancels go to what the touch
 /// began on. A world touch that is not handled also tells the menus the world point under the
 /// finger (Command "WorldHitPoint") while the finger is down. Then myGUI.ProcessTouch gets the
-/// touch, so menus see after their colliders whether the touch was outside them.
+/// touch, so menus see after their colliders whether the touch was outside them; a touch that
+/// began on a world object's controller (a tower, a pickup, a planet) is that object's, and the
+/// menus do not get it.
 /// Objects under a Container that is not alive get no events.
 /// </summary>
 public class FingerManager : MonoBehaviour
@@ -124,7 +126,20 @@ public class FingerManager : MonoBehaviour
                 break;
         }
 
-        myGUI.ProcessTouch(touch.position, touch.phase);
+        if (!(world && targets != null && targets.Count > 0))
+        {
+            myGUI.ProcessTouch(touch.position, touch.phase);
+        }
+    }
+
+    /// <summary>
+    /// What a touch beginning at the point goes to: the controllers of the GUI colliders under
+    /// it, or else those of the world colliders, nearest first.
+    /// </summary>
+    public static List<IColliderController> ControllersAt(Vector2 position)
+    {
+        List<IColliderController> targets = GuiControllers(position);
+        return targets.Count > 0 ? targets : WorldControllers(position);
     }
 
     /// <summary>

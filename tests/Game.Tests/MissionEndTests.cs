@@ -71,8 +71,8 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G13: the end screen's retry reloads the mission at once; the confirm menu it shows
-    // elsewhere (no pause menu carries the button in this build) does the same on OK.
+    // G13: the end screen's retry reloads the mission at once; pressed in the quit menu during the
+    // mission it asks through MenuRestart, whose OK does the same.
     [Fact]
     public void RetryLogsTheRetryAndReloadsTheMission()
     {
@@ -84,7 +84,10 @@ public class MissionEndTests
 
         Play.Tap("HUD_DummyButton");
         Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
-        myGUI.ShowMenu("MenuRestart");
+        Play.Tap("BuildMenuButtonQuit");
+        Play.Tap("MenuQuit/ButtonMenuEndMissionRetry");
+        Play.UntilMenu("MenuRestart");
+        Assert.False(Player.IsMenuActive("MenuQuit"));
         Play.Tap("RestartMenuButtonOk");
         Play.UntilMenu("LevelInfoMenu");
         Assert.Equal(GameState.Idle, GamePlay.State);
@@ -152,33 +155,44 @@ public class MissionEndTests
         Play.UntilMenu("MenuEndMission");
     }
 
-    // G17: the tweet button is locked on every wake: a tap posts nothing, even online.
+    // G17: the tweet button is locked and kept off screen on every wake: it cannot be tapped and
+    // nothing is posted, even online.
     [Fact]
     public void TheLockedTweetButtonPostsNothing()
     {
         PlayFast();
         typeof(Main).GetProperty("ThereIsConnection").SetValue(null, true);
-        Play.Tap("BuildMenuButtonTwitter");
+        Assert.NotNull(Player.Tap("BuildMenuButtonTwitter"));
 
         Assert.DoesNotContain(PluginCalls.Log, c => c.Contains("Twitter"));
         Assert.Empty(Play.Errors);
     }
 
-    // G18: all waves out with lives left wins: stars, +3 skill points on the first completion,
-    // progress saved; Continue plays the next mission.
+    // G18: all waves out, turrets having killed units, with lives left wins: stars, +3 skill
+    // points on the first completion, progress saved; Continue plays the next mission.
     [Fact]
     public void WinningShowsTheEndScreenSavesProgressAndContinues()
     {
-        PlayFast();
+        Play.Start();
+        Play.PlayGreenMission();
+        Play.Wait(30);
+        Play.Tap("BuildMenuButtonTime");
+        foreach (int z in new[] { 9, 7 })
+        {
+            Play.Tap("BuildMenuButtonItem1");
+            Assert.Null(Player.TapCell(2, z));
+            Play.Tap("BuildMenuButtonOk");
+        }
         Play.UntilMenu("MenuEndMission", 2400);
         Assert.Equal(GameState.Win, GamePlay.State);
+        Assert.True(GamePlay.GameStatistics.missionStatistics.unitKillCounters.Sum() > 0);
         Assert.Equal(3, GamePlay.SkillManager.SkillPoints);
 
         Play.Tap("ButtonMenuEndMissionContinue");
         Play.UntilMenu("LevelInfoMenu");
         Assert.Equal("Map02Green", Player.Scene);
         // Read back from the save, which the new scene loaded again.
-        Assert.Equal(1, GamePlay.GameProgress.GetStars(PlanetType.Planet1Green, 1));
+        Assert.Equal(2, GamePlay.GameProgress.GetStars(PlanetType.Planet1Green, 1));
         Assert.Equal(3, Persist.GetValue<int>(SavedParam.SkillPoints));
         Assert.Empty(Play.Errors);
     }

@@ -30,51 +30,76 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G2: a turret chosen, put on a tile and confirmed costs its price and stands there after the digger.
+    // G2: a turret chosen, put on a tile and confirmed costs its price and stands there after the
+    // digger; each turret costs more, and without the money the build is refused.
     [Fact]
     public void ABuiltTurretCostsItsPriceAndStandsOnTheChosenTile()
     {
         PlayMission();
-        BuildMinigun();
-
+        BuildMinigun(0, 5);
         Assert.Equal(300 - 100, GamePlay.Money);
-        Assert.Equal(Map.Tiles[1, 1].Center, TowerController.towerList.Single().myTransform.position);
+        Assert.Equal(Map.Tiles[0, 5].Center, TowerController.towerList.Single().myTransform.position);
+
+        BuildMinigun(2, 4);
+        Assert.Equal(300 - 100 - 105, GamePlay.Money);
+        Play.Tap("BuildMenuButtonItem1");
+        Assert.Null(Player.TapCell(0, 3));
+        Play.Tap("BuildMenuButtonOk");
+        Play.Wait(60);
+        Assert.Equal(2, TowerController.towerList.Count);
+        Assert.Equal(300 - 100 - 105, GamePlay.Money);
         Assert.Empty(Play.Errors);
     }
 
-    // G3: a tapped turret opens its menu; selling it pays its kit cost times the sell rate.
+    // G3: a tapped turret opens its menu; with the experience it is promoted, with money and tech
+    // (bought here with diamonds) upgraded to another turret, and sold for its kit cost times the
+    // sell rate.
     [Fact]
-    public void SellingASelectedTurretPaysBackPartOfItsCost()
+    public void ASelectedTurretIsPromotedUpgradedAndSold()
     {
         PlayMission();
-        BuildMinigun();
+        Play.Tap("BuildMenuButtonBuyMoney");
+        Play.Tap("BuyMoneyButtonOk");
+        Play.Tap("BuildMenuButtonBuyResource");
+        Play.Tap("BuyResourceButtonOk");
+        BuildMinigun(2, 9);
+        ShootController gun = TowerController.towerList.Single().Shoot;
+        Play.Tap("BuildMenuButtonTime");
+        Play.Until(() => gun.Ranking.canPromote(), "the experience to promote", 3600);
 
         Play.Tap("Collider");
         Play.UntilMenu("MenuUpgradeTurret");
+        Assert.Null(Player.Find("Collider")); // behind the menu, out of a finger's reach
+        int money = GamePlay.Money, tech = GamePlay.Tech;
+        Play.Tap("ButtonPromote");
+        Assert.Equal(1, gun.Ranking.CurrentKit);
+        Assert.Equal(money - 60, GamePlay.Money);
+
+        Play.Tap("ButtonUpgradeTear2");
+        Play.Wait(30);
+        Assert.Equal(XmlTagsUnitType.spark, TowerController.towerList.Single().Shoot.UnitType);
+        Assert.Equal(money - 60 - 150, GamePlay.Money);
+        Assert.Equal(tech - 3, GamePlay.Tech);
+
+        Play.Tap("Collider");
+        Play.UntilMenu("MenuUpgradeTurret");
+        money = GamePlay.Money;
         Play.Tap("ButtonSell");
         Play.Wait(30);
-
-        Assert.Equal(300 - 100 + 60, GamePlay.Money);
+        Assert.Equal(money + (int)(250 * 0.6f), GamePlay.Money);
         Assert.Empty(TowerController.towerList);
         Assert.False(Player.IsMenuActive("MenuUpgradeTurret"));
         Assert.Empty(Play.Errors);
     }
 
-    // G4: a killed unit drops a tech box; tapping it adds its tech.
+    // G4: a unit killed by a turret drops a tech box; tapping it adds its tech.
     [Fact]
     public void TappingADroppedTechBoxAddsTech()
     {
         PlayMission();
-        Play.Until(() => UnitController.UnitCount > 0, "a unit comes", 1800);
-        Play.Tap("BuildMenuButtonBomb");
-        Play.Until(() => Player.Find("TechBox") != null, "a tech box dropped");
-
-        // The bomb's tap left the build menu approving (MenuBuildTurret.ProcessTouch), and the
-        // box ignores a tap then; that tap ends the approval.
-        for (int taps = 0; taps < 2 && GamePlay.Tech == 0; taps++)
-        {
-            Play.Tap("TechBox");
-        }
+        BuildMinigun(2, 9);
+        BuildMinigun(2, 7);
+        CollectTech(1);
 
         Assert.Equal(1, GamePlay.Tech);
         Assert.Empty(Play.Errors);
@@ -108,6 +133,7 @@ public class MissionTests
         Play.Tap("BuildMenuButtonPause");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(OnScreen("BuildImagePaused"));
+        Play.Until(() => OnScreen("BuildMenuButtonItem1"), "the turret buttons back", 30);
 
         Play.Key("Escape");
         Assert.True(GamePlay.IsPaused());
@@ -124,43 +150,53 @@ public class MissionTests
 
         Play.Tap("BuildMenuButtonTime");
         Assert.Equal(2f, Time.timeScale);
+        Play.Until(() => OnScreen("BuildMenuButtonItem1"), "the turret buttons back", 30);
         Play.Tap("BuildMenuButtonTime");
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Play.Errors);
     }
 
-    // G8: with FrenzyBase learned the frenzy button is shown and a tap starts a frenzy (nothing in
-    // the game listens to it).
+    // G8: with FrenzyBase learned the frenzy button is shown; a tap starts a frenzy, in which a
+    // standing turret fires twice as fast (every 0.15 s, its kit's reload being 0.3 s).
     [Fact]
-    public void TheLearnedFrenzyButtonStartsAFrenzy()
+    public void TheLearnedFrenzyButtonMakesTurretsFireFaster()
     {
         Play.Start();
         Persist.SetValue("Skill_" + SkillTitle.FrenzyBase, 1); // a save with the skill learned
         GamePlay.SkillManager.Enable();
         Persist.Save();
         Play.PlayGreenMission();
-        int started = 0;
-        EventManager.FrenzyStarted += () => started++;
+        BuildMinigun(2, 9);
+        ShootController gun = TowerController.towerList.Single().Shoot;
+        Play.Until(() => gun.Ranking.Experience > 0, "the turret shoots", 1800);
+        Assert.True(ShortestShotGap(gun) >= 9);
 
         Assert.True(OnScreen("ButtonFrenzy"));
         Play.Tap("ButtonFrenzy");
 
-        Assert.Equal(1, started);
+        Assert.True(ShortestShotGap(gun) <= 5);
+        Play.Until(() => OnScreen("BuildMenuButtonItem1"), "the turret buttons back", 30);
         Assert.Empty(Play.Errors);
     }
 
-    // G9: the bomb spends a free charge and blasts every unit; fire and freeze cost 30 diamonds
-    // each; with too few the diamond shop opens and the game waits for billing.
+    // G9: fire costs 30 diamonds and makes a standing turret fire every 0.1 s; the bomb spends a
+    // free charge and blasts every unit; freeze costs 30 diamonds; with too few the diamond shop
+    // opens and the game waits for billing.
     [Fact]
     public void DiamondSkillsSpendChargesThenDiamondsThenOpenTheShop()
     {
         PlayMission();
+        BuildMinigun(2, 9);
+        ShootController gun = TowerController.towerList.Single().Shoot;
         Play.Until(() => UnitController.UnitCount > 0, "a unit comes", 1800);
 
         Play.Tap("BuildMenuButtonBomb");
         Assert.Equal(0, UnitController.UnitCount);
         Assert.Equal(1, PlayerPrefs.GetInt(Const.BombTimes));
+        float experience = gun.Ranking.Experience;
+        Play.Until(() => gun.Ranking.Experience > experience, "the turret shoots the next unit");
         Play.Tap("BuildMenuButtonFire");
+        Assert.True(ShortestShotGap(gun) <= 3);
         Play.Tap("BuildMenuButtonFreeze");
         Assert.Equal(0, PlayerPrefs.GetInt(Const.Diamonds));
 
@@ -197,38 +233,56 @@ public class MissionTests
     }
 
     /// <summary>
-    /// Plays green mission 1 on a map that holds, as a scene would, a 3x3 buildable plateau
-    /// around the base, with the units coming from x = 8 into view.
+    /// Plays green mission 1 on the start's map.
     /// </summary>
     private static void PlayMission()
     {
         Play.Start();
-        Map map = GameStart.Prefabs.Map.GetComponent<Map>();
-        map.MapWidth = 3;
-        map.MapLength = 3;
-        map.Terrain = Enumerable.Repeat(TerrainType.Plato | TerrainType.Buildable, 9).ToArray();
-        map.LandscapePrefab = EngineHost.Prefab("Landscape");
-        map.BaseRadarRadius = 5;
-        map.RallyPosition = new Vector3(1.5f, 0, 1.5f);
-        map.SpawnPosition = new Vector3(8, 0, 0);
         Play.PlayGreenMission();
     }
 
     /// <summary>
-    /// The minigun button, a tap on tile (1, 1), OK; then the digger's second.
+    /// The minigun button, a tap on map cell (x, z), OK; then the digger's second.
     /// </summary>
-    private static void BuildMinigun()
+    private static void BuildMinigun(int x, int z)
     {
+        int towers = TowerController.towerList.Count;
         Play.Tap("BuildMenuButtonItem1");
-        Vector3 point = CameraGame.Get().WorldToScreenPoint(Map.Tiles[1, 1].Center);
-        EngineHost.QueueTouch(new Vector2(point.x, point.y), TouchPhase.Began);
-        Play.Wait(1);
-        EngineHost.QueueTouch(new Vector2(point.x, point.y), TouchPhase.Ended);
-        Play.Wait(1 + Player.FramesAfterInput);
-        Assert.True(OnScreen("BuildMenuButtonOk"));
+        Assert.Null(Player.TapCell(x, z));
         Play.Tap("BuildMenuButtonOk");
-        Assert.Empty(TowerController.towerList);
-        Play.Until(() => TowerController.towerList.Count == 1, "the turret stands", 90);
+        Play.Until(() => TowerController.towerList.Count == towers + 1, "the turret stands", 90);
+    }
+
+    /// <summary>
+    /// Taps the tech boxes that killed units drop until the player has the tech.
+    /// </summary>
+    private static void CollectTech(int tech)
+    {
+        while (GamePlay.Tech < tech)
+        {
+            Play.Until(() => Player.Find("TechBox") is GameObject box && Player.OnScreen(box), "a tech box", 1800);
+            Play.Tap("TechBox");
+        }
+    }
+
+    /// <summary>
+    /// The fewest frames between two shots of a turret (its experience rising) in the next second.
+    /// </summary>
+    private static int ShortestShotGap(ShootController gun)
+    {
+        int shortest = int.MaxValue, last = -1;
+        float experience = gun.Ranking.Experience;
+        for (int frame = 0; frame < 30; frame++)
+        {
+            Play.Wait(1);
+            if (gun.Ranking.Experience > experience)
+            {
+                shortest = last < 0 ? shortest : System.Math.Min(shortest, frame - last);
+                last = frame;
+                experience = gun.Ranking.Experience;
+            }
+        }
+        return shortest;
     }
 
     private static bool OnScreen(string name)

@@ -70,7 +70,8 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M7: volumes set in the menu and in a mission reach the channels and come back after a restart.
+    // M7: volumes set in the menu (shown as a percentage) and in a mission reach the channels and
+    // come back after a restart.
     [Fact]
     public void VolumesSetInMenuAndGameAreKeptAfterARestart()
     {
@@ -78,6 +79,7 @@ public class OptionsTests
         OpenOptions("ButtonSounds");
         Play.Tap("ButtonSoundFxIncrese");
         Play.Tap("ButtonLampSoundMusic#2");
+        Assert.Contains("20 %", Player.Texts().Single(m => m.Key == "OptionsSound").Value);
         Assert.Equal(6f / 11, SoundManager.instance.speech.GetVolume(), 4);
         Assert.Equal(2f / 11, Persist.GetValue(SavedParam.MusicVolume.ToString(), 0f), 4);
 

@@ -75,11 +75,12 @@ public static class Play
     }
 
     /// <summary>
-    /// Taps the named object once it can be tapped (see Player.Find for the name forms).
+    /// Taps the named object once it can be tapped on the screen (see Player.Find for the name
+    /// forms).
     /// </summary>
     public static void Tap(string name)
     {
-        Until(() => Player.Find(name) != null, name + " tappable", 300);
+        Until(() => Player.Find(name) is GameObject target && Player.OnScreen(target), name + " tappable", 300);
         Assert.Null(Player.Tap(name));
     }
 
