@@ -90,13 +90,11 @@ public class BuildMenuButtonScreen : ButtonBase
 	System.Collections.IEnumerator updateScreenshot(string filename)
 	{
 		string screenShotPath = string.Empty;
-		// Only the editor and iPhone get a path; elsewhere it stays empty and no old file is
-		// deleted.
 		if (Application.platform == RuntimePlatform.WindowsEditor)
 		{
 			screenShotPath = filename;
 		}
-		else if (Application.platform == RuntimePlatform.IPhonePlayer)
+		else if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
 			screenShotPath = Application.persistentDataPath + "/" + filename;
 		}

@@ -13,7 +13,8 @@ public class Container : MonoBehaviour
 
     /// <summary>
     /// True between WakeUp and Disable/ReturnToPool. Objects that are not alive stay where they
-    /// are (a disabled menu keeps running its coroutines) but no touch reaches them.
+    /// are (a disabled menu keeps running its coroutines) but no touch reaches them, and their
+    /// components are disabled, so they get no Update.
     /// </summary>
     public bool alive { get; private set; }
 
@@ -141,6 +142,15 @@ public class Container : MonoBehaviour
         {
             component.Init_DontCallMeManually();
         }
+        SetEnabled(false);
+    }
+
+    private void SetEnabled(bool on)
+    {
+        foreach (ContainerComponent component in _components)
+        {
+            component.enabled = on;
+        }
     }
 
     private void Collect(Transform t)
@@ -216,6 +226,7 @@ public class Container : MonoBehaviour
             return;
         }
         alive = true;
+        SetEnabled(true);
         foreach (ContainerComponent component in _components.ToArray())
         {
             component.WakeUp_DontCallMeManually();
@@ -240,6 +251,7 @@ public class Container : MonoBehaviour
         {
             component.Hibernate_DontCallMeManually();
         }
+        SetEnabled(false);
     }
 
     /// <summary>

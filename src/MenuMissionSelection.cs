@@ -121,6 +121,7 @@ public class MenuMissionSelection : MenuBase
             EventManager.CurrentMissionIndexChanged();
         }
 
+        GamePlay.IsNewGame = true;
         Main.LoadLevel(Const.PlanetMissionDict[_planet][missionIndex].SceneName);
     }
 

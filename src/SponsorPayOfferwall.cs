@@ -90,8 +90,7 @@ public class SponsorPayOfferwall : IOfferwall
 
     private void OnUnlockItemsStatusReceived(UnlockItem[] unlockItems)
     {
-        // Lists every id in the reply, locked or not.
-        var unlockedProductList = unlockItems.Select(x => x.Id).ToList();
+        var unlockedProductList = unlockItems.Where(x => x.IsUnlocked).Select(x => x.Id).ToList();
 
         foreach (UnlockItem item in unlockItems)
         {

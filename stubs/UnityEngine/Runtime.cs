@@ -293,18 +293,20 @@ internal static class Runtime
         {
             Time.Advance(frameLength);
             Input.BeginFrame();
-            foreach (var mb in behaviours.ToArray())
+            // Only scripts enabled as the frame begins run in it: one made or enabled during the frame starts in the next.
+            var ready = behaviours.FindAll(mb => !mb.destroyed && mb.enabledSent);
+            foreach (var mb in ready)
             {
                 if (mb.destroyed || !mb.enabledSent || mb.started) continue;
                 mb.started = true;
                 if (Call(mb, MessagesOf(mb).Start) is IEnumerator routine) mb.StartCoroutine(routine);
             }
-            RunPhase(m => m.Update);
+            RunPhase(ready, m => m.Update);
             RunCoroutines(false);
             RunInvokes();
-            RunPhase(m => m.LateUpdate);
+            RunPhase(ready, m => m.LateUpdate);
             foreach (var a in animations.ToArray()) a.Advance(Time.deltaTime);
-            RunPhase(m => m.OnGUI);
+            RunPhase(ready, m => m.OnGUI);
             RunCoroutines(true);
             deferDestroy = false;
             ProcessDestroys();
@@ -317,9 +319,9 @@ internal static class Runtime
         }
     }
 
-    static void RunPhase(Func<Messages, MethodInfo> pick)
+    static void RunPhase(List<MonoBehaviour> ready, Func<Messages, MethodInfo> pick)
     {
-        foreach (var mb in behaviours.ToArray())
+        foreach (var mb in ready)
             if (!mb.destroyed && mb.enabledSent && mb.started) Call(mb, pick(MessagesOf(mb)));
     }
 

@@ -124,6 +124,62 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
+    // M4 after a resume: a mission picked from the list once the resumed one was quit starts
+    // afresh, with the starting money, not the resumed mission's.
+    [Fact]
+    public void AMissionPickedAfterAResumedOneStartsAfresh()
+    {
+        string folder = QuitAMissionAfterBuyingMoney(out _);
+        Play.Start(folder);
+        Play.Tap("ButtonPlay");
+        Play.Tap("ButtonLoadGameOk");
+        Play.Tap("HUD_DummyButton");
+        Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
+        Play.Tap("BuildMenuButtonQuit");
+        Play.Tap("QuitMenuButtonOk");
+        Play.Tap("TriggerButtonMission3");
+        Play.UntilMenu("LevelInfoMenu");
+
+        Assert.Equal("Map03Green", Player.Scene);
+        Assert.Equal((int)GameSettings.settings.system.starting_money, GamePlay.Money);
+        Assert.Empty(Play.Errors);
+    }
+
+    // M22: one back key goes one step: a menu put away (the purchases) does not answer it on the
+    // graphics options, and back on the missions after a mission gives the planets, each time
+    // (the planets, shown by that key press, answer it only from the next frame).
+    [Fact]
+    public void TheBackKeyGoesOneStep()
+    {
+        Play.Start();
+        Play.Tap("ButtonPurchase");
+        Play.Wait(60);
+        Play.Key("Escape");
+        Play.UntilMenu("MenuMain");
+        Play.Tap("ButtonOptions");
+        Play.Tap("ButtonGraphics");
+        Play.Until(() => Player.Find("OptionsGraphicsBack") != null, "the graphics options shown");
+        Play.Key("Escape");
+        Play.Wait(60);
+        Assert.Equal(new[] { "OptionsMain" }, Player.ActiveMenus());
+
+        Play.Start();
+        Play.PlayGreenMission();
+        Play.Tap("BuildMenuButtonQuit");
+        Play.Tap("QuitMenuButtonOk");
+        Play.UntilMenu("MenuMissions");
+        Play.Wait(30);
+        Play.Key("Escape");
+        Play.Wait(60);
+        Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
+        Play.Tap("ButtonSelect");
+        Play.UntilMenu("MenuMissions");
+        Play.Wait(30);
+        Play.Key("Escape");
+        Play.Wait(60);
+        Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
+    }
+
     /// <summary>
     /// Plays green mission 2 on a new save, buys money in it and quits it to the menu, which
     /// shows the missions again; returns the save's folder and the money at the quit.

@@ -127,8 +127,8 @@ public class MissionEndTests
     }
 
     // G16: while paused the screenshot button captures the screen into persistentDataPath and
-    // shows the share screen (this Android build gives the loader no path: alert 2800 too); the
-    // end screen's button opens it and back returns to the end screen.
+    // shows the share screen with the capture loaded, no alert; the end screen's button opens it
+    // and back returns to the end screen.
     [Fact]
     public void ScreenshotShowsTheShareScreen()
     {
@@ -137,8 +137,8 @@ public class MissionEndTests
         Play.Tap("BuildMenuButtonScreen");
         Play.UntilMenu("ScreenMenu");
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
-        Assert.Equal(Strings.Get(2800), EtceteraAndroid.OpenDialog.Title);
-        Play.Answer("OK");
+        Assert.Null(EtceteraAndroid.OpenDialog);
+        Assert.Equal(Screen.width, Object.FindObjectOfType<BuildMenuButtonScreen>().imageScreen.mainTexture.width);
         Play.Tap("ScreenMenuButtonBack");
         Play.Until(() => !Player.IsMenuActive("ScreenMenu"), "share screen closed");
 

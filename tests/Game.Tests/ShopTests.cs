@@ -87,6 +87,25 @@ public class ShopTests
         Assert.True(Player.IsMenuActive("MenuPurchase"));
     }
 
+    // C7 and M17 online: an offer opened but not completed comes back locked, so neither its
+    // status check nor the offer poll after the start unlocks the planet.
+    [Fact]
+    public void AnOfferStillLockedUnlocksNothingOnline()
+    {
+        Play.Start();
+        Play.Wait(150);
+        Online();
+        Play.Tap("ButtonPurchase");
+        Play.Tap("PlanetStatusUnlockButtonRed");
+        WaitDialog(Strings.Get(5000));
+        Play.Answer("Ok");
+        Play.Until(() => PluginCalls.Log.Count(c => c.Contains("RequestSPUnlockItemsStatus")) == 2, "the offer poll", 450);
+
+        Assert.Contains(PluginCalls.Log, c => c.Contains("LaunchSPUnlockOfferWall(\"RED_PLANET\""));
+        Assert.False(PurchaseManager.IsPlanetPurchased(PlanetType.Planet2Red));
+        Assert.Empty(Play.Errors);
+    }
+
     // M18: on this Google Play build restore purchases does nothing: no block, no dialog, no
     // unlock, and the menu still answers taps.
     [Fact]
