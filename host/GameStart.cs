@@ -14,6 +14,11 @@ public static class GameStart
     public const string LoaderScene = "Loader";
 
     /// <summary>
+    /// The scene of the plugins' test pages, registered after the mission scenes.
+    /// </summary>
+    public const string PluginTestsScene = "PluginTests";
+
+    /// <summary>
     /// Frames the start runs after loading the menu scene: Main's ten stages and the menu's
     /// slide-in.
     /// </summary>
@@ -37,9 +42,10 @@ public static class GameStart
 
     /// <summary>
     /// Resets the engine (saved values in workFolder) and the game's static state, makes the
-    /// placeholder prefabs, registers the scenes and loads the menu scene; runs no frame.
+    /// placeholder prefabs, registers the scenes and loads the menu scene (or the named one); runs
+    /// no frame.
     /// </summary>
-    public static void Reset(string workFolder)
+    public static void Reset(string workFolder, string scene = null)
     {
         EngineHost.Reset(workFolder);
         GameStatics.Reset();
@@ -50,15 +56,19 @@ public static class GameStart
         {
             EngineHost.RegisterScene(mission, () => Scenes.BuildGameScene(Prefabs));
         }
-        EngineHost.LoadScene((int)global::Scenes.Menu);
+        EngineHost.RegisterScene(PluginTestsScene, Scenes.BuildPluginTests);
+        if (scene == null)
+            EngineHost.LoadScene((int)global::Scenes.Menu);
+        else
+            EngineHost.LoadScene(scene);
     }
 
     /// <summary>
-    /// Reset, then runs StartFrames frames: the main menu is up.
+    /// Reset, then runs StartFrames frames: the main menu (or the named scene) is up.
     /// </summary>
-    public static void Start(string workFolder)
+    public static void Start(string workFolder, string scene = null)
     {
-        Reset(workFolder);
+        Reset(workFolder, scene);
         EngineHost.Step(StartFrames);
     }
 }

@@ -291,11 +291,12 @@ public sealed partial class Menus
     /// </summary>
     private void AddShopMenus()
     {
-        // Six buttons: the three packs (their buy-button classes are not in src, so they carry the
-        // shop's no-op OK class), close, the title and the diamond count.
+        // Six buttons: the three packs (each its pack's index), close, the title and the diamond count.
         GameObject shop = Menu<MenuDiamondShop>("MenuDiamondShop", buttons: new[]
         {
-            Button<MenuDiamondShopButtonOk>(suffix: "0"), Button<MenuDiamondShopButtonOk>(suffix: "1"), Button<MenuDiamondShopButtonOk>(suffix: "2"),
+            Button<DiamondShopBuyButton>(suffix: "0").Set<DiamondShopBuyButton>("index", 0),
+            Button<DiamondShopBuyButton>(suffix: "1").Set<DiamondShopBuyButton>("index", 1),
+            Button<DiamondShopBuyButton>(suffix: "2").Set<DiamondShopBuyButton>("index", 2),
             Button<MenuDiamondShopButtonNo>(), Button<DummyButton>(suffix: "ShopTitle"), DiamondCount(),
         });
         shop.AddComponent<MenuDiamondShopBlock>();

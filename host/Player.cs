@@ -101,6 +101,21 @@ public static class Player
     }
 
     /// <summary>
+    /// Presses the OnGUI button with that label (one drawn in the last frame), then runs a few
+    /// frames. Returns null when done, else why not.
+    /// </summary>
+    public static string Press(string label)
+    {
+        if (!EngineHost.GuiButtons.Contains(label))
+        {
+            return "no OnGUI button \"" + label + "\" is shown";
+        }
+        EngineHost.PressGuiButton(label);
+        EngineHost.Step(1 + FramesAfterInput);
+        return null;
+    }
+
+    /// <summary>
     /// The loaded scene's name.
     /// </summary>
     public static string Scene

@@ -7,16 +7,17 @@ using UnityEngine;
 namespace Host;
 
 /// <summary>
-/// The console start: `dotnet run --project host`. Starts the game with its saved values in
-/// ./playerdata, then reads commands from standard input, one a line (a file of commands can be
-/// piped in), prints what the game logs and, after each command, the scene and the menus.
+/// The console start: `dotnet run --project host` (`-- --plugin-tests`: the plugins' test pages
+/// instead of the menu scene). Starts the game with its saved values in ./playerdata, then reads
+/// commands from standard input, one a line (a file of commands can be piped in), prints what the
+/// game logs and, after each command, the scene and the menus.
 /// </summary>
 public static class Program
 {
     private const string WorkFolder = "playerdata";
 
     private const string Help =
-        "commands: menus | tap NAME (or NAME#2, MENU/NAME) | key KEY | swipe DX | wait N | answer BUTTON | app pause|resume | prefs | quit";
+        "commands: menus | tap NAME (or NAME#2, MENU/NAME) | key KEY | swipe DX | wait N | answer BUTTON | press LABEL | app pause|resume | prefs | quit";
 
     private static string _lastLog;
     private static int _repeats;
@@ -26,7 +27,7 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineHost.LogSink = Log;
-        GameStart.Start(Path.Combine(Directory.GetCurrentDirectory(), WorkFolder));
+        GameStart.Start(Path.Combine(Directory.GetCurrentDirectory(), WorkFolder), args.Contains("--plugin-tests") ? GameStart.PluginTestsScene : null);
         PrintStatus();
         Console.Out.WriteLine(Help);
 
@@ -70,6 +71,10 @@ public static class Program
                 {
                     Console.Out.WriteLine("  " + menu.Key + ": " + (menu.Value.Count == 0 ? "-" : string.Join(", ", menu.Value)));
                 }
+                if (EngineHost.GuiButtons.Count > 0)
+                {
+                    Console.Out.WriteLine("  OnGUI buttons (press LABEL): " + string.Join(" | ", EngineHost.GuiButtons));
+                }
                 break;
             case "tap":
                 error = argument.Length == 0 ? "tap what?" : Player.Tap(argument);
@@ -96,6 +101,9 @@ public static class Program
                 {
                     error = "wait how many frames?";
                 }
+                break;
+            case "press":
+                error = argument.Length == 0 ? "press which label?" : Player.Press(argument);
                 break;
             case "answer":
                 error = Player.Answer(argument.Length == 0 ? null : argument);

@@ -42,6 +42,16 @@ public static class Scenes
     }
 
     /// <summary>
+    /// The start's plugin test scene (--plugin-tests): the plugins' two developer pages, each an
+    /// OnGUI page of buttons.
+    /// </summary>
+    public static void BuildPluginTests()
+    {
+        new GameObject("EtceteraTest").AddComponent<EtceteraTest>();
+        new GameObject("SocialNetworkingTest").AddComponent<SocialNetworkingTest>();
+    }
+
+    /// <summary>
     /// The scene Main.LoadLevel passes through: the loader script that loads Main.LevelToLoad.
     /// </summary>
     public static void BuildLoader(Prefabs prefabs)

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -84,6 +85,13 @@ public class GamePlay : MonoBehaviour
     private static void OnGuiInitialized()
     {
         EventManager.GuiInitialized -= OnGuiInitialized;
+        // Back in the menu after a mission: the notice lists the missions its stars unlocked.
+        if (Application.loadedLevel == (int)Scenes.Menu && StarsCountBeforeGame >= 0)
+        {
+            if (GameProgress.CheckForUnlockedContent(StarsCountBeforeGame).Any())
+                myGUI.Command(new Hashtable { { "ActivateMenu", "MenuContentUnlocked" }, { "LastStarsCount", StarsCountBeforeGame } });
+            StarsCountBeforeGame = -1;
+        }
     }
     public static void CheckSkillAchievements()
     {

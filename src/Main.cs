@@ -469,6 +469,9 @@ public class Main : MonoBehaviour {
         }
         iTween.Stop();
         EventManager.reset();
+        // A mission started from the menu: the stars before it (see GamePlay.OnGuiInitialized).
+        if (Application.loadedLevel == (int)Scenes.Menu)
+            GamePlay.StarsCountBeforeGame = GamePlay.GameProgress.GetTotalStars();
         LevelToLoad = level;
         
         Application.LoadLevel("Loader");

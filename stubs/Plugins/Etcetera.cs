@@ -1,6 +1,7 @@
 // Stand-in for the Etcetera plugin (native Android dialogs, review prompt, mail composer, web view,
 // progress dialog). The newest dialog is kept as the one open native dialog (OpenDialog) and
 // logged; Answer(...) closes it and raises the EtceteraAndroidManager event a user's answer would.
+// The Android bridge stand-in opens the Android side's exit dialog here too (showExitDialog).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -8,7 +9,7 @@ using UnityEngine;
 public static class EtceteraAndroid
 {
     /// <summary>Stand-in only: the kinds of native dialog.</summary>
-    public enum DialogKind { Alert, Prompt, TwoFieldPrompt, Review, Mail, WebView }
+    public enum DialogKind { Alert, Prompt, TwoFieldPrompt, Review, Mail, WebView, Exit }
 
     /// <summary>Stand-in only: an open native dialog.</summary>
     public sealed class Dialog
@@ -18,6 +19,8 @@ public static class EtceteraAndroid
         public string[] Buttons;
         /// <summary>Prompt: the pre-filled texts. Mail: the recipient.</summary>
         public string[] Texts;
+        /// <summary>Exit: what its OK does.</summary>
+        public Action Confirmed;
 
         public override string ToString()
         {
@@ -42,6 +45,7 @@ public static class EtceteraAndroid
     /// alertButtonClickedEvent. Prompt: the negative button cancels, the positive one keeps the
     /// pre-filled text, anything else is the entered text ("first|second" for two fields).
     /// Web view or mail composer: any answer closes it (only the web view raises an event).
+    /// Exit: OK runs its Confirmed, Cancel or the back key nothing.
     /// </summary>
     public static bool Answer(string buttonOrText)
     {
@@ -55,7 +59,7 @@ public static class EtceteraAndroid
             : dialog.Buttons.FirstOrDefault(b => string.Equals(b, buttonOrText.Trim(), StringComparison.OrdinalIgnoreCase));
         if (dialog.Kind == DialogKind.Alert && dialog.Buttons.Length == 1 && buttonOrText != null)
             button = dialog.Buttons[0];
-        if ((dialog.Kind == DialogKind.Alert || dialog.Kind == DialogKind.Review) && buttonOrText != null && button == null)
+        if ((dialog.Kind == DialogKind.Alert || dialog.Kind == DialogKind.Review || dialog.Kind == DialogKind.Exit) && buttonOrText != null && button == null)
         {
             Debug.LogWarning("[Etcetera stand-in] \"" + buttonOrText + "\" is not a button of " + dialog);
             return false;
@@ -89,6 +93,9 @@ public static class EtceteraAndroid
                 break;
             case DialogKind.WebView:
                 EtceteraAndroidManager.RaiseWebViewCancelled();
+                break;
+            case DialogKind.Exit:
+                if (positive) dialog.Confirmed();
                 break;
         }
         return true;
@@ -144,6 +151,13 @@ public static class EtceteraAndroid
     {
         PluginCalls.Record("EtceteraAndroid", "showWebView", url);
         Open(DialogKind.WebView, url, "", new[] { "Close" });
+    }
+
+    /// <summary>Stand-in only: the Android side's exit dialog; OK runs confirmed.</summary>
+    public static void showExitDialog(Action confirmed)
+    {
+        Open(DialogKind.Exit, "Exit", "Quit the game?", new[] { "OK", "Cancel" });
+        OpenDialog.Confirmed = confirmed;
     }
 
     public static void showProgressDialog(string title, string message)

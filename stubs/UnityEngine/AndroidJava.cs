@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): AndroidJavaObject and AndroidJavaClass, the Android
 // Java bridge. No Java runs here: every call and static field read is recorded in CallLog and
-// written with Debug.Log, and nothing calls back into the game (so BillingReq on
-// "org.renbemex.MainActivity.AndroidInterface" never pays). Results: a string is "", an object is a
-// new AndroidJavaObject named after the member that gave it (e.g.
-// "com.unity3d.player.UnityPlayer.currentActivity"), anything else the type's default.
+// written with Debug.Log. Nothing calls back into the game (so BillingReq on
+// "org.renbemex.MainActivity.AndroidInterface" never pays), except the Android side's exit dialog
+// of "exitforct" and "exit": its OK sends "102" to OnCallback of the object the call names.
+// Results: a string is "", an object is a new AndroidJavaObject named after the member that gave
+// it (e.g. "com.unity3d.player.UnityPlayer.currentActivity"), anything else the type's default.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -33,6 +35,14 @@ public class AndroidJavaObject
     public void CallStatic(string methodName, params object[] args)
     {
         Record(methodName + "(" + Join(args) + ")");
+        if (methodName == "exitforct" || methodName == "exit")
+        {
+            // The dialog is kept and answered as the Etcetera stand-in's native dialogs (the
+            // Plugins assembly, which builds on this one).
+            string receiver = args[1].ToString();
+            Action confirmed = () => GameObject.Find(receiver)?.SendMessage("OnCallback", "102");
+            Type.GetType("EtceteraAndroid, Plugins").GetMethod("showExitDialog").Invoke(null, new object[] { confirmed });
+        }
     }
 
     public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)

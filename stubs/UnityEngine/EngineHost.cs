@@ -16,6 +16,8 @@ public static class EngineHost
         Runtime.Reset();
         Time.Reset();
         Input.Reset();
+        GUI.pressed = null;
+        GUI.drawnFrame = -1;
         Application.openedUrls.Clear();
         Application.quitRequested = false;
         Screen.width = 1024;
@@ -74,6 +76,12 @@ public static class EngineHost
     }
 
     public static void QueueAxis(string axisName, float value) => Input.queued.axes[axisName] = value;
+
+    // An OnGUI button pressed: GUI.Button answers true once, for the next button drawn with this label.
+    public static void PressGuiButton(string label) => GUI.pressed = label;
+
+    // The labels of the OnGUI buttons drawn in the last frame.
+    public static IReadOnlyList<string> GuiButtons => GUI.drawnFrame == Time.frameCount ? GUI.drawn.ToArray() : new string[0];
 
     // ---- objects ----
 

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine): the immediate-mode GUI as a no-op (nothing is drawn, buttons are never pressed), and Gizmos.
+// Stand-in for the Unity engine (UnityEngine): the immediate-mode GUI as a no-op (nothing is drawn), and Gizmos.
+// A button is pressed only by the start (EngineHost.PressGuiButton): it answers true once for that label.
+using System.Collections.Generic;
+
 namespace UnityEngine;
 
 public class GUIContent
@@ -61,9 +64,27 @@ public class GUI
     public static void Label(Rect position, string text, GUIStyle style) { }
     public static void Label(Rect position, GUIContent content) { }
     public static void DrawTexture(Rect position, Texture image) { }
-    public static bool Button(Rect position, string text) => false;
-    public static bool Button(Rect position, GUIContent content) => false;
-    public static bool Button(Rect position, string text, GUIStyle style) => false;
+    public static bool Button(Rect position, GUIContent content) => Button(position, content.text);
+    public static bool Button(Rect position, string text, GUIStyle style) => Button(position, text);
+
+    public static bool Button(Rect position, string text)
+    {
+        if (drawnFrame != Time.frameCount)
+        {
+            drawn.Clear();
+            drawnFrame = Time.frameCount;
+        }
+        drawn.Add(text);
+        if (text != pressed)
+            return false;
+        pressed = null;
+        return true;
+    }
+
+    // The label the start pressed, and the button labels drawn in frame drawnFrame (EngineHost).
+    internal static string pressed;
+    internal static readonly List<string> drawn = new List<string>();
+    internal static int drawnFrame = -1;
     public static void SetNextControlName(string name) { }
     public static void FocusControl(string name) { }
     public static string GetNameOfFocusedControl() => "";

@@ -116,4 +116,23 @@ public class BootTests
             EngineHost.SystemLanguage = SystemLanguage.English;
         }
     }
+
+    // C9: the start's plugin test scene holds the two OnGUI pages, whose pressed buttons reach the
+    // plugin stand-ins: a web page, a prompt answered; Twitter is not signed in.
+    [Fact]
+    public void ThePluginTestPagesReachThePluginStandIns()
+    {
+        Play.Start(scene: GameStart.PluginTestsScene);
+        Assert.Null(Player.Press("Show Web Page"));
+        Assert.Equal(EtceteraAndroid.DialogKind.WebView, EtceteraAndroid.OpenDialog.Kind);
+        Play.Answer("Close");
+        Assert.Null(Player.Press("Show Prompt"));
+        Play.Answer("hello");
+        Assert.Contains("ShowPromptWithOneField result - hello", Play.Log);
+
+        Assert.Null(Player.Press("** Switch To Twitter Screen **"));
+        Assert.Null(Player.Press("Twitter IsLoggedIn"));
+        Assert.Contains("Twitter is logged in: False", Play.Log);
+        Assert.Empty(Play.Errors);
+    }
 }

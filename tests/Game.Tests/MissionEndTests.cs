@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using System.Linq;
 using Host;
@@ -199,19 +198,29 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G19: nothing in src shows the notice; shown by the command its code reads, it lists the
-    // missions the new stars unlock, and OK hides it.
+    // G19: back in the menu after missions whose stars opened another (one star each for green
+    // 1 and 2; mission 4 needs two), the notice lists it; the planets wait while it is up, and OK
+    // hides it.
     [Fact]
     public void ContentUnlockedNoticeListsTheNewlyUnlockedMissions()
     {
-        Play.Start();
-        GamePlay.GameProgress.SetValue(PlanetType.Planet1Green, 1, GamePlay.SelectedDifficult, 0, 3);
-        myGUI.Command(new Hashtable { { "ActivateMenu", "MenuContentUnlocked" }, { "LastStarsCount", 1 } });
+        PlayFast();
+        Play.UntilMenu("MenuEndMission", 2400);
+        Play.Tap("ButtonMenuEndMissionContinue");
+        Play.UntilMenu("LevelInfoMenu");
+        Play.Tap("HUD_DummyButton");
+        Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
+        Play.Tap("BuildMenuButtonTime");
+        Play.UntilMenu("MenuEndMission", 4800);
+        Play.Tap("ButtonMenuEndMissionEscape");
         Play.UntilMenu("MenuContentUnlocked");
 
         string text = Object.FindObjectsOfType<MenuContentUnlocked>()[0].GetComponentsInChildren<TextBox>()
             .Select(t => t.Text).Single(t => t != null && t.Contains(Strings.Get(201)));
         Assert.DoesNotContain(Strings.Get(203), text);
+        Play.Tap("ButtonSkillsCancel");
+        Play.Tap("PlanetGreen");
+        Assert.Equal(new[] { "MenuContentUnlocked", "MenuPlanets", "MenuMissions" }, Player.ActiveMenus());
         Play.Tap("ButtonContentOk");
         Play.Until(() => !Player.IsMenuActive("MenuContentUnlocked"), "notice closed");
         Assert.Empty(Play.Errors);

@@ -212,15 +212,18 @@ public class OptionsTests
     }
 
     // M15: this build (ct_support) never shows MenuQuitGame: more games hands the exit to the
-    // bridge, whose answer "102" quits. The dialog (shown as MoreGamesButton would without the
-    // bridge): No goes back to MenuMain, OK quits.
+    // bridge, whose exit dialog's OK answers "102", which quits; Cancel stays. The quit menu (shown
+    // as MoreGamesButton would without the bridge): No goes back to MenuMain, OK quits.
     [Fact]
     public void QuittingGoesThroughTheBridgeOrTheQuitDialog()
     {
         Play.Start();
         Play.Tap("MoreGamesButton");
         Assert.False(Player.IsMenuActive("MenuQuitGame"));
-        GameObject.Find("Main").SendMessage("OnCallback", "102");
+        Play.Answer("Cancel");
+        Assert.False(EngineHost.QuitRequested);
+        Play.Tap("MoreGamesButton");
+        Play.Answer("OK");
         Assert.True(EngineHost.QuitRequested);
 
         Play.Start();

@@ -30,9 +30,9 @@ public static class Play
 
     /// <summary>
     /// Starts the game on the save in folder (a new empty one if null) and returns the folder:
-    /// the main menu is up.
+    /// the main menu (or the named scene of the start) is up.
     /// </summary>
-    public static string Start(string folder = null)
+    public static string Start(string folder = null, string scene = null)
     {
         folder = folder ?? Directory.CreateTempSubdirectory("game-tests-").FullName;
         Errors.Clear();
@@ -48,7 +48,7 @@ public static class Play
         EtceteraAndroid.Answer(null);
         AndroidJavaObject.CallLog.Clear();
         PluginCalls.Log.Clear();
-        GameStart.Start(folder);
+        GameStart.Start(folder, scene);
         return folder;
     }
 

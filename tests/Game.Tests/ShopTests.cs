@@ -152,8 +152,9 @@ public class ShopTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // M20: the diamond shop shows the count, a pack's bridge answer "1" adds 70 diamonds, and the
-    // close button and Escape close the shop.
+    // M20: each pack asks the bridge for its product (0, 1, 2) and grants nothing by itself; the
+    // shop shows the count, the bridge answer "1" adds 70 diamonds, and the close button and
+    // Escape close the shop.
     [Fact]
     public void DiamondShopTakesThePackAnswerAndCloses()
     {
@@ -161,6 +162,13 @@ public class ShopTests
         Play.Tap("ButtonShopMenu");
         Play.UntilMenu("MenuDiamondShop");
         int diamonds = PlayerPrefs.GetInt(Const.Diamonds);
+        for (int pack = 0; pack < 3; pack++)
+        {
+            Play.Tap("DiamondShopBuyButton" + pack);
+            Assert.EndsWith(", " + pack + ", Main)", Play.BridgeCalls("BillingReq").Last());
+        }
+        Assert.Equal(3, Play.BridgeCalls("BillingReq").Count());
+        Assert.Equal(diamonds, PlayerPrefs.GetInt(Const.Diamonds));
         Callback("1");
         Play.Wait(2);
         Assert.Equal(diamonds + 70, PlayerPrefs.GetInt(Const.Diamonds));
@@ -223,7 +231,7 @@ public class ShopTests
         Play.UntilMenu("MenuDiamondShop");
         Play.Tap("ButtonBackToMainMenu");
         Play.Tap("MenuDiamondShopButtonNo");
-        myGUI.ShowMenu("MenuContentUnlocked"); // its caller is not in src (G19)
+        myGUI.ShowMenu("MenuContentUnlocked"); // as after a mission whose stars opened missions (G19)
         Play.Tap("ButtonBackToMainMenu");
         Play.Tap("ButtonContentOk");
         Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
