@@ -180,7 +180,7 @@ public sealed partial class Menus
             .Set<MenuContentUnlocked>("DescriptionPrefab", Text("ContentUnlockedDescription"))
             .Set<MenuContentUnlocked>("TitlePosition", new Vector2(0, 150))
             .Set<MenuContentUnlocked>("DescriptionPosition", new Vector2(0, 60))
-            .Set<MenuContentUnlocked>("OkButtonPosition", new Vector2(0, -150)));
+            .Set<MenuContentUnlocked>("OkButtonPosition", new Vector2(0, -80)));
 
         AddPurchaseMenus();
         AddShopMenus();

@@ -213,8 +213,8 @@ public class MissionEndTests
     }
 
     // G19: back in the menu after missions whose stars opened another (one star each for green
-    // 1 and 2; mission 4 needs two), the notice lists it; the planets wait while it is up, and OK
-    // hides it.
+    // 1 and 2; mission 4 needs two), the notice lists it; the planets and back wait while it is
+    // up, and OK hides it.
     [Fact]
     public void ContentUnlockedNoticeListsTheNewlyUnlockedMissions()
     {
@@ -234,9 +234,11 @@ public class MissionEndTests
         Assert.DoesNotContain(Strings.Get(203), text);
         Play.Tap("ButtonSkillsCancel");
         Play.Tap("PlanetGreen");
+        Play.Tap("ButtonBackToMainMenu");
         Assert.Equal(new[] { "MenuContentUnlocked", "MenuPlanets", "MenuMissions" }, Player.ActiveMenus());
         Play.Tap("ButtonContentOk");
         Play.Until(() => !Player.IsMenuActive("MenuContentUnlocked"), "notice closed");
+        Assert.Equal(new[] { "MenuPlanets", "MenuMissions" }, Player.ActiveMenus());
         Assert.Empty(Play.Errors);
     }
 

@@ -239,8 +239,8 @@ public class ShopTests
         Assert.Equal(0, PlayerPrefs.GetInt("MenulittleGiftShopbuy"));
     }
 
-    // M22: back does nothing while a shop or the content notice is open; the notice's OK and the
-    // skills help's hide close them; back and Escape walk missions → planets → main menu.
+    // M22: back does nothing while a shop is open; the shop's No and the skills help's hide close
+    // them; back and Escape walk missions → planets → main menu.
     [Fact]
     public void BackAndEscapeReturnToThePreviousMenu()
     {
@@ -250,9 +250,7 @@ public class ShopTests
         Play.UntilMenu("MenuDiamondShop");
         Play.Tap("ButtonBackToMainMenu");
         Play.Tap("MenuDiamondShopButtonNo");
-        myGUI.ShowMenu("MenuContentUnlocked"); // as after a mission whose stars opened missions (G19)
-        Play.Tap("ButtonBackToMainMenu");
-        Play.Tap("ButtonContentOk");
+        Play.Wait(30);
         Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
 
         Play.Tap("ButtonSkillsMenu");
