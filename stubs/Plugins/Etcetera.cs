@@ -31,9 +31,6 @@ public static class EtceteraAndroid
     /// <summary>Stand-in only: the open dialog, or null.</summary>
     public static Dialog OpenDialog { get; private set; }
 
-    /// <summary>Stand-in only: whether the progress dialog is shown.</summary>
-    public static bool ProgressShown { get; private set; }
-
     /// <summary>
     /// Stand-in only: answers the open dialog as its user would, and returns whether it closed.
     /// null (the back key) cancels: alertCancelledEvent, promptCancelledEvent,
@@ -149,13 +146,11 @@ public static class EtceteraAndroid
     public static void showProgressDialog(string title, string message)
     {
         PluginCalls.Record("EtceteraAndroid", "showProgressDialog", title, message);
-        ProgressShown = true;
     }
 
     public static void hideProgressDialog()
     {
         PluginCalls.Record("EtceteraAndroid", "hideProgressDialog");
-        ProgressShown = false;
     }
 
     private static void Open(DialogKind kind, string title, string message, string[] buttons, params string[] texts)

@@ -6,57 +6,31 @@
 using System;
 using System.Collections.Generic;
 
-namespace SA
-{
-    // Keeps namespace SA (imported by the game) in existence.
-    internal static class NamespaceMarker { }
-}
-
-namespace SA.Android
-{
-    internal static class NamespaceMarker { }
-}
-
-namespace SA.Android.SDK
-{
-    internal static class NamespaceMarker { }
-}
-
 namespace SA.Android.SDK.Monetization
 {
     public enum PaymentMethod { GOOGLE_PLAY }
 
-    public enum PaymentState { OK, USER_CANCELED, ALREADY_OWNED, ITEM_UNAVAILABLE, ERROR }
+    public enum PaymentState { OK, USER_CANCELED, ALREADY_OWNED }
 
     public class PurchaseEventArgs : EventArgs
     {
-        public PurchaseEventArgs(PaymentState code, string productId)
+        public PurchaseEventArgs(PaymentState code)
         {
             Code = code;
-            ProductId = productId;
         }
 
         public PaymentState Code { get; private set; }
-        public string ProductId { get; private set; }
     }
 
-    public class LogEventArgs : EventArgs
-    {
-        public LogEventArgs(string message)
-        {
-            Message = message;
-        }
-
-        public string Message { get; private set; }
-    }
+    public class LogEventArgs : EventArgs { }
 
     public static class MonetizationListener
     {
         public static event EventHandler<LogEventArgs> LogReceived;
         public static event EventHandler<PurchaseEventArgs> PurchaseReceived;
 
-        internal static void RaiseLog(string message) { if (LogReceived != null) LogReceived(null, new LogEventArgs(message)); }
-        internal static void RaisePurchase(PaymentState code, string productId) { if (PurchaseReceived != null) PurchaseReceived(null, new PurchaseEventArgs(code, productId)); }
+        internal static void RaiseLog() { if (LogReceived != null) LogReceived(null, new LogEventArgs()); }
+        internal static void RaisePurchase(PaymentState code) { if (PurchaseReceived != null) PurchaseReceived(null, new PurchaseEventArgs(code)); }
     }
 
     public static class MonetizationPlugin
@@ -89,8 +63,8 @@ namespace SA.Android.SDK.Monetization
         {
             PluginCalls.Record("MonetizationPlugin", "GoogleInAppPay", productId, productName, productDescription);
             PaymentState answer = IsOwned(productId) ? PaymentState.ALREADY_OWNED : PaymentState.USER_CANCELED;
-            MonetizationListener.RaiseLog("GoogleInAppPay " + productId + ": " + answer);
-            MonetizationListener.RaisePurchase(answer, productId);
+            MonetizationListener.RaiseLog();
+            MonetizationListener.RaisePurchase(answer);
         }
 
         private static bool IsOwned(string productId)

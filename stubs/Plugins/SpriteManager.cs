@@ -1,34 +1,27 @@
 // Stand-in for the SpriteManager library (the in-house copy behind Sprites.Get): sprite records
-// with their size, UVs, colour, visibility and draw layer. Nothing is drawn.
+// with their UVs, colour, visibility and draw layer. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class Sprite
 {
-    internal Sprite(SpriteManager manager, GameObject client, float width, float height, Vector2 lowerLeftUV, Vector2 uvDimensions)
+    internal Sprite(SpriteManager manager, GameObject client, Vector2 lowerLeftUV)
     {
         this.manager = manager;
         this.client = client;
         this.lowerLeftUV = lowerLeftUV;
-        this.uvDimensions = uvDimensions;
         color = Color.white;
-        SetSizeXY(width, height);
     }
 
     public SpriteManager manager { get; private set; }
     public GameObject client { get; private set; }
-    public float width { get; private set; }
-    public float height { get; private set; }
     public Vector2 lowerLeftUV { get; set; }
-    public Vector2 uvDimensions { get; private set; }
     public Color color { get; private set; }
     public bool hidden { get; set; }
     public int drawLayer___DoNotAccessExternally { get; private set; }
 
     public void SetSizeXY(float width, float height)
     {
-        this.width = width;
-        this.height = height;
     }
 
     public void SetColor(Color c)
@@ -46,11 +39,10 @@ public class Sprite
     {
     }
 
-    /// <summary>Empties the record: no client, no size, hidden.</summary>
+    /// <summary>Empties the record: no client, hidden.</summary>
     public void Clear()
     {
         client = null;
-        width = height = 0f;
         color = Color.white;
         hidden = true;
     }
@@ -66,7 +58,7 @@ public class SpriteManager : MonoBehaviour
 
     public Sprite AddSprite(GameObject client, float width, float height, int left, int bottom, int pixelWidth, int pixelHeight, bool billboarded)
     {
-        var sprite = new Sprite(this, client, width, height, PixelCoordToUVCoord(left, bottom), PixelCoordToUVCoord(pixelWidth, pixelHeight));
+        var sprite = new Sprite(this, client, PixelCoordToUVCoord(left, bottom));
         sprites.Add(sprite);
         return sprite;
     }

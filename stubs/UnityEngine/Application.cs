@@ -7,17 +7,13 @@ namespace UnityEngine;
 
 public enum RuntimePlatform
 {
-    OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17,
+    WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
 }
 
 public enum SystemLanguage
 {
-    Arabic = 1, Chinese = 6, Czech = 7, Dutch = 9, English = 10, Finnish = 13, French = 14, German = 15, Italian = 21,
-    Japanese = 22, Korean = 23, Polish = 27, Portuguese = 28, Russian = 30, Spanish = 34, Swedish = 35, Turkish = 37,
-    Ukrainian = 38, Unknown = 42,
+    English = 10, Russian = 30,
 }
-
-public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 public static class Application
 {
@@ -28,29 +24,13 @@ public static class Application
 
     public static int loadedLevel => Runtime.loadedLevel;
     public static string loadedLevelName => Runtime.loadedLevelName;
-    public static int levelCount => Runtime.scenes.Count;
-    public static bool isLoadingLevel => false;
-    public static bool isEditor => false;
-    public static bool isPlaying => true;
-    public static bool isMobilePlatform => true;
     public static RuntimePlatform platform => RuntimePlatform.Android;
     public static SystemLanguage systemLanguage => language;
-    public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
-    public static string dataPath => AppContext.BaseDirectory;
-    public static string version => "1.0";
-    public static string unityVersion => "5.6.0f3";
-    public static int targetFrameRate { get; set; } = -1;
-    public static bool runInBackground { get; set; }
 
     public static string persistentDataPath
     {
         get { Directory.CreateDirectory(persistentPath); return persistentPath; }
         internal set => persistentPath = value;
-    }
-
-    public static string temporaryCachePath
-    {
-        get { var p = Path.Combine(persistentPath, "cache"); Directory.CreateDirectory(p); return p; }
     }
 
     public static void LoadLevel(int index) => Runtime.RequestLoad(index, index.ToString());
@@ -88,14 +68,10 @@ public static class Time
     public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
     public static float deltaTime { get; private set; }
     public static float unscaledDeltaTime { get; private set; }
-    public static float smoothDeltaTime => deltaTime;
     public static float time { get; private set; }
     public static float unscaledTime { get; private set; }
     public static float realtimeSinceStartup { get; private set; }
     public static int frameCount { get; private set; }
-    public static float timeSinceLevelLoad => time - Runtime.levelLoadTime;
-    public static float fixedDeltaTime { get; set; } = 0.02f;
-    public static float maximumDeltaTime { get; set; } = 1f / 3f;
 
     internal static void Advance(float frameLength)
     {
@@ -112,7 +88,6 @@ public static class Time
         scale = 1f;
         deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
         frameCount = 0;
-        fixedDeltaTime = 0.02f;
     }
 }
 
@@ -120,10 +95,7 @@ public static class SystemInfo
 {
     public static string deviceModel => "Android stand-in device";
     public static string deviceName => "stand-in";
-    public static string deviceUniqueIdentifier => "00000000-0000-0000-0000-standin000001";
     public static string operatingSystem => "Android OS (stand-in)";
     public static int processorCount => Environment.ProcessorCount;
     public static int systemMemorySize => 2048;
-    public static int graphicsMemorySize => 512;
-    public static string graphicsDeviceName => "stand-in (no rendering)";
 }

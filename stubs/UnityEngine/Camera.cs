@@ -1,74 +1,25 @@
 // Stand-in for the Unity engine (UnityEngine): Camera projections between screen, viewport and world (no rendering), and Screen.
-using System.Collections.Generic;
-
 namespace UnityEngine;
-
-public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
 
 public static class Screen
 {
     public static int width { get; internal set; } = 1024;
     public static int height { get; internal set; } = 768;
-    public static float dpi { get; internal set; } = 160f;
-    public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-    public static int sleepTimeout { get; set; } = -2;
-    public static bool fullScreen { get; set; } = true;
-    public static bool autorotateToPortrait { get; set; }
-    public static bool autorotateToPortraitUpsideDown { get; set; }
-    public static bool autorotateToLandscapeLeft { get; set; } = true;
-    public static bool autorotateToLandscapeRight { get; set; } = true;
-}
-
-public static class SleepTimeout
-{
-    public const int NeverSleep = -1;
-    public const int SystemSetting = -2;
 }
 
 public class Camera : Behaviour
 {
-    float? aspectOverride;
-
     public bool orthographic { get; set; }
     public float orthographicSize { get; set; } = 5f;
     public float fieldOfView { get; set; } = 60f;
     public float nearClipPlane { get; set; } = 0.3f;
     public float farClipPlane { get; set; } = 1000f;
-    public float depth { get; set; }
-    public int cullingMask { get; set; } = -1;
     public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-    public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 
     public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
     public int pixelWidth => (int)pixelRect.width;
     public int pixelHeight => (int)pixelRect.height;
-    public float aspect { get => aspectOverride ?? (pixelHeight == 0 ? 1f : pixelWidth / (float)pixelHeight); set => aspectOverride = value; }
-    public void ResetAspect() => aspectOverride = null;
-
-    // The first enabled camera of an active scene object tagged "MainCamera".
-    public static Camera main
-    {
-        get
-        {
-            foreach (var c in allCameras) if (c.CompareTag("MainCamera")) return c;
-            return null;
-        }
-    }
-
-    public static Camera[] allCameras
-    {
-        get
-        {
-            var list = new List<Camera>();
-            foreach (var go in Runtime.objects)
-                if (go.IsLive)
-                    foreach (var c in go.components)
-                        if (c is Camera cam && cam.enabled) list.Add(cam);
-            return list.ToArray();
-        }
-    }
-
-    public static int allCamerasCount => allCameras.Length;
+    public float aspect => pixelHeight == 0 ? 1f : pixelWidth / (float)pixelHeight;
 
     // Half the view's size at distance 1 (perspective) or in world units (orthographic).
     Vector2 HalfExtent
@@ -111,7 +62,6 @@ public class Camera : Behaviour
     }
 
     public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
-    public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
     public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
 
     // From the near plane: straight ahead for an orthographic camera, through the point for a perspective one.

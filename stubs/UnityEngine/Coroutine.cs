@@ -19,8 +19,6 @@ public sealed class WaitForEndOfFrame : YieldInstruction { }
 public sealed class Coroutine : YieldInstruction
 {
     internal readonly MonoBehaviour owner;
-    internal readonly IEnumerator routine;
-    internal string methodName;
     readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
     object waitingFor;
     int yieldFrame;
@@ -30,7 +28,6 @@ public sealed class Coroutine : YieldInstruction
     internal Coroutine(MonoBehaviour owner, IEnumerator routine)
     {
         this.owner = owner;
-        this.routine = routine;
         stack.Push(routine);
     }
 

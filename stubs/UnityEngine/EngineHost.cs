@@ -35,16 +35,12 @@ public static class EngineHost
         return Runtime.scenes.Count - 1;
     }
 
-    public static IReadOnlyList<string> SceneNames => Runtime.scenes.ConvertAll(s => s.name);
-
     // At once when no frame is running, else at the end of the running frame (as Application.LoadLevel).
-    public static void LoadScene(string name) => Application.LoadLevel(name);
     public static void LoadScene(int index) => Application.LoadLevel(index);
 
     // ---- frames ----
 
     public static float FrameLength { get; set; } = 1f / 30f;
-    public static bool InFrame => Runtime.inFrame;
 
     public static void Step(int frames = 1)
     {
@@ -58,33 +54,16 @@ public static class EngineHost
     public static void QueueTouch(Vector2 position, TouchPhase phase, int fingerId = 0) =>
         QueueTouch(new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1, deltaTime = FrameLength });
 
-    // A key pressed in the next frame: GetKeyDown and GetKey are true then.
-    public static void QueueKeyDown(KeyCode key) { Input.queued.down.Add(key); Input.queued.held.Add(key); }
-    public static void QueueKeyHeld(KeyCode key) => Input.queued.held.Add(key);
-    public static void QueueKeyUp(KeyCode key) => Input.queued.up.Add(key);
-
-    public static void QueueMouse(Vector3 position, int button = 0, bool down = false, bool held = false, bool up = false)
-    {
-        var q = Input.queued;
-        q.mousePosition = position;
-        if (button < 0 || button > 2) return;
-        q.mouseDown[button] |= down;
-        q.mouseHeld[button] |= held || down;
-        q.mouseUp[button] |= up;
-    }
-
-    public static void QueueAxis(string axisName, float value) => Input.queued.axes[axisName] = value;
+    // A key pressed in the next frame: GetKeyDown is true then.
+    public static void QueueKeyDown(KeyCode key) => Input.queued.down.Add(key);
 
     // ---- objects ----
 
     // A prefab asset: outside every scene, never found or sent messages, kept across scene loads; Instantiate it to use it.
     public static GameObject Prefab(string name) => new GameObject(name) { prefabAsset = true };
-    public static bool IsPrefab(GameObject gameObject) => gameObject != null && gameObject.IsPrefab;
 
     // Active and inactive scene objects (roots and children), in creation order.
     public static IReadOnlyList<GameObject> AllSceneObjects => Runtime.objects.FindAll(go => !go.IsPrefab);
-
-    public static bool IsDontDestroyOnLoad(GameObject gameObject) => gameObject != null && gameObject.transform.root.gameObject.dontDestroy;
 
     // Sends a message such as OnApplicationPause(true) or OnApplicationFocus(false) to every active scene script that has it.
     public static void SendToAll(string message, object arg = null) => Runtime.SendToAll(message, arg);
@@ -95,15 +74,6 @@ public static class EngineHost
     public static IReadOnlyList<string> OpenedUrls => Application.openedUrls.ToArray();
     public static bool QuitRequested => Application.quitRequested;
     public static SystemLanguage SystemLanguage { get => Application.language; set => Application.language = value; }
-    public static string ResourcesFolder { get => Resources.folder; set => Resources.folder = value; }
-    public static string PersistentDataPath { get => Application.persistentDataPath; set => Application.persistentDataPath = value; }
-    public static string PlayerPrefsPath { get => PlayerPrefs.FilePath; set => PlayerPrefs.FilePath = value; }
-
-    public static void SetScreenSize(int width, int height)
-    {
-        Screen.width = width;
-        Screen.height = height;
-    }
 
     // The saved key/value pairs (int, float or string values), sorted by key.
     public static IReadOnlyList<KeyValuePair<string, object>> PlayerPrefsEntries() => PlayerPrefs.Entries();

@@ -11,13 +11,6 @@ public sealed class GameObject : Object
     internal bool activeFlag = true, dontDestroy, prefabAsset;
     string tagName = "Untagged";
 
-    public GameObject() : this("New Game Object") { }
-
-    public GameObject(string name, params Type[] components) : this(name)
-    {
-        foreach (var t in components) AddComponent(t);
-    }
-
     public GameObject(string name)
     {
         this.name = name;
@@ -30,8 +23,6 @@ public sealed class GameObject : Object
     public GameObject gameObject => this;
     public int layer { get; set; }
     public string tag { get => tagName; set => tagName = value ?? "Untagged"; }
-    public bool CompareTag(string tag) => tagName == tag;
-    public bool activeSelf => activeFlag;
 
     public bool activeInHierarchy
     {
@@ -72,9 +63,6 @@ public sealed class GameObject : Object
             Debug.LogError($"AddComponent: cannot add '{type}' to '{name}'");
             return null;
         }
-        foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                if (t != null && GetComponent(t) == null) AddComponent(t);
         var c = (Component)Activator.CreateInstance(type, true);
         Attach(c);
         if (c is MonoBehaviour mb && !Runtime.building && IsLive) Runtime.WakeAndEnable(mb);
@@ -86,14 +74,6 @@ public sealed class GameObject : Object
         foreach (var c in components) if (c is T t) return t;
         return default;
     }
-
-    public Component GetComponent(Type type)
-    {
-        foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
-        return null;
-    }
-
-    public Component GetComponent(string type) => components.Find(c => c.GetType().Name == type);
 
     public T[] GetComponents<T>()
     {
@@ -143,25 +123,9 @@ public sealed class GameObject : Object
             if (includeInactive || child.go.activeFlag) Collect(child.go, includeInactive, list);
     }
 
-    public void SendMessage(string methodName) => Runtime.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver);
     public void SendMessage(string methodName, object value) => Runtime.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver);
     public void SendMessage(string methodName, SendMessageOptions options) => Runtime.SendMessage(this, methodName, null, options);
     public void SendMessage(string methodName, object value, SendMessageOptions options) => Runtime.SendMessage(this, methodName, value, options);
-
-    public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-    {
-        bool any = false;
-        foreach (var go in Subtree(false)) any |= Runtime.SendMessage(go, methodName, value, SendMessageOptions.DontRequireReceiver);
-        if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"BroadcastMessage {methodName} has no receiver!");
-    }
-
-    public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-    {
-        bool any = false;
-        for (var t = ownTransform; !ReferenceEquals(t, null); t = t.parentTransform)
-            any |= Runtime.SendMessage(t.go, methodName, value, SendMessageOptions.DontRequireReceiver);
-        if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"SendMessageUpwards {methodName} has no receiver!");
-    }
 
     public static GameObject Find(string name)
     {
@@ -184,8 +148,6 @@ public sealed class GameObject : Object
     }
 
     public static GameObject FindWithTag(string tag) => FindLive(go => go.tagName == tag);
-    public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-    public static GameObject[] FindGameObjectsWithTag(string tag) => Runtime.objects.FindAll(go => go.IsLive && go.tagName == tag).ToArray();
 
     static GameObject FindLive(Predicate<GameObject> match)
     {

@@ -17,7 +17,6 @@ public class Object
         set { if (this is Component c && c.go != null) c.go.name = value; else objectName = value ?? ""; }
     }
 
-    public int GetInstanceID() => id;
     public override string ToString() => $"{name} ({GetType().FullName})";
     public override int GetHashCode() => id;
     public override bool Equals(object other) => ReferenceEquals(this, other) || (other == null && destroyed);
@@ -38,7 +37,6 @@ public class Object
 
     public static void Destroy(Object obj) => Destroy(obj, 0f);
     public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Runtime.RequestDestroy(obj, t); }
-    public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Runtime.DestroyNow(obj); }
 
     public static void DontDestroyOnLoad(Object target)
     {
@@ -46,17 +44,10 @@ public class Object
         if (go != null) go.transform.root.gameObject.dontDestroy = true;
     }
 
-    public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
-    public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, null, null);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, position, rotation);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, position, rotation);
     public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null, null);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position, rotation);
 
-    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-    public static Object FindObjectOfType(Type type) { var all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 
     public static Object[] FindObjectsOfType(Type type)
     {

@@ -7,9 +7,8 @@ namespace UnityEngine;
 public class Collider : Component
 {
     public bool enabled { get; set; } = true;
-    public bool isTrigger { get; set; }
     public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-    internal virtual bool Intersect(Ray ray, out float distance, out Vector3 normal) { distance = 0; normal = Vector3.zero; return false; }
+    internal virtual bool Intersect(Ray ray, out float distance) { distance = 0; return false; }
 }
 
 public sealed class BoxCollider : Collider
@@ -31,10 +30,9 @@ public sealed class BoxCollider : Collider
     }
 
     // Slab test in the box's local space; a box of zero thickness along an axis is still hit.
-    internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+    internal override bool Intersect(Ray ray, out float distance)
     {
         distance = 0;
-        normal = Vector3.zero;
         var t = transform;
         var origin = t.InverseTransformPoint(ray.origin) - center;
         var dir = t.InverseTransformVector(ray.direction);
@@ -55,9 +53,6 @@ public sealed class BoxCollider : Collider
             if (enter > exit) return false;
         }
         if (axis < 0 || enter < 0) return false;
-        var n = Vector3.zero;
-        n[axis] = dir[axis] > 0 ? -1 : 1;
-        normal = t.TransformDirection(Transform.Divide(n, t.lossyScale)).normalized;
         distance = enter;
         return true;
     }
@@ -79,10 +74,9 @@ public sealed class SphereCollider : Collider
 
     public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * (2 * WorldRadius));
 
-    internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+    internal override bool Intersect(Ray ray, out float distance)
     {
         distance = 0;
-        normal = Vector3.zero;
         var c = transform.TransformPoint(center);
         float r = WorldRadius;
         var m = ray.origin - c;
@@ -91,7 +85,6 @@ public sealed class SphereCollider : Collider
         float disc = b * b - cc;
         if (disc < 0 || b > 0) return false;
         distance = -b - MathF.Sqrt(disc);
-        normal = (ray.GetPoint(distance) - c).normalized;
         return true;
     }
 }
@@ -100,10 +93,6 @@ public static class Physics
 {
     public const int IgnoreRaycastLayer = 1 << 2;
     public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-    public const int AllLayers = ~0;
-
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
 
     public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
     {
@@ -111,15 +100,6 @@ public static class Physics
         hitInfo = hits.Length > 0 ? hits[0] : default;
         return hits.Length > 0;
     }
-
-    public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-        RaycastAll(ray, maxDistance, layerMask).Length > 0;
-
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-        Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-
-    public static RaycastHit[] RaycastAll(Ray ray) => RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers);
-    public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => RaycastAll(ray, maxDistance, DefaultRaycastLayers);
 
     // Every enabled collider of an active scene object in the layer mask that the ray meets, nearest first.
     public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
@@ -131,8 +111,8 @@ public static class Physics
             if ((layerMask & (1 << go.layer)) == 0 || !go.IsLive) continue;
             foreach (var c in go.components)
             {
-                if (c is not Collider col || !col.enabled || !col.Intersect(ray, out var d, out var n) || d > maxDistance) continue;
-                hits.Add(new RaycastHit { hitCollider = col, hitDistance = d, hitPoint = ray.GetPoint(d), hitNormal = n });
+                if (c is not Collider col || !col.enabled || !col.Intersect(ray, out var d) || d > maxDistance) continue;
+                hits.Add(new RaycastHit { hitCollider = col, hitDistance = d, hitPoint = ray.GetPoint(d) });
             }
         }
         hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -7,11 +7,6 @@ using System.Text;
 
 namespace UnityEngine;
 
-public class PlayerPrefsException : Exception
-{
-    public PlayerPrefsException(string error) : base(error) { }
-}
-
 // File format: one line per key, "int|float|string <TAB> key <TAB> value", with \\, \t, \n and \r escaped.
 public static class PlayerPrefs
 {
@@ -40,11 +35,9 @@ public static class PlayerPrefs
     public static int GetInt(string key, int defaultValue) => Get(key) is int v ? v : defaultValue;
     public static float GetFloat(string key) => GetFloat(key, 0f);
     public static float GetFloat(string key, float defaultValue) => Get(key) is float v ? v : defaultValue;
-    public static string GetString(string key) => GetString(key, "");
     public static string GetString(string key, string defaultValue) => Get(key) is string v ? v : defaultValue;
     public static bool HasKey(string key) { Load(); return values.ContainsKey(key ?? ""); }
     public static void DeleteKey(string key) { Load(); if (values.Remove(key ?? "")) Save(); }
-    public static void DeleteAll() { Load(); values.Clear(); Save(); }
 
     public static void Save()
     {

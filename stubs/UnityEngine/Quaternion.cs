@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Quaternion, rotations in Unity's left-handed space with Z-X-Y Euler order.
 using System;
-using System.Globalization;
 
 namespace UnityEngine;
 
@@ -95,21 +94,6 @@ public struct Quaternion : IEquatable<Quaternion>
         return Normalize(q);
     }
 
-    public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-    {
-        var a = fromDirection.normalized;
-        var b = toDirection.normalized;
-        float d = Vector3.Dot(a, b);
-        if (d < -0.999999f)
-        {
-            var axis = Vector3.Cross(Vector3.right, a);
-            if (axis.sqrMagnitude < 1e-6f) axis = Vector3.Cross(Vector3.up, a);
-            return AngleAxis(180, axis);
-        }
-        var c = Vector3.Cross(a, b);
-        return Normalize(new Quaternion(c.x, c.y, c.z, 1 + d));
-    }
-
     public static Quaternion Inverse(Quaternion q)
     {
         float n = Dot(q, q);
@@ -122,33 +106,7 @@ public struct Quaternion : IEquatable<Quaternion>
         return m < 1e-12f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
     }
 
-    public Quaternion normalized => Normalize(this);
     public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-    public static float Angle(Quaternion a, Quaternion b) => MathF.Acos(Math.Min(MathF.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
-
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-    public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-    {
-        if (Dot(a, b) < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-        return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-    }
-
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
-    public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-    {
-        float d = Dot(a, b);
-        if (d < 0) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-        if (d > 0.9995f) return LerpUnclamped(a, b, t);
-        float theta = MathF.Acos(d), s = MathF.Sin(theta);
-        float wa = MathF.Sin((1 - t) * theta) / s, wb = MathF.Sin(t * theta) / s;
-        return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-    }
-
-    public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-    {
-        float angle = Angle(from, to);
-        return angle == 0 ? to : SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
-    }
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -170,6 +128,4 @@ public struct Quaternion : IEquatable<Quaternion>
     public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
     public override bool Equals(object other) => other is Quaternion q && Equals(q);
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-    public override string ToString() =>
-        string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 }

@@ -14,10 +14,6 @@ public class Renderer : Component
 
     public bool enabled { get; set; } = true;
     public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-    public bool receiveShadows { get; set; } = true;
-    public int sortingOrder { get; set; }
-    public bool isVisible => enabled && go != null && go.IsLive;
-    public Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
     // Like Unity: reading material gives this renderer its own copy of the shared one.
     public Material material
@@ -33,37 +29,14 @@ public class Renderer : Component
         }
         set { currentMaterial = value; ownsMaterial = true; }
     }
-
-    public Material sharedMaterial { get => currentMaterial; set { currentMaterial = value; ownsMaterial = false; } }
-    public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
-    public Material[] sharedMaterials { get => currentMaterial == null ? new Material[0] : new[] { currentMaterial }; set => sharedMaterial = value.Length > 0 ? value[0] : null; }
 }
 
 public class MeshRenderer : Renderer { }
 
 public sealed class MeshFilter : Component { }
 
-public sealed class LineRenderer : Renderer
-{
-    Vector3[] points = new Vector3[0];
-
-    public bool useWorldSpace { get; set; } = true;
-    public float startWidth { get; set; } = 1f;
-    public float endWidth { get; set; } = 1f;
-    public Color startColor { get; set; } = Color.white;
-    public Color endColor { get; set; } = Color.white;
-    public int positionCount { get => points.Length; set => Array.Resize(ref points, Math.Max(0, value)); }
-    public void SetVertexCount(int count) => positionCount = count;
-    public void SetPosition(int index, Vector3 position) => points[index] = position;
-    public Vector3 GetPosition(int index) => points[index];
-    public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-    public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-}
-
 public class Material : Object
 {
-    readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-
     public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
 
     public Material(Material source)
@@ -75,7 +48,6 @@ public class Material : Object
         mainTextureOffset = source.mainTextureOffset;
         mainTextureScale = source.mainTextureScale;
         renderQueue = source.renderQueue;
-        foreach (var p in source.properties) properties[p.Key] = p.Value;
     }
 
     internal override Object CopyAsset() => new Material(this) { name = name + "(Clone)" };
@@ -86,14 +58,6 @@ public class Material : Object
     public Vector2 mainTextureOffset { get; set; }
     public Vector2 mainTextureScale { get; set; } = Vector2.one;
     public int renderQueue { get; set; } = 2000;
-
-    public void SetColor(string name, Color value) { if (name == "_Color") color = value; else properties[name] = value; }
-    public Color GetColor(string name) => name == "_Color" ? color : properties.TryGetValue(name, out var v) && v is Color c ? c : Color.clear;
-    public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else properties[name] = value; }
-    public Texture GetTexture(string name) => name == "_MainTex" ? mainTexture : properties.TryGetValue(name, out var v) ? v as Texture : null;
-    public void SetFloat(string name, float value) => properties[name] = value;
-    public float GetFloat(string name) => properties.TryGetValue(name, out var v) && v is float f ? f : 0f;
-    public bool HasProperty(string name) => name == "_Color" || name == "_MainTex" || properties.ContainsKey(name);
 }
 
 public sealed class Shader : Object
@@ -129,23 +93,11 @@ public sealed class Texture2D : Texture
         height = h;
         return true;
     }
-
-    public byte[] EncodeToPNG() => Png.Blank(width, height);
-    public void Apply() { }
 }
 
-public sealed class Font : Object
-{
-    public Font() { }
-    public Font(string name) { this.name = name; }
-}
+public sealed class Font : Object { }
 
-public sealed class Light : Behaviour
-{
-    public float intensity { get; set; } = 1f;
-    public Color color { get; set; } = Color.white;
-    public float range { get; set; } = 10f;
-}
+public sealed class Light : Behaviour { }
 
 // Minimal PNG: reading the size from the header, and writing a blank (black) RGB image.
 internal static class Png

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Resources (files in a folder), TextAsset, and WWW for local files only (no network).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -10,11 +9,8 @@ public class TextAsset : Object
 {
     readonly byte[] data;
 
-    public TextAsset() : this("") { }
-    public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
     internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes; }
 
-    public byte[] bytes => (byte[])data.Clone();
     public string text => Resources.Decode(data);
     public override string ToString() => text;
 }
@@ -24,9 +20,6 @@ public static class Resources
     internal static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
     static readonly string[] TextExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv", ".html", ".htm", ".yaml" };
     static readonly string[] ImageExtensions = { ".png", ".jpg", ".jpeg" };
-
-    public static Object Load(string path) => Load(path, typeof(Object));
-    public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
     // A text asset (for TextAsset or Object) or a texture (for Texture/Texture2D) named path plus one of the usual extensions.
     public static Object Load(string path, Type systemTypeInstance)
@@ -60,8 +53,6 @@ public static class Resources
         return null;
     }
 
-    public static void UnloadUnusedAssets() { }
-
     internal static string Decode(byte[] data)
     {
         if (data == null) return "";
@@ -78,7 +69,6 @@ public sealed class WWW : IDisposable
 
     public WWW(string url)
     {
-        this.url = url;
         if (url == null) { error = "URL is null"; return; }
         if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
         {
@@ -98,15 +88,9 @@ public sealed class WWW : IDisposable
         }
     }
 
-    public string url { get; }
     public string error { get; }
     public bool isDone => true;
-    public float progress => 1f;
-    public float uploadProgress => 1f;
-    public int bytesDownloaded => data?.Length ?? 0;
-    public byte[] bytes => data == null ? new byte[0] : (byte[])data.Clone();
     public string text => Resources.Decode(data);
-    public Dictionary<string, string> responseHeaders => new Dictionary<string, string>();
 
     public Texture2D texture
     {
@@ -118,7 +102,5 @@ public sealed class WWW : IDisposable
         }
     }
 
-    public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
-    public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s ?? "");
     public void Dispose() { }
 }

@@ -8,24 +8,15 @@ namespace UnityEngine;
 
 internal static class Runtime
 {
-    internal sealed class Invocation
-    {
-        internal MonoBehaviour owner;
-        internal string method;
-        internal float due, repeat;
-    }
-
     internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
     internal static readonly List<Animation> animations = new List<Animation>();
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-    internal static readonly List<Invocation> invokes = new List<Invocation>();
     internal static readonly List<(Object obj, float due)> pendingDestroy = new List<(Object, float)>();
     internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
     internal static int pendingLoad = -1;
     internal static int loadedLevel = -1;
     internal static string loadedLevelName = "";
-    internal static float levelLoadTime;
     // inFrame: a Step is running; deferDestroy: Destroy waits for the end of the frame; building: a scene build action runs.
     internal static bool inFrame, deferDestroy, building, loading;
     internal static Action<LogType, string> logSink = DefaultSink;
@@ -250,13 +241,12 @@ internal static class Runtime
         }
     }
 
-    // OnDisable/OnDestroy for a script that goes away; its coroutines and invokes end.
+    // OnDisable/OnDestroy for a script that goes away; its coroutines end.
     static void Retire(MonoBehaviour mb)
     {
         if (mb.enabledSent) { mb.enabledSent = false; Call(mb, MessagesOf(mb).OnDisable); }
         if (mb.awakened && !mb.destroyed) Call(mb, MessagesOf(mb).OnDestroy);
         StopCoroutines(co => ReferenceEquals(co.owner, mb));
-        invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
     }
 
     static void Forget(Component c)
@@ -301,7 +291,6 @@ internal static class Runtime
             }
             RunPhase(m => m.Update);
             RunCoroutines(false);
-            RunInvokes();
             RunPhase(m => m.LateUpdate);
             foreach (var a in animations.ToArray()) a.Advance(Time.deltaTime);
             RunPhase(m => m.OnGUI);
@@ -328,18 +317,6 @@ internal static class Runtime
         foreach (var c in coroutines.ToArray())
             if (!c.done && c.endOfFrame == endOfFrame && c.Ready()) c.Advance();
         coroutines.RemoveAll(c => c.done);
-    }
-
-    static void RunInvokes()
-    {
-        foreach (var inv in invokes.ToArray())
-        {
-            if (Time.time < inv.due || !invokes.Contains(inv)) continue;
-            if (inv.repeat > 0) inv.due += inv.repeat; else invokes.Remove(inv);
-            var m = FindReceiver(inv.owner.GetType(), inv.method, null);
-            if (m == null) Debug.LogError($"Trying to Invoke method: {inv.owner.GetType().Name}.{inv.method} couldn't be called.");
-            else if (!inv.owner.destroyed) Call(inv.owner, m, ArgsFor(m, null));
-        }
     }
 
     // ---- scenes ----
@@ -379,7 +356,6 @@ internal static class Runtime
             pendingDestroy.RemoveAll(p => p.obj.destroyed);
             loadedLevel = index;
             loadedLevelName = scenes[index].name;
-            levelLoadTime = Time.time;
             building = true;
             try { scenes[index].build?.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -405,11 +381,9 @@ internal static class Runtime
         behaviours.Clear();
         animations.Clear();
         coroutines.Clear();
-        invokes.Clear();
         pendingDestroy.Clear();
         scenes.Clear();
         pendingLoad = loadedLevel = -1;
         loadedLevelName = "";
-        levelLoadTime = 0;
     }
 }

@@ -17,7 +17,6 @@ public class Transform : Component, IEnumerable
     internal Transform() { }
 
     public Transform parent { get => parentTransform; set => SetParent(value, true); }
-    public void SetParent(Transform parent) => SetParent(parent, true);
 
     public void SetParent(Transform parent, bool worldPositionStays)
     {
@@ -65,25 +64,7 @@ public class Transform : Component, IEnumerable
         }
     }
 
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-    public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-    public void SetAsFirstSibling() => MoveSibling(0);
-    public void SetAsLastSibling() => MoveSibling(int.MaxValue);
-
-    void MoveSibling(int index)
-    {
-        if (parentTransform == null) return;
-        var list = parentTransform.children;
-        list.Remove(this);
-        list.Insert(System.Math.Min(index, list.Count), this);
-    }
-
-    public void DetachChildren()
-    {
-        foreach (var child in children.ToArray()) child.SetParent(null, true);
-    }
 
     // A direct child by name, or a '/'-separated path of names; inactive children count.
     public Transform Find(string name)
@@ -99,8 +80,6 @@ public class Transform : Component, IEnumerable
         return t;
     }
 
-    public Transform FindChild(string name) => Find(name);
-
     public bool IsChildOf(Transform parent)
     {
         for (var t = this; !ReferenceEquals(t, null); t = t.parentTransform)
@@ -109,7 +88,6 @@ public class Transform : Component, IEnumerable
     }
 
     public Vector3 localPosition { get => localPos; set => localPos = value; }
-    public Quaternion localRotation { get => localRot; set => localRot = value; }
     public Vector3 localScale { get => localScl; set => localScl = value; }
     public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
@@ -133,18 +111,14 @@ public class Transform : Component, IEnumerable
     public Vector3 up => rotation * Vector3.up;
 
     public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
-    public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
     public Vector3 InverseTransformPoint(Vector3 point) => Divide(Quaternion.Inverse(rotation) * (point - position), lossyScale);
     public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-    public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-    public Vector3 TransformVector(Vector3 vector) => rotation * Vector3.Scale(lossyScale, vector);
     public Vector3 InverseTransformVector(Vector3 vector) => Divide(Quaternion.Inverse(rotation) * vector, lossyScale);
 
     internal static Vector3 Divide(Vector3 a, Vector3 b) =>
         new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
     public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-    public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -155,7 +129,6 @@ public class Transform : Component, IEnumerable
 
     public void Rotate(Vector3 eulerAngles) => Rotate(eulerAngles, Space.Self);
     public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-    public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
     public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 
     public void Rotate(Vector3 eulerAngles, Space relativeTo)
@@ -181,7 +154,6 @@ public class Transform : Component, IEnumerable
 
     public void Translate(Vector3 translation) => Translate(translation, Space.Self);
     public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-    public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
     public void Translate(Vector3 translation, Space relativeTo) =>
         position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 }
