@@ -86,8 +86,6 @@ public class AchievementManager
                 return GamePlay.SkillManager.IsBranchMaxed(SkillTarget.Kinetic)
                     || GamePlay.SkillManager.IsBranchMaxed(SkillTarget.Explosive)
                     || GamePlay.SkillManager.IsBranchMaxed(SkillTarget.Energy);
-            case AchievementType.AllTowers:
-                return GameSettings.settings.parsed_building_list.Keys.All(x => GamePlay.GameStatistics.overallStatistics.getTowerCreateCount(x) > 0);
             case AchievementType.MissionMoney:
                 return won && GamePlay.Money >= MissionMoneyLimit;
             case AchievementType.MissionTime:

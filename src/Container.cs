@@ -206,8 +206,8 @@ public class Container : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the components' WakeUp and then PostWakeUp; an object that is already alive is only
-    /// placed again.
+    /// Runs the components' WakeUp and then PostWakeUp; an object that is already alive is not
+    /// woken again.
     /// </summary>
     private void Wake()
     {

@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Doodad : MonoBehaviour
 {
-    /// <summary>
-    /// Whether Collapse removes the doodad; a false one stays on its tile.
-    /// </summary>
-    public bool Collapsible = true;
-
     public bool Disturbed { get; private set; }
 
     /// <summary>
@@ -31,10 +26,6 @@ public class Doodad : MonoBehaviour
     /// </summary>
     public bool Collapse()
     {
-        if (!Collapsible)
-        {
-            return false;
-        }
         Disturbed = false;
         transform.rotation = Quaternion.identity;
         GetComponent<Container>().ReturnToPool();

@@ -17,11 +17,6 @@ public class HPController : ContainerComponent
     /// </summary>
     public float HitPoints;
 
-    /// <summary>
-    /// The building counts toward MainDestroyableHP, the target of a destroy mission.
-    /// </summary>
-    public bool MainDestroyable;
-
     public float CurrentHP { get; private set; }
 
     public override void WakeUp_DontCallMeManually()
@@ -31,10 +26,6 @@ public class HPController : ContainerComponent
             HitPoints = parentContainer.Unit.Settings.hp;
         }
         CurrentHP = HitPoints;
-        if (MainDestroyable)
-        {
-            MainDestroyableHP.Add(this);
-        }
     }
 
     /// <summary>
@@ -48,10 +39,6 @@ public class HPController : ContainerComponent
             return;
         }
         CurrentHP = Mathf.Max(0f, CurrentHP - amount);
-        if (MainDestroyable && EventManager.UpdateMissionTaskIndicator != null)
-        {
-            EventManager.UpdateMissionTaskIndicator();
-        }
         if (CurrentHP > 0f)
         {
             return;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Hit points of the enemy's main buildings in the current mission (the target of a destroy
-/// mission): the HPControllers marked MainDestroyable that have woken on the map.
+/// mission); no mission in the settings is one, so none are listed.
 /// </summary>
 public static class MainDestroyableHP
 {
@@ -23,22 +23,6 @@ public static class MainDestroyableHP
                 full += part.HitPoints;
             }
             return full > 0f ? (int)(left / full * 100f) : 100;
-        }
-    }
-
-    /// <summary>
-    /// True once the map had such buildings and every one of them is destroyed.
-    /// </summary>
-    public static bool Destroyed
-    {
-        get { return _parts.Count > 0 && _parts.TrueForAll(part => part.CurrentHP <= 0f); }
-    }
-
-    public static void Add(HPController part)
-    {
-        if (!_parts.Contains(part))
-        {
-            _parts.Add(part);
         }
     }
 

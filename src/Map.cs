@@ -14,7 +14,7 @@ public class Map : MonoBehaviour
 
     /// <summary>
     /// Terrain of each cell, row by row (index x + z * MapWidth); cells past the end are Rock. A
-    /// value with the Buildable flag is a Plato cell that BuildPlace lists as a build place.
+    /// value with the Buildable flag is a Plato cell.
     /// </summary>
     public TerrainType[] Terrain;
 
@@ -147,10 +147,6 @@ public class Map : MonoBehaviour
                 int index = x + z * Width;
                 TerrainType terrain = Terrain != null && index < Terrain.Length ? Terrain[index] : TerrainType.Rock;
                 tile.TerrType = terrain & ~TerrainType.Buildable;
-                if ((terrain & TerrainType.Buildable) != 0)
-                {
-                    BuildPlace.Add(tile);
-                }
                 if (tile.TerrType == TerrainType.Spawn)
                 {
                     _spawnTiles.Add(tile);

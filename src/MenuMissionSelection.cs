@@ -76,13 +76,6 @@ public class MenuMissionSelection : MenuBase
     }
 
     /// <summary>
-    /// The menu fills the screen: a touch elsewhere does not hide it.
-    /// </summary>
-    public override void ProcessTouch(Vector2 pos, TouchPhase phase)
-    {
-    }
-
-    /// <summary>
     /// Wakes one button per mission of the planet, locked when its stars_req is not met (the
     /// PlanetLocker rule), and puts away the buttons the planet does not use.
     /// </summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace SoundStates
@@ -7,8 +6,8 @@ namespace SoundStates
     /// <summary>
     /// One sound channel of SoundManager (background music, effects, stacked effects, speech):
     /// plays tracks at its own volume. There is no audio output: the channel keeps which tracks
-    /// it plays (Playing) and its volume. On a looping channel a track plays until StopAll; on the
-    /// others it ends after TrackLength seconds. Times are real seconds, as audio does not follow
+    /// it plays and its volume. On a looping channel a track plays until StopAll; on the others it
+    /// ends after TrackLength seconds. Times are real seconds, as audio does not follow
     /// Time.timeScale.
     /// </summary>
     public class SoundChannel
@@ -32,19 +31,6 @@ namespace SoundStates
         public SoundChannel(bool loop)
         {
             _loop = loop;
-        }
-
-        /// <summary>
-        /// The tracks playing now, oldest first; a track waiting for its delay is not listed yet.
-        /// </summary>
-        public List<SoundTrack> Playing
-        {
-            get
-            {
-                float now = Time.realtimeSinceStartup;
-                _entries.RemoveAll(x => x.End <= now);
-                return _entries.Where(x => x.Start <= now).Select(x => x.Track).ToList();
-            }
         }
 
         public void Play(SoundTrack track)

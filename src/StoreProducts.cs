@@ -5,7 +5,6 @@ public enum StoreProducts
 {
     Unknown,
     Donate0,
-    Donate05,
     Donate1,
     Donate2,
     AllPlanets,

@@ -24,29 +24,12 @@ public class VictoryTrigger
     public event Action<VictoryTriggerTypes> OnTrigger;
 
     /// <summary>
-    /// The current mission's task; AllUnitsKilled for a mission the settings do not list.
+    /// The current mission's task: AllUnitsKilled, as every mission in the settings is a survive
+    /// mission.
     /// </summary>
     public VictoryTriggerTypes MissionTask
     {
-        get
-        {
-            XmlMission mission = UnitsWave.CurrentMission;
-            if (mission == null)
-            {
-                return VictoryTriggerTypes.AllUnitsKilled;
-            }
-            switch (mission.task)
-            {
-                case XmlMissionTarget.mine:
-                    return VictoryTriggerTypes.EarnedMoney;
-                case XmlMissionTarget.destroy:
-                    return VictoryTriggerTypes.EnemyBuildingsDestroyed;
-                case XmlMissionTarget.build:
-                    return VictoryTriggerTypes.TowerPlaceBuilding;
-                default:
-                    return VictoryTriggerTypes.AllUnitsKilled;
-            }
-        }
+        get { return VictoryTriggerTypes.AllUnitsKilled; }
     }
 
     /// <summary>
@@ -112,12 +95,8 @@ public class VictoryTrigger
         {
             case VictoryTriggerTypes.AllUnitsKilled:
                 return UnitsWave.MaxWave > 0 && UnitsWave.AllWavesOut && UnitController.UnitCount == 0;
-            case VictoryTriggerTypes.EarnedMoney:
-                return MoneyNeeded > 0 && GamePlay.GameStatistics.missionStatistics.moneyDeposit >= MoneyNeeded;
-            case VictoryTriggerTypes.EnemyBuildingsDestroyed:
-                return MainDestroyableHP.Destroyed;
             default:
-                return BuildPlace.AllBuilt;
+                return false;
         }
     }
 }
