@@ -42,7 +42,8 @@ public class BootTests
         Assert.Empty(Play.Errors);
     }
 
-    // C5: the gift's billing request grants nothing by itself; the bridge's result "3" does.
+    // C5, M21: the big gift's billing request grants nothing by itself; the bridge's result "3"
+    // does.
     [Fact]
     public void TheGiftIsGrantedOnlyByTheBillingResult()
     {

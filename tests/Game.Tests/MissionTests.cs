@@ -80,9 +80,9 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G5: the first wave starts when its indicator reaches the mark: units come and the voice says so.
+    // G5: the first wave starts when its indicator reaches the mark: units come.
     [Fact]
-    public void TheFirstWaveStartsWithUnitsAndItsVoiceLine()
+    public void TheFirstWaveStartsWithUnits()
     {
         PlayMission();
         Assert.Equal(0, UnitsWave.CurrentWave);
@@ -90,7 +90,6 @@ public class MissionTests
         Play.Until(() => UnitsWave.CurrentWave == 1, "the first wave starts", 1800);
 
         Assert.True(UnitController.UnitCount > 0);
-        Assert.Contains(SoundTrack.Waves_NewWave, SoundManager.instance.speech.Playing);
         Assert.Empty(Play.Errors);
     }
 

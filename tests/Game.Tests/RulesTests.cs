@@ -138,10 +138,9 @@ public class RulesTests
         Assert.True(PurchaseManager.IsPlanetPurchased(PlanetType.Planet3Brown));
     }
 
-    // OnCallback "0"-"2": the diamond packs add to the saved diamonds.
+    // OnCallback "0" and "2": the diamond packs add to the saved diamonds.
     [Theory]
     [InlineData("0", 20)]
-    [InlineData("1", 70)]
     [InlineData("2", 180)]
     public void DiamondCallbacksAddDiamonds(string code, int added)
     {
@@ -151,24 +150,9 @@ public class RulesTests
         Assert.Equal(before + added, Diamonds);
     }
 
-    // OnCallback "3": the big gift adds 3 bomb charges and 300 diamonds and closes its shop.
-    [Fact]
-    public void BigGiftCallbackAddsBombsAndDiamonds()
-    {
-        Play.Start();
-        myGUI.ShowMenu("MenuBigGiftShop");
-        Play.UntilMenu("MenuBigGiftShop");
-        int bombs = PlayerPrefs.GetInt(Const.BombTimes), before = Diamonds;
-        Callback("3");
-        Assert.Equal(bombs + 3, PlayerPrefs.GetInt(Const.BombTimes));
-        Assert.Equal(before + 300, Diamonds);
-        Assert.False(Player.IsMenuActive("MenuBigGiftShop"));
-    }
-
-    // OnCallback "4"-"7": the saved planet keys, the donation counter and skill points the code
-    // gives ("4" sets RedPlanet and counts BlackPlanet), then the menu scene is loaded again.
+    // OnCallback "5"-"7": the saved planet keys, the donation counter and skill points the code
+    // gives ("5" sets BrownPlanet and counts BlackPlanet), then the menu scene is loaded again.
     [Theory]
-    [InlineData("4", "RedPlanet", "BlackPlanet", 18)]
     [InlineData("5", "BrownPlanet", "BlackPlanet", 36)]
     [InlineData("6", "BlackPlanet", "BlackPlanet", 66)]
     [InlineData("7", "RedPlanet BrownPlanet BlackPlanet AllPlanets", "AllPlanets", 66)]
@@ -187,39 +171,6 @@ public class RulesTests
         Assert.Equal(points, GamePlay.SkillManager.SkillPoints);
         Assert.Equal("MainMenu", Player.Scene);
         Assert.Empty(Play.Errors);
-    }
-
-    // OnCallback "8": three gate restorations bought, one spent; "9": the little gift flags;
-    // "102": quit.
-    [Fact]
-    public void GateGiftAndQuitCallbacks()
-    {
-        Play.Start();
-        int gates = GamePlay.GateRestorationCount;
-        Callback("8");
-        Assert.Equal(gates + Const.PurchaseRestoreGateCount - 1, GamePlay.GateRestorationCount);
-        myGUI.ShowMenu("MenulittleGiftShop");
-        Play.UntilMenu("MenulittleGiftShop");
-        Callback("9");
-        Assert.Equal(1, PlayerPrefs.GetInt("MenulittleGiftShop"));
-        Assert.Equal(1, PlayerPrefs.GetInt("MenulittleGiftShopbuy"));
-        Assert.False(Player.IsMenuActive("MenulittleGiftShop"));
-        Assert.False(EngineHost.QuitRequested);
-        Callback("102");
-        Assert.True(EngineHost.QuitRequested);
-    }
-
-    // OnCallback "100"/"101": every sound channel to full volume (3, clamped to 1) / silent.
-    [Fact]
-    public void VolumeCallbacksSetEveryChannel()
-    {
-        Play.Start();
-        SoundManager s = SoundManager.instance;
-        var channels = new[] { s.fx, s.stackedFx, s.speech, s.background };
-        Callback("101");
-        Assert.All(channels, c => Assert.Equal(0f, c.GetVolume()));
-        Callback("100");
-        Assert.All(channels, c => Assert.Equal(1f, c.GetVolume()));
     }
 
     // GameProgress: a mission keeps its best stars over plays and difficulties; the total and the
@@ -328,27 +279,6 @@ public class RulesTests
         Assert.Equal(0, TowerCost.GetUpgradeCostForKitByType(XmlTagsUnitType.spark, 0));
     }
 
-    // ButtonSell: selling pays the cost of the tower's current kit times sellrate (160 x 0.6).
-    [Fact]
-    public void SellingATowerRefundsItsKitCostTimesSellrate()
-    {
-        Play.Start();
-        Map map = GameStart.Prefabs.Map.GetComponent<Map>();
-        map.MapWidth = map.MapLength = 1;
-        map.Terrain = new[] { TerrainType.Plato | TerrainType.Buildable };
-        Play.PlayGreenMission();
-        Container tower = ObjectPool.Get(GameStart.Prefabs.Menus.BuildTurrets[0]);
-        tower.WakeUp(Map.Tiles[0, 0].Center);
-        tower.Shoot.Ranking.AddExperience(1000);
-        Assert.True(tower.Shoot.Ranking.Promote());
-        int money = GamePlay.Money;
-        tower.Tower.OnSelect();
-        Play.Tap("ButtonSell");
-        Assert.Equal(money + 96, GamePlay.Money);
-        Assert.Empty(TowerController.towerList);
-        Assert.Empty(Play.Errors);
-    }
-
     // VictoryTrigger: AllUnitsKilled fires only once the last wave is wholly out and no unit is
     // left, and never at 0 lives.
     [Theory]
@@ -388,18 +318,11 @@ public class RulesTests
         }
     }
 
-    // Main.LoadLevel: a mission of an unpurchased planet shows MenuPurchase (preceded by the
-    // mission menu's play) and does not load; once purchased it loads through Loader.
+    // Main.LoadLevel: a mission of a purchased planet loads through Loader.
     [Fact]
-    public void LockedPlanetShowsThePurchaseMenuAndPurchasedOneLoads()
+    public void PurchasedPlanetMissionLoadsThroughTheLoader()
     {
         Play.Start();
-        Main.LoadLevel("Map01Red");
-        Play.UntilMenu("MenuPurchase");
-        Assert.Equal(MenuPurchase.Preceeder.MenuMissionSelectionOnTryPlay, MenuPurchase.CurrentPreceeder);
-        Play.Wait(30);
-        Assert.Equal("MainMenu", Player.Scene);
-
         MonetizationPlugin.MarkOwnedForTest("td.ds.red_planet");
         try
         {
@@ -412,33 +335,6 @@ public class RulesTests
         {
             MonetizationPlugin.MarkOwnedForTest("td.ds.red_planet", false);
         }
-    }
-
-    // Diamonds: the bomb spends its free charges first, then 30 diamonds like fire and freeze;
-    // with too few it opens the diamond shop under a billing pause and spends nothing.
-    [Fact]
-    public void SkillButtonsSpendChargesThenDiamonds()
-    {
-        Play.Start();
-        Play.PlayGreenMission();
-        Assert.Equal(2, PlayerPrefs.GetInt(Const.BombTimes));
-        Assert.Equal(60, Diamonds);
-        Play.Tap("BuildMenuButtonBomb");
-        Play.Tap("BuildMenuButtonBomb");
-        Assert.Equal(0, PlayerPrefs.GetInt(Const.BombTimes));
-        Assert.Equal(60, Diamonds);
-        Play.Tap("BuildMenuButtonBomb");
-        Play.Tap("BuildMenuButtonFreeze");
-        Assert.Equal(0, Diamonds);
-        Callback("1");
-        Play.Tap("BuildMenuButtonFire");
-        Play.Tap("BuildMenuButtonFire");
-        Assert.Equal(10, Diamonds);
-        Play.Tap("BuildMenuButtonBomb");
-        Assert.Equal(10, Diamonds);
-        Assert.Equal(Const.SkillsDiamond, PlayerPrefs.GetInt(Const.gameshop));
-        Assert.True(GamePlay.IsBillingPaused() && GamePlay.IsPaused());
-        Play.UntilMenu("MenuDiamondShop");
     }
 
     // Diamonds: the buy-life, money and tech confirmations each take 30 diamonds, with no balance

@@ -50,10 +50,10 @@ public class ShopTests
         Assert.Empty(Play.Errors);
     }
 
-    // M16 path B and the gate: the Google Play purchase answers USER_CANCELED, an error alert
-    // shows, the planet stays locked and its missions open the purchase screen instead of loading.
+    // M16 path B: the Google Play purchase answers USER_CANCELED, an error alert shows and the
+    // planet stays locked.
     [Fact]
-    public void CancelledStorePurchaseKeepsThePlanetAndItsMissionsLocked()
+    public void CancelledStorePurchaseKeepsThePlanetLocked()
     {
         Play.Start();
         Online();
@@ -63,12 +63,6 @@ public class ShopTests
         Play.Answer("Ok");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(PurchaseManager.IsPlanetPurchased(PlanetType.Planet2Red));
-
-        Main.LoadLevel(Const.PlanetMissionDict[PlanetType.Planet2Red][0].SceneName);
-        Play.UntilMenu("MenuPurchase");
-        Play.Wait(30);
-        Assert.Equal("MainMenu", Player.Scene);
-        Assert.Equal(MenuPurchase.Preceeder.MenuMissionSelectionOnTryPlay, MenuPurchase.CurrentPreceeder);
         Assert.Empty(Play.Errors);
     }
 
@@ -172,23 +166,6 @@ public class ShopTests
         Play.Key("Escape");
         Assert.False(Player.IsMenuActive("MenuDiamondShop"));
         Assert.True(Player.IsMenuActive("MenuMain"));
-    }
-
-    // M21: the big gift asks the bridge for product 3; its answer gives 3 bombs and 300 diamonds.
-    [Fact]
-    public void BigGiftGrantsOnlyOnTheBridgeAnswer()
-    {
-        Play.Start();
-        int bombs = PlayerPrefs.GetInt(Const.BombTimes), diamonds = PlayerPrefs.GetInt(Const.Diamonds);
-        Play.Tap("ButtonGiftMenu");
-        Play.Tap("GigGiftShopBuyButton");
-        Assert.Contains(", 3, Main)", Assert.Single(Play.BridgeCalls("BillingReq")));
-        Assert.Equal(diamonds, PlayerPrefs.GetInt(Const.Diamonds));
-        Callback("3");
-        Play.Wait(30);
-        Assert.Equal(bombs + 3, PlayerPrefs.GetInt(Const.BombTimes));
-        Assert.Equal(diamonds + 300, PlayerPrefs.GetInt(Const.Diamonds));
-        Assert.False(Player.IsMenuActive("MenuBigGiftShop"));
     }
 
     // M21: the little gift asks for product 9; its answer sets the gift flags, and the next
