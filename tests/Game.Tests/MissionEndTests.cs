@@ -140,7 +140,7 @@ public class MissionEndTests
         Play.UntilMenu("ScreenMenu");
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
         Assert.Null(EtceteraAndroid.OpenDialog);
-        Assert.Equal(Screen.width, Object.FindObjectOfType<BuildMenuButtonScreen>().imageScreen.mainTexture.width);
+        Assert.Equal(Screen.width, Object.FindObjectsOfType<BuildMenuButtonScreen>()[0].imageScreen.mainTexture.width);
         Play.Tap("ScreenMenuButtonBack");
         Play.Until(() => !Player.IsMenuActive("ScreenMenu"), "share screen closed");
 
