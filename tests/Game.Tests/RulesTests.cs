@@ -173,6 +173,19 @@ public class RulesTests
         Assert.Empty(Play.Errors);
     }
 
+    // OnCallback "101" silences every sound channel; "100" turns them all up again.
+    [Fact]
+    public void VolumeCallbacksSetEveryChannel()
+    {
+        Play.Start();
+        SoundManager s = SoundManager.instance;
+        var channels = new[] { s.fx, s.stackedFx, s.speech, s.background };
+        Callback("101");
+        Assert.All(channels, c => Assert.Equal(0f, c.GetVolume()));
+        Callback("100");
+        Assert.All(channels, c => Assert.True(c.GetVolume() > 0f));
+    }
+
     // GameProgress: a mission keeps its best stars over plays and difficulties; the total and the
     // slot's percentage follow and survive a restart; another slot stays at 0.
     [Fact]
