@@ -372,7 +372,7 @@ public static class Player
     private static bool IsCovered(GameObject go)
     {
         Vector3 point = ScreenPoint(go);
-        return OnScreen(point) && !FingerManager.ControllersAt(new Vector2(point.x, point.y)).Contains(go.GetComponent<IColliderController>());
+        return OnScreen(point) && !FingerManager.ControllersAt(new Vector2(point.x, point.y), out _).Contains(go.GetComponent<IColliderController>());
     }
 
     private static bool IsTappable(GameObject go)

@@ -59,12 +59,7 @@ public class FingerManager : MonoBehaviour
         {
             case TouchPhase.Began:
                 HPColliderHolder.ActionHandled = false;
-                targets = GuiControllers(touch.position);
-                world = targets.Count == 0;
-                if (world)
-                {
-                    targets = WorldControllers(touch.position);
-                }
+                targets = ControllersAt(touch.position, out world);
                 _targets[touch.fingerId] = targets;
                 _worldTouches[touch.fingerId] = world;
                 foreach (IColliderController target in targets)
@@ -134,12 +129,13 @@ public class FingerManager : MonoBehaviour
 
     /// <summary>
     /// What a touch beginning at the point goes to: the controllers of the GUI colliders under
-    /// it, or else those of the world colliders, nearest first.
+    /// it, or else (world) those of the world colliders, nearest first.
     /// </summary>
-    public static List<IColliderController> ControllersAt(Vector2 position)
+    public static List<IColliderController> ControllersAt(Vector2 position, out bool world)
     {
         List<IColliderController> targets = GuiControllers(position);
-        return targets.Count > 0 ? targets : WorldControllers(position);
+        world = targets.Count == 0;
+        return world ? WorldControllers(position) : targets;
     }
 
     /// <summary>

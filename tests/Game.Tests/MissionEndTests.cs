@@ -176,12 +176,8 @@ public class MissionEndTests
         Play.PlayGreenMission();
         Play.Wait(30);
         Play.Tap("BuildMenuButtonTime");
-        foreach (int z in new[] { 9, 7 })
-        {
-            Play.Tap("BuildMenuButtonItem1");
-            Assert.Null(Player.TapCell(2, z));
-            Play.Tap("BuildMenuButtonOk");
-        }
+        Play.BuildMinigun(2, 9);
+        Play.BuildMinigun(2, 7);
         Play.UntilMenu("MenuEndMission", 2400);
         Assert.Equal(GameState.Win, GamePlay.State);
         Assert.True(GamePlay.GameStatistics.missionStatistics.unitKillCounters.Sum() > 0);

@@ -36,11 +36,11 @@ public class MissionTests
     public void ABuiltTurretCostsItsPriceAndStandsOnTheChosenTile()
     {
         PlayMission();
-        BuildMinigun(0, 5);
+        Play.BuildMinigun(0, 5);
         Assert.Equal(300 - 100, GamePlay.Money);
         Assert.Equal(Map.Tiles[0, 5].Center, TowerController.towerList.Single().myTransform.position);
 
-        BuildMinigun(2, 4);
+        Play.BuildMinigun(2, 4);
         Assert.Equal(300 - 100 - 105, GamePlay.Money);
         Play.Tap("BuildMenuButtonItem1");
         Assert.Null(Player.TapCell(0, 3));
@@ -62,7 +62,7 @@ public class MissionTests
         Play.Tap("BuyMoneyButtonOk");
         Play.Tap("BuildMenuButtonBuyResource");
         Play.Tap("BuyResourceButtonOk");
-        BuildMinigun(2, 9);
+        Play.BuildMinigun(2, 9);
         ShootController gun = TowerController.towerList.Single().Shoot;
         Play.Tap("BuildMenuButtonTime");
         Play.Until(() => gun.Ranking.canPromote(), "the experience to promote", 3600);
@@ -97,8 +97,8 @@ public class MissionTests
     public void TappingADroppedTechBoxAddsTech()
     {
         PlayMission();
-        BuildMinigun(2, 9);
-        BuildMinigun(2, 7);
+        Play.BuildMinigun(2, 9);
+        Play.BuildMinigun(2, 7);
         CollectTech(1);
 
         Assert.Equal(1, GamePlay.Tech);
@@ -165,7 +165,7 @@ public class MissionTests
         GamePlay.SkillManager.Enable();
         Persist.Save();
         Play.PlayGreenMission();
-        BuildMinigun(2, 9);
+        Play.BuildMinigun(2, 9);
         ShootController gun = TowerController.towerList.Single().Shoot;
         Play.Until(() => gun.Ranking.Experience > 0, "the turret shoots", 1800);
         Assert.True(ShortestShotGap(gun) >= 9);
@@ -185,7 +185,7 @@ public class MissionTests
     public void DiamondSkillsSpendChargesThenDiamondsThenOpenTheShop()
     {
         PlayMission();
-        BuildMinigun(2, 9);
+        Play.BuildMinigun(2, 9);
         ShootController gun = TowerController.towerList.Single().Shoot;
         Play.Until(() => UnitController.UnitCount > 0, "a unit comes", 1800);
 
@@ -241,18 +241,6 @@ public class MissionTests
     }
 
     /// <summary>
-    /// The minigun button, a tap on map cell (x, z), OK; then the digger's second.
-    /// </summary>
-    private static void BuildMinigun(int x, int z)
-    {
-        int towers = TowerController.towerList.Count;
-        Play.Tap("BuildMenuButtonItem1");
-        Assert.Null(Player.TapCell(x, z));
-        Play.Tap("BuildMenuButtonOk");
-        Play.Until(() => TowerController.towerList.Count == towers + 1, "the turret stands", 90);
-    }
-
-    /// <summary>
     /// Taps the tech boxes that killed units drop until the player has the tech.
     /// </summary>
     private static void CollectTech(int tech)
@@ -286,7 +274,8 @@ public class MissionTests
 
     private static bool OnScreen(string name)
     {
-        Vector3 point = Player.ScreenPoint(Player.Find(name));
-        return point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height;
+        GameObject target = Player.Find(name);
+        Assert.NotNull(target);
+        return Player.OnScreen(target);
     }
 }

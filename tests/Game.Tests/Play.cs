@@ -121,6 +121,18 @@ public static class Play
     }
 
     /// <summary>
+    /// The minigun button, a tap on map cell (x, z), OK; then the digger's second.
+    /// </summary>
+    public static void BuildMinigun(int x, int z)
+    {
+        int towers = TowerController.towerList.Count;
+        Tap("BuildMenuButtonItem1");
+        Assert.Null(Player.TapCell(x, z));
+        Tap("BuildMenuButtonOk");
+        Until(() => TowerController.towerList.Count == towers + 1, "the turret stands", 90);
+    }
+
+    /// <summary>
     /// The calls the game made to the Android bridge stand-in.
     /// </summary>
     public static IEnumerable<string> BridgeCalls(string method)
