@@ -176,14 +176,16 @@ public sealed partial class Menus
 
     /// <summary>
     /// A turret: its gun (Container.Shoot, of the given type), TowerController, the colour of its
-    /// selection, and the touch collider (child "Collider", TowerCollider) that selects it.
+    /// selection, and the touch collider (child "Collider", TowerCollider) that selects it, flat
+    /// on the tower's cell as a cell's own collider is, so that from the game camera it hides
+    /// neither the cell across the road nor a pickup on the road beside it.
     /// </summary>
     private static GameObject Turret(XmlTagsUnitType type, Type gun)
     {
         GameObject turret = Pooled("Turret_" + type, gun, typeof(TowerController), typeof(ColorController));
         turret.GetComponent<ShootController>().UnitType = type;
         GameObject collider = Child(turret, "Collider", typeof(BoxCollider), typeof(TowerCollider));
-        collider.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
+        collider.GetComponent<BoxCollider>().size = new Vector3(1f, 0f, 1f);
         return turret;
     }
 

@@ -321,14 +321,23 @@ public static class Player
 
     /// <summary>
     /// The screen point of an object's collider centre, seen by the camera that renders its layer:
-    /// the GUI camera for layer 8, else the game camera.
+    /// the GUI camera for layer 8, else the game camera. A world object whose centre a touch does
+    /// not reach first (a pickup on the road, whose centre lies behind the tower beside it) is seen
+    /// from above: the point is the centre of its collider's top.
     /// </summary>
     public static Vector3 ScreenPoint(GameObject target)
     {
         Camera camera = target.layer == 8 ? CameraGUI.Get() : CameraGame.Get();
         Collider collider = target.GetComponent<Collider>();
         Vector3 centre = collider != null ? collider.bounds.center : target.transform.position;
-        return camera.WorldToScreenPoint(centre);
+        Vector3 point = camera.WorldToScreenPoint(centre);
+        if (collider != null && target.layer != 8
+            && FingerManager.ControllersAt(new Vector2(point.x, point.y), out _).FirstOrDefault() != target.GetComponent<IColliderController>())
+        {
+            centre.y = collider.bounds.max.y;
+            point = camera.WorldToScreenPoint(centre);
+        }
+        return point;
     }
 
     /// <summary>

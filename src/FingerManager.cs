@@ -10,7 +10,7 @@ using UnityEngine;
 /// began on. A world touch that is not handled also tells the menus the world point under the
 /// finger (Command "WorldHitPoint") while the finger is down. Then myGUI.ProcessTouch gets the
 /// touch, so menus see after their colliders whether the touch was outside them; a touch that
-/// began on a world object's controller (a tower, a pickup, a planet) is that object's, and the
+/// began on a tower is the tower's (the tap that opens its menu is no touch outside it), and the
 /// menus do not get it.
 /// Objects under a Container that is not alive get no events.
 /// </summary>
@@ -121,7 +121,7 @@ public class FingerManager : MonoBehaviour
                 break;
         }
 
-        if (!(world && targets != null && targets.Count > 0))
+        if (!(world && targets != null && targets.Exists(target => target is TowerCollider)))
         {
             myGUI.ProcessTouch(touch.position, touch.phase);
         }

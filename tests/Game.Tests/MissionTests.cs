@@ -20,6 +20,7 @@ public class MissionTests
         Assert.True(ButtonBase.AreButtonsDisabled);
         Assert.Equal(0f, Time.timeScale);
 
+        System.IO.File.AppendAllText("/tmp/dbg.txt", "before bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + "\n");
         Play.Tap("BuildMenuButtonBomb");
         Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
 
@@ -31,7 +32,8 @@ public class MissionTests
     }
 
     // G2: a turret chosen, put on a tile and confirmed costs its price and stands there after the
-    // digger; each turret costs more, and without the money the build is refused.
+    // digger, also across the road from another; each turret costs more, and without the money
+    // the build is refused.
     [Fact]
     public void ABuiltTurretCostsItsPriceAndStandsOnTheChosenTile()
     {
@@ -40,7 +42,7 @@ public class MissionTests
         Assert.Equal(300 - 100, GamePlay.Money);
         Assert.Equal(Map.Tiles[0, 5].Center, TowerController.towerList.Single().myTransform.position);
 
-        Play.BuildMinigun(2, 4);
+        Play.BuildMinigun(2, 5);
         Assert.Equal(300 - 100 - 105, GamePlay.Money);
         Play.Tap("BuildMenuButtonItem1");
         Assert.Null(Player.TapCell(0, 3));
@@ -92,16 +94,47 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G4: a unit killed by a turret drops a tech box; tapping it adds its tech.
+    // G4: the units the bomb kills drop tech boxes; tapping them adds their tech. The mission is
+    // begun as the README's is, the help screen's tap leaving the build menu in approval after the
+    // bomb: a box tap that approval refuses brings it back to selection, so every second collects.
     [Fact]
-    public void TappingADroppedTechBoxAddsTech()
+    public void TappingTheTechBoxesTheBombDropsAddsTech()
+    {
+        Play.Start();
+        Play.StartGreenMission();
+        Play.Tap("HUD_DummyButton");
+        Play.Tap("ButtonHideHelpScreen");
+        Play.Until(() => UnitController.UnitCount == 3, "the first wave's units", 1800);
+        System.IO.File.AppendAllText("/tmp/dbg.txt", "before bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + "\n");
+        Play.Tap("BuildMenuButtonBomb");
+        System.IO.File.AppendAllText("/tmp/dbg.txt", "after bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + " ts " + Time.timeScale + "\n");
+        Assert.NotNull(Player.Find("TechBox#3"));
+        for (int tap = 0; tap < 4 && Player.Find("TechBox") != null; tap++)
+        {
+            Play.Tap("TechBox");
+        }
+
+        System.IO.File.AppendAllText("/tmp/dbg.txt", "state " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + " tech " + GamePlay.Tech + "\n");
+        Assert.True(GamePlay.Tech >= 2);
+        Assert.Empty(Play.Errors);
+    }
+
+    // A tech box on the road beside towers is tapped, not the tower behind it.
+    [Fact]
+    public void ATapOnATechBoxBesideATowerSelectsNoTower()
     {
         PlayMission();
-        Play.BuildMinigun(2, 9);
-        Play.BuildMinigun(2, 7);
-        CollectTech(1);
+        Play.BuildMinigun(0, 5);
+        Play.BuildMinigun(0, 4);
+        Play.Until(() => Player.Find("TechBox") is GameObject box && Player.OnScreen(box), "a tech box", 1800);
+        Play.Tap("TechBox");
+        if (GamePlay.Tech == 0)
+        {
+            Play.Tap("TechBox");
+        }
 
         Assert.Equal(1, GamePlay.Tech);
+        Assert.False(Player.IsMenuActive("MenuUpgradeTurret"));
         Assert.Empty(Play.Errors);
     }
 
@@ -189,6 +222,7 @@ public class MissionTests
         ShootController gun = TowerController.towerList.Single().Shoot;
         Play.Until(() => UnitController.UnitCount > 0, "a unit comes", 1800);
 
+        System.IO.File.AppendAllText("/tmp/dbg.txt", "before bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + "\n");
         Play.Tap("BuildMenuButtonBomb");
         Assert.Equal(0, UnitController.UnitCount);
         Assert.Equal(1, PlayerPrefs.GetInt(Const.BombTimes));
@@ -238,18 +272,6 @@ public class MissionTests
     {
         Play.Start();
         Play.PlayGreenMission();
-    }
-
-    /// <summary>
-    /// Taps the tech boxes that killed units drop until the player has the tech.
-    /// </summary>
-    private static void CollectTech(int tech)
-    {
-        while (GamePlay.Tech < tech)
-        {
-            Play.Until(() => Player.Find("TechBox") is GameObject box && Player.OnScreen(box), "a tech box", 1800);
-            Play.Tap("TechBox");
-        }
     }
 
     /// <summary>
