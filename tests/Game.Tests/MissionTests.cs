@@ -20,7 +20,6 @@ public class MissionTests
         Assert.True(ButtonBase.AreButtonsDisabled);
         Assert.Equal(0f, Time.timeScale);
 
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "before bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + "\n");
         Play.Tap("BuildMenuButtonBomb");
         Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
 
@@ -105,16 +104,13 @@ public class MissionTests
         Play.Tap("HUD_DummyButton");
         Play.Tap("ButtonHideHelpScreen");
         Play.Until(() => UnitController.UnitCount == 3, "the first wave's units", 1800);
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "before bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + "\n");
         Play.Tap("BuildMenuButtonBomb");
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "after bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + " ts " + Time.timeScale + "\n");
         Assert.NotNull(Player.Find("TechBox#3"));
         for (int tap = 0; tap < 4 && Player.Find("TechBox") != null; tap++)
         {
             Play.Tap("TechBox");
         }
 
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "state " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + " tech " + GamePlay.Tech + "\n");
         Assert.True(GamePlay.Tech >= 2);
         Assert.Empty(Play.Errors);
     }
@@ -222,7 +218,6 @@ public class MissionTests
         ShootController gun = TowerController.towerList.Single().Shoot;
         Play.Until(() => UnitController.UnitCount > 0, "a unit comes", 1800);
 
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "before bomb " + (myGUI.GetMenuInstance("MenuBuildTurret").Menu as MenuBuildTurret).State + "\n");
         Play.Tap("BuildMenuButtonBomb");
         Assert.Equal(0, UnitController.UnitCount);
         Assert.Equal(1, PlayerPrefs.GetInt(Const.BombTimes));
