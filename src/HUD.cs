@@ -319,6 +319,12 @@ public class Hud : MenuBase
 	protected override void PostHibernate()
 	{
 		EventManager.UpdateMissionTaskIndicator -= OnUpdateMissionTaskIndicator;
+		EventManager.onDestroyLoadedLevelTextBox -= OnDestroyLoadedLevelTextBox;
+		EventManager.onMenuEndMission -= OnMissionEnd;
+		EventManager.onMoneyChange -= UpdateMoney;
+		EventManager.onTechChange -= UpdateTech;
+		EventManager.GamePause -= OnGamePause;
+		EventManager.GameUnpause -= OnGameUnpause;
 
 		HibernateWaveBackground();
 

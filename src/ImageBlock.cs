@@ -187,6 +187,7 @@ public sealed class ImageBlock : ImageBase
         {
             foreach (var sprite in this._spritesImage)
             {
+                Destroy(sprite.client);
                 sprite.manager.RemoveSprite(sprite);
                 sprite.Clear();
             }

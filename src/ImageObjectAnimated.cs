@@ -80,7 +80,7 @@ public sealed class ImageObjectAnimated : ImageObject
             }
         }
 
-        if (sprite != null && FramesUV != null)
+        if (sprite != null && FramesUV != null && curFrame < FramesUV.Length)
             sprite.lowerLeftUV = FramesUV[curFrame];
     }
 

@@ -73,9 +73,15 @@ public class LevelInfoMenu: MenuBase
         ButtonBase.AreButtonsDisabled = false;
         CameraGame.StopRotation();
 
+        // The banner is put away, not flown off again: this menu stops listening before the event.
+        EventManager.onInitialRotationFinished -= MoveAndDestroyTextBox;
         if (EventManager.onInitialRotationFinished != null) EventManager.onInitialRotationFinished();
         if (EventManager.onDestroyLoadedLevelTextBox != null) EventManager.onDestroyLoadedLevelTextBox();
-        _loadedLevelBlock.ReturnToPool();
+        if (_loadedLevelBlock != null)
+        {
+            _loadedLevelBlock.ReturnToPool();
+            _loadedLevelBlock = null;
+        }
     }
 
     public override void Command(Hashtable args)

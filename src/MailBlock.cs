@@ -66,6 +66,13 @@ public class MailBlock : ContainerComponent
 			textBoxTheme = ObjectPool.Get(TextBoxTheme);
 			
 		}
+
+		if (TextBoxMessage != null)
+		{
+			TextBox infoMessage = TextBoxMessage.transform.GetComponent<TextBox>();
+			infoMessage.StringID = textBoxMessageId;
+			textBoxMessage = ObjectPool.Get(TextBoxMessage);
+		}
 	}
 	
 	/// <summary>
@@ -75,7 +82,7 @@ public class MailBlock : ContainerComponent
 	{
 		buttonSend.WakeUp(myTransform, buttonSendPosition);
 		backgroundMessageBlock.WakeUp(myTransform);
-		backgroundMessageBlock.WakeUp(myTransform);
+		textBoxMessage.WakeUp(myTransform, textBoxMessagPosition);
 		textBoxMail.WakeUp(myTransform, textBoxMailPosition);
 		textBoxTheme.WakeUp(myTransform, textBoxThemePosition);
 	}
@@ -102,6 +109,10 @@ public class MailBlock : ContainerComponent
 		if (textBoxTheme != null)
 		{
 			textBoxTheme.Disable();
+		}
+		if (textBoxMessage != null)
+		{
+			textBoxMessage.Disable();
 		}
 	}
 }

@@ -48,10 +48,15 @@ public class MenuSkillsIPhone : MenuBase
 
 	private IEnumerator Hide(float delay)
 	{
+		// The content being hidden is handed back, not the one of a show within the delay.
+		Container content = _menuSkillsContent;
 		yield return new WaitForSeconds(delay);
 
-		_menuSkillsContent.ReturnToPool();
-		_menuSkillsContent = null;
+		content.ReturnToPool();
+		if (_menuSkillsContent == content)
+		{
+			_menuSkillsContent = null;
+		}
 	}
 
 	public override void Command(Hashtable args)

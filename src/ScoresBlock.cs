@@ -93,13 +93,25 @@ public class ScoresBlock : ContainerComponent
 	}
 	
     /// <summary>
-    /// Assumes show created all four parts; a missing prefab leaves a null here and this throws.
+    /// Returns the parts that show created; a part whose prefab is missing was never taken.
     /// </summary>
     private void hide()
     {
-    	background.ReturnToPool();
-        caption.ReturnToPool();
-        key.ReturnToPool();
-        value.ReturnToPool();
+        if (background != null)
+        {
+            background.ReturnToPool();
+        }
+        if (caption != null)
+        {
+            caption.ReturnToPool();
+        }
+        if (key != null)
+        {
+            key.ReturnToPool();
+        }
+        if (value != null)
+        {
+            value.ReturnToPool();
+        }
     }
 }

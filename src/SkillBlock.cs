@@ -88,17 +88,17 @@ public class SkillBlock : ContainerComponent
 		new SkillImageCoordinates(SkillTarget.Explosive, SkillType.RadiusExplosion, 96, 384, _rocketColor),
 
 		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Damage, 192, 96, _dispulsColor), 
-		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Combo, 192, 196, _dispulsColor), 
+		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Combo, 192, 192, _dispulsColor), 
 		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Radius, 192, 288, _dispulsColor), 
 		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Vulnerability, 192, 384, _dispulsColor),
 
 		new SkillImageCoordinates(SkillTarget.Radar, SkillType.BonusMoney, 288, 96, _radarColor), 
-		new SkillImageCoordinates(SkillTarget.Radar, SkillType.BonusTech, 288, 196, _radarColor), 
+		new SkillImageCoordinates(SkillTarget.Radar, SkillType.BonusTech, 288, 192, _radarColor), 
 		new SkillImageCoordinates(SkillTarget.Radar, SkillType.Radius, 288, 288, _radarColor), 
 		new SkillImageCoordinates(SkillTarget.Radar, SkillType.BuffRadar, 288, 384, _radarColor),
 
 		new SkillImageCoordinates(SkillTarget.Base, SkillType.Radius, 384, 96, _baseColor),
-		new SkillImageCoordinates(SkillTarget.Base, SkillType.HealBase, 384, 196, _baseColor),
+		new SkillImageCoordinates(SkillTarget.Base, SkillType.HealBase, 384, 192, _baseColor),
 		new SkillImageCoordinates(SkillTarget.Base, SkillType.BuffBase, 384, 288, _baseColor),
 		new SkillImageCoordinates(SkillTarget.Base, SkillType.Frenzy, 384, 384, _baseColor) };
 	
@@ -108,7 +108,7 @@ public class SkillBlock : ContainerComponent
 	private static readonly List<SkillImageCoordinates> _comboSkillImages = new List<SkillImageCoordinates>() { 
 		new SkillImageCoordinates(SkillTarget.Kinetic, SkillType.Combo, 0, 192, _kineticColor), 
 		new SkillImageCoordinates(SkillTarget.Explosive, SkillType.Combo, 96, 192, _rocketColor), 
-		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Combo, 192, 196, _dispulsColor) };
+		new SkillImageCoordinates(SkillTarget.Energy, SkillType.Combo, 192, 192, _dispulsColor) };
 
 #endregion
 
@@ -257,7 +257,11 @@ public class SkillBlock : ContainerComponent
 			imageObject.UvCoordinates.width = 96;
 			imageObject.UvCoordinates.height = 96;
 
-			_image = ObjectPool.Get(ImagePrefab);
+			// A copy takes the rectangle when it is made, so the block keeps its own icon.
+			if (_image == null)
+			{
+				_image = ObjectPool.Get(ImagePrefab);
+			}
 			_image.ImageObject.SetImageSize(new Vector2(72f, 72f));
 			_image.WakeUp(myTransform, _imageOffset);
 		}
@@ -361,9 +365,14 @@ public class SkillBlock : ContainerComponent
 			_blink = null;
 		}
 		
+		if (_image != null)
+		{
+			_image.Disable();
+		}
+		
 		if (_arrow != null)
 		{
-			_arrow.Disable();
+			_arrow.ReturnToPool();
 			_arrow = null;
 		}
 	}

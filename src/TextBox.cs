@@ -107,7 +107,8 @@ public class TextBox : ContainerComponent, IBlinkable, IFadeable, IAlphaChangabl
 		} 
 		_text.SetText(toShow);
 		// The unformatted text and the parameters as strings are stored, so UpdateText can format
-		// the label again after it leaves the pool.
+		// the label again after it leaves the pool; a string id set before no longer holds.
+		StringID = -1;
 		Text = theText;
         TextParamList.Clear();
         if (textParams != null && textParams.Length > 0)

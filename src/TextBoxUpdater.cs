@@ -12,13 +12,13 @@ public class TextBoxUpdater : ContainerComponent
 	public override void WakeUp_DontCallMeManually()
 	{
 		_tb = parentContainer.myGameObject.GetComponent<TextBox>();
-		// The handler is added on every wake-up and Hibernate never removes it.
 		EventManager.onSkillPointsChange += UpdateSkillPointsTextBox;
 		UpdateSkillPointsTextBox(GamePlay.SkillManager.SkillPoints);
 	}
 	
 	public override void Hibernate_DontCallMeManually()
 	{
+		EventManager.onSkillPointsChange -= UpdateSkillPointsTextBox;
 	}
 
 	public void UpdateSkillPointsTextBox(float skillPoints)

@@ -282,9 +282,8 @@ public class ToolkitTextComponent : ContainerComponent, IBlinkable, IFadeable, I
 			Color curColor = Mesh.color;
 			if (curColor.a > 0)
 			{
-				// The step grows as the time left shrinks, so alpha reaches 0 at about the end of
-				// the fade.
-				curColor.a -= Time.deltaTime / _fadeTime;
+				// Equal steps over the whole fade time, so alpha reaches 0 at the end of the fade.
+				curColor.a -= Time.deltaTime / _initialFadeTime;
 			}
 			else
 			{
@@ -302,9 +301,8 @@ public class ToolkitTextComponent : ContainerComponent, IBlinkable, IFadeable, I
 				Mesh.gameObject.transform.localScale = Vector3.Lerp(Vector3.one, Vector3.one * ScaleJumpValue, evalTime / (ScaleJumpTime / 2));
 			} else
 			{
-				// Shrinks back toward 1; at 0.1 seconds the factor is 0.5, which gives a scale of
-				// 1.1, and it reaches 1 at 0.2 seconds.
-				Mesh.transform.localScale = Vector3.Lerp(Vector3.one * ScaleJumpValue, Vector3.one, evalTime / ScaleJumpTime);
+				// Shrinks back from 1.2 at 0.1 seconds to 1 at 0.2 seconds.
+				Mesh.transform.localScale = Vector3.Lerp(Vector3.one * ScaleJumpValue, Vector3.one, (evalTime - ScaleJumpTime / 2) / (ScaleJumpTime / 2));
 			} 
 		}
 		
@@ -436,6 +434,7 @@ public class ToolkitTextComponent : ContainerComponent, IBlinkable, IFadeable, I
 		_isFading		= false;
 		
 		MoveSpeed = Vector2.zero;
+		SetAlpha(1f);
 		Mesh.Commit();
 	}
 

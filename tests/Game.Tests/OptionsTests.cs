@@ -55,6 +55,22 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
+    // M5: the skill tree shown again within the second its content takes to fade out keeps its
+    // new content, whose done button closes it again.
+    [Fact]
+    public void TheSkillTreeShownAgainAtOnceKeepsItsContent()
+    {
+        Play.Start();
+        Play.Tap("ButtonNewGame");
+        Play.Tap("ButtonSkillsMenu");
+        Play.Tap("ButtonSkillsIPhone");
+        Play.Tap("ButtonSkillsMenu");
+        Play.Wait(60);
+        Play.Tap("ButtonSkillsIPhone");
+        Play.UntilMenu("MenuPlanets");
+        Assert.Empty(Play.Errors);
+    }
+
     // M6: the options hub opens by its button or the Menu key; OK and Escape go back.
     [Fact]
     public void OptionsOpenAndCloseToTheMainMenu()
