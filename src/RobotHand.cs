@@ -153,7 +153,16 @@ public class RobotHand : ContainerComponent, IRobotSlider
 
     public override void Hibernate_DontCallMeManually()
     {
-        
+        // Gives back what WakeUp took, so the next wake-up takes the parts again from the pool.
+        _contentHolderPart.SlidedOut -= OnContentSlidedOut;
+        if (_content != null)
+        {
+            _content.ReturnToPool();
+            _content = null;
+        }
+        _containerBasePart.ReturnToPool();
+        _containerMovingPart.ReturnToPool();
+        _containerContentHolderPart.ReturnToPool();
     }
 
     public void Show()
@@ -268,14 +277,16 @@ public class RobotHand : ContainerComponent, IRobotSlider
 
     private IEnumerator HibernateContent (float delay)
     {
-        yield return new WaitForSeconds(delay);
+        // Real time, as the fade runs, so the content also goes back while the game is paused.
+        yield return StartCoroutine(Const.WaitForRealtimeSeconds(delay));
         _content.ReturnToPool();
         _content = null;
     }
 
     private IEnumerator SlideInCoroutine(IRobotSlider target, float delay, float time)
     {
-        yield return new WaitForSeconds(delay);
+        // Real time, so the arm also slides in while the game is paused (timeScale 0).
+        yield return StartCoroutine(Const.WaitForRealtimeSeconds(delay));
         // A Show during the delay cancels this stage.
         if (!_show)
         {
@@ -291,6 +302,7 @@ public class RobotHand : ContainerComponent, IRobotSlider
         Hashtable ht = new Hashtable();
         ht.Add("position", pos);
         ht.Add("time", time);
+        ht.Add("ignoretimescale", true);
         ht.Add("easetype", iTween.EaseType.easeInQuad);
         ht.Add("islocal", true);
 

@@ -90,7 +90,7 @@ public class RobotHandBasePart : ContainerComponent, IRobotSlider, ISocketHolder
                 _socket = ObjectPool.GetDummy();
             }
 
-            // Requires the basement image, so this is valid only between Init and Hibernate.
+            // Requires the basement image, so this is valid only between WakeUp and Hibernate.
             Vector3 position = _basementImage.myTransform.position;
 
             if (_isLeft)
@@ -110,7 +110,7 @@ public class RobotHandBasePart : ContainerComponent, IRobotSlider, ISocketHolder
         }
     }
 
-    public override void Init_DontCallMeManually()
+    public override void WakeUp_DontCallMeManually()
     {
         _basementImage = ObjectPool.Get(_basementImagePrefab);
         _basementImage.WakeUp(myTransform, _basementOffset);
@@ -125,7 +125,7 @@ public class RobotHandBasePart : ContainerComponent, IRobotSlider, ISocketHolder
         _sparksEmitter.emit = false;
     }
 
-    public override void WakeUp_DontCallMeManually()
+    public override void Init_DontCallMeManually()
     {
 
     }
@@ -141,6 +141,11 @@ public class RobotHandBasePart : ContainerComponent, IRobotSlider, ISocketHolder
         {
             _gearImage.ReturnToPool();
             _gearImage = null;
+        }
+        if (_sparksEmitterContainer != null)
+        {
+            _sparksEmitterContainer.ReturnToPool();
+            _sparksEmitterContainer = null;
         }
     }
 
@@ -180,6 +185,8 @@ public class RobotHandBasePart : ContainerComponent, IRobotSlider, ISocketHolder
     public void SlideIn(float time)
     {
         iTween.Stop(_basementImage.myGameObject);
+        // A slide-out stopped here never reaches OnSlideOutComplete, so its sparks stop now.
+        _sparksEmitter.emit = false;
         Vector3 pos = new Vector3(_basementOffset.x, 0f, 0f);
 
         Hashtable ht = new Hashtable();

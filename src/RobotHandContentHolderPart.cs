@@ -16,7 +16,7 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 	
 	/// <summary>
 	/// While true, Update skips re-measuring the strips; it is cleared when a slide starts and set
-	/// again by the completion callbacks.
+	/// again by the first completion callback, which alone raises the slide's event.
 	/// </summary>
 	private bool _fixed;
 	private bool _isLeft;
@@ -266,7 +266,7 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 		var diff = _targetSize - _minContentBackgroundSize;
 
 		if (diff.x > 0) {
-			float x = _topFarImage.myTransform.localPosition.x + diff.x;
+			float x = _farWidthDefaultOffset + diff.x;
 			Vector3 topFarImagePosition = new Vector3(x ,_topFarImage.myTransform.localPosition.y, 0);
 			StartSliding(_topFarImage.myGameObject, topFarImagePosition, _slideTime, "OnSlidedOut");
 			StartSliding(_bottomFarImage.myGameObject, topFarImagePosition, _slideTime, "OnSlidedOut");
@@ -275,18 +275,24 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 		if (diff.y > 0) {
 			// Half of the extra height goes up and half goes down; flooring keeps the positions on
 			// whole units.
-			float y = _topNearImage.myTransform.localPosition.y + Mathf.Floor(diff.y / 2.0f);
+			float y = _heightDefaultOffset + Mathf.Floor(diff.y / 2.0f);
 			Vector3 topNearImagePosition = new Vector3(_topNearImage.myTransform.localPosition.x, y,0);
 			StartSliding(_topNearImage.myGameObject, topNearImagePosition, _slideTime, "OnSlidedOut");
 
-			y = _bottomNearImage.myTransform.localPosition.y - Mathf.Floor(diff.y / 2.0f);
+			y = -_heightDefaultOffset - Mathf.Floor(diff.y / 2.0f);
 			Vector3 bottomNearImagePosition = new Vector3(_bottomNearImage.myTransform.localPosition.x, y ,0);
 			StartSliding(_bottomNearImage.myGameObject, bottomNearImagePosition, _slideTime, "OnSlidedOut");
 
 			// The two gears turn opposite ways by an angle proportional to the distance travelled,
 			// 3.6 degrees per unit.
-			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).TopGear, _slideTime, new Vector3(0, 0,-diff.y * _gearRotationSpeed));
-			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).BottomGearGear, _slideTime, new Vector3(0, 0, diff.y * _gearRotationSpeed));
+			var offsetY = topNearImagePosition.y - _topNearImage.myTransform.localPosition.y;
+			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).TopGear, _slideTime, new Vector3(0, 0,-offsetY * _gearRotationSpeed));
+			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).BottomGearGear, _slideTime, new Vector3(0, 0, offsetY * _gearRotationSpeed));
+		}
+
+		// A target at the minimum on both axes moves nothing, so the slide-out is over at once.
+		if (diff.x <= 0 && diff.y <= 0) {
+			OnSlidedOut();
 		}
 	}
 
@@ -340,6 +346,10 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 
 	private void OnSlidedOut()
 	{
+		// Every tween of the slide calls back; the later ones find the slide already over.
+		if (_fixed)
+			return;
+
 		if (SlidedOut != null) {
 			SlidedOut.Invoke(this, EventArgs.Empty);
 		}
@@ -348,6 +358,9 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 
 	private void OnSlidedIn()
 	{
+		if (_fixed)
+			return;
+
 		if (SlidedIn != null) {
 			SlidedIn.Invoke(this, EventArgs.Empty);
 		}

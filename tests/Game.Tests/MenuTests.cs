@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -178,6 +179,83 @@ public class MenuTests
         Play.Key("Escape");
         Play.Wait(60);
         Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
+    }
+
+    // A2: the options arm, put away with its menu, gives its parts back and takes them again on
+    // the next show; at the least content size its content still comes.
+    [Fact]
+    public void TheRobotArmReusesItsPartsAndBringsItsContent()
+    {
+        Play.Start();
+        for (int i = 0; i < 2; i++)
+        {
+            Play.Tap("ButtonOptions");
+            Play.Tap("ButtonGraphics");
+            Play.Tap("OptionsGraphicsBack");
+            Play.Tap("OptionsMainButtonOk");
+        }
+        Play.Tap("ButtonOptions");
+        RobotHand hand = Hand("OptionsHand");
+        Assert.Single(Object.FindObjectsOfType<RobotHandBasePart>(), p => p.transform.IsChildOf(hand.transform));
+        Assert.Single(Object.FindObjectsOfType<RobotHandContentHolderPart>(), p => p.transform.IsChildOf(hand.transform));
+
+        hand.ContentSize = new Vector2(30f, 30f);
+        Play.Tap("OptionsMainButtonOk");
+        Play.Tap("ButtonOptions");
+        Play.Tap("ButtonSounds");
+        Assert.True(Player.IsMenuActive("OptionsSound"));
+        Assert.Empty(Play.Errors);
+    }
+
+    // A2: the stars arm of the planets tells once that its holder slid out and once that it slid
+    // back in.
+    [Fact]
+    public void TheRobotArmTellsOnceThatItsHolderSlid()
+    {
+        Play.Start();
+        Play.Tap("ButtonNewGame");
+        RobotHandContentHolderPart holder = Hand("StarsHand").GetComponentInChildren<RobotHandContentHolderPart>();
+        int outs = 0, ins = 0;
+        holder.SlidedOut += (s, e) => outs++;
+        holder.SlidedIn += (s, e) => ins++;
+        Play.Wait(120);
+        Play.Tap("ButtonSelect");
+        Play.Wait(120);
+        Assert.Equal(1, outs);
+        Assert.Equal(1, ins);
+    }
+
+    // A2: the thanks arm of the donate screen stops its sparks when hidden mid-slide; hidden
+    // while the interface is blocked (time stopped, as during a purchase), it still slides away
+    // and gives back its content.
+    [Fact]
+    public void TheRobotArmSlidesAwayWhenHiddenMidSlideOrPaused()
+    {
+        Play.Start();
+        Play.Tap("ButtonNewGame");
+        Play.Tap("ButtonByuStars");
+        Play.Wait(15);
+        Play.Key("Escape");
+        Play.Wait(90);
+        RobotHand hand = Hand("ThanksHand");
+        Assert.False(hand.GetComponentInChildren<ParticleEmitter>().emit);
+
+        Play.Tap("ButtonByuStars");
+        Play.Wait(120);
+        myGUI.BlockInterface();
+        Play.Key("Escape");
+        Play.Wait(120);
+        myGUI.UnblockInterface();
+        Assert.True(hand.transform.position.x > Screen.width);
+        Transform basement = hand.GetComponentInChildren<RobotHandBasePart>().transform.Find("RobotHandBasement(Clone)");
+        Assert.Equal(-50f * RobotHand.IPhoneMultiplyer, basement.localPosition.x, 1);
+        Assert.False(Object.FindObjectsOfType<Container>().Single(c => c.name == "ThanksContent(Clone)").alive);
+        Assert.Empty(Play.Errors);
+    }
+
+    private static RobotHand Hand(string name)
+    {
+        return Object.FindObjectsOfType<RobotHand>().Single(h => h.name == name + "(Clone)");
     }
 
     /// <summary>
