@@ -23,7 +23,8 @@ public class BuildMenuButtonTwitter : ButtonBase
             return;
         }
         SocialNetworkingManager.Instance.TwitterPostMessage(Strings.Get(6000));
-        // Handler is added on each press, so repeated shares stack subscriptions.
+        // Removed before it is added, so repeated shares keep a single subscription.
+        SocialNetworkingManager.Instance.EventSuccess -= OnTwitterPosted;
         SocialNetworkingManager.Instance.EventSuccess += OnTwitterPosted;
         GlobalStats.Log(FlurryEvents.ShareTwitter);
 	}

@@ -206,11 +206,15 @@ public class EtceteraPluginManager_Android : EtceteraPluginManager
 	/// </summary>
 	public override void AskForReview(int launchesUntilPrompt, int hoursUntilFirstPrompt, int hoursBetweenPrompts, string title, string message, string iTunesUrl, bool isAmazonAppStore)
 	{
-		// grab a reference to our current unity activity
-		var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		var context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
-		string app_id = context.Call<string>("getPackageName");
+		// grab a reference to our current unity activity; the wrappers are released once the
+		// package name is read
+		string app_id;
+		using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+		using (var context = currentActivity.Call<AndroidJavaObject>("getApplicationContext"))
+		{
+			app_id = context.Call<string>("getPackageName");
+		}
 		
 		// All three thresholds at zero means "ask now" and skips the launch and hour counters.
 		if (launchesUntilPrompt == 0 && hoursUntilFirstPrompt == 0 && hoursBetweenPrompts == 0)

@@ -298,12 +298,13 @@ public class MenuPurchasePopup : MenuBase
     }
 
     /// <summary>
-    /// On failure only the handlers are removed.
+    /// On failure the handlers are removed and the offer can be tried again.
     /// </summary>
     private void OnFreeUnlockRejected()
     {
         PurchaseManager.OfferSucceeded -= OnFreeUnlockCompleted;
         PurchaseManager.OfferFailed -= OnFreeUnlockRejected;
+        _unlockInProcess = false;
     }
 
     private void OnBackButtonTrigger(object sender, EventArgs e)
@@ -327,6 +328,11 @@ public class MenuPurchasePopup : MenuBase
             _freeButton.myGameObject.GetComponent<TriggerButton>().Trigger -= OnFreeButtonTrigger;
         }
         _backButton.myGameObject.GetComponent<TriggerButton>().Trigger -= OnBackButtonTrigger;
+        // A purchase or offer still pending no longer answers to the closed popup.
+        PurchaseManager.PurchasePlanetSucceeded -= OnPurchaseCompleted;
+        PurchaseManager.PurchasePlanetRejected -= OnPurchaseRejected;
+        PurchaseManager.OfferSucceeded -= OnFreeUnlockCompleted;
+        PurchaseManager.OfferFailed -= OnFreeUnlockRejected;
 
         DestroyChildElement(_purchaseButton);
         DestroyChildElement(_freeButton);

@@ -113,7 +113,6 @@ public class MenuScreenshot : MenuBase
 		_currentInputTextBoxRect.height = inputTextboxPosition.height / Const.ScreenHeight * Screen.height;
 
 		GUI.SetNextControlName(inputTextboxName);
-		textToSend = "a lot of stupid text to test built-in unity text boxes and positions and other crap";
 		// The text area caps input at 140 characters.
 		textToSend = GUI.TextArea(_currentInputTextBoxRect, textToSend, 140, new GUIStyle(GUI.skin.textArea) { font = SomeNiceFont });
 	}

@@ -699,6 +699,7 @@ public class PurchaseManager : MonoBehaviour
 		if (_purchaseWrapper != null)
 		{
 			Action<string> onFailAction = null;
+			Action onSuccessAction = null;
 			onFailAction = x =>
 			{
 				if (onFail != null)
@@ -707,8 +708,8 @@ public class PurchaseManager : MonoBehaviour
 				}
 
 				_purchaseWrapper.TransactionRestorationFailed -= onFailAction;
+				_purchaseWrapper.TransactionsRestorationSucceeded -= onSuccessAction;
 			};
-			Action onSuccessAction = null;
 			onSuccessAction = () =>
 			{
 				if (onSuccess != null)

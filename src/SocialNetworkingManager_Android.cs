@@ -14,9 +14,8 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
     private string twitterSecretKey = null;
     private bool twitterInitialized = false;
     /// <summary>
-    /// Set as soon as a publish login is requested, not when it succeeds. Posts go out directly
-    /// only when this flag and a valid session both hold. Otherwise they request a publish login
-    /// first.
+    /// Set when a publish login succeeds, not when it is requested. Posts go out directly only when
+    /// this flag and a valid session both hold. Otherwise they request a publish login first.
     /// </summary>
     private bool facebookLoginPublish = false;
     
@@ -84,7 +83,9 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
     {
         if(!string.IsNullOrEmpty(this.facebookAppId)) {
             if(publish) {
-                facebookLoginPublish = true;
+                // The flag is set once this login succeeds; a failed or cancelled one leaves it.
+                FacebookManager.loginSucceededEvent += EventFacebookPublishGranted;
+                FacebookManager.loginFailedEvent += EventFacebookPublishRefused;
                 // Publish logins ask for "publish_actions" on top of "email".
                 FacebookAndroid.loginWithSingleSignOn( new string[]{ "email", "publish_actions" } );
             } else {
@@ -134,15 +135,21 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 if(IsSessionValid() && this.facebookLoginPublish) {
                     Facebook.instance.postImage( bytes, message, CompletionHandler );
                 } else {
-                    // The handler starts as null so the delegate can refer to itself and
-                    // unsubscribe after the first successful login. If that login fails, it stays
-                    // subscribed and posts on a later success.
+                    // The handlers start as null so the delegates can refer to themselves; both
+                    // unsubscribe after the login ends, so a failed one drops this post.
                     Action handler = null;
+                    Action<string> failed = null;
                     handler = delegate {
                         Facebook.instance.postImage( bytes, message, CompletionHandler );
                         FacebookManager.loginSucceededEvent -= handler;
+                        FacebookManager.loginFailedEvent -= failed;
+                    };
+                    failed = delegate {
+                        FacebookManager.loginSucceededEvent -= handler;
+                        FacebookManager.loginFailedEvent -= failed;
                     };
                     FacebookManager.loginSucceededEvent += handler;
+                    FacebookManager.loginFailedEvent += failed;
                     FacebookLogin( true );
                 }
             }
@@ -159,11 +166,18 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 Facebook.instance.postMessageWithLinkAndLinkToImage(message, link, linkName, imagePath, caption, CompletionHandler );
             } else {
                 Action handler = null;
+                Action<string> failed = null;
                 handler = delegate {
                     Facebook.instance.postMessageWithLinkAndLinkToImage(message, link, linkName, imagePath, caption, CompletionHandler );
                     FacebookManager.loginSucceededEvent -= handler;
+                    FacebookManager.loginFailedEvent -= failed;
+                };
+                failed = delegate {
+                    FacebookManager.loginSucceededEvent -= handler;
+                    FacebookManager.loginFailedEvent -= failed;
                 };
                 FacebookManager.loginSucceededEvent += handler;
+                FacebookManager.loginFailedEvent += failed;
                 FacebookLogin( true );
             }
         } else {
@@ -180,11 +194,18 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                     Facebook.instance.postMessage( message, CompletionHandler );
                 } else {
                     Action handler = null;
+                    Action<string> failed = null;
                     handler = delegate {
                         Facebook.instance.postMessage( message, CompletionHandler );
                         FacebookManager.loginSucceededEvent -= handler;
+                        FacebookManager.loginFailedEvent -= failed;
+                    };
+                    failed = delegate {
+                        FacebookManager.loginSucceededEvent -= handler;
+                        FacebookManager.loginFailedEvent -= failed;
                     };
                     FacebookManager.loginSucceededEvent += handler;
+                    FacebookManager.loginFailedEvent += failed;
                     FacebookLogin( true );
                 }
             }
@@ -201,11 +222,18 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                     Facebook.instance.postMessageWithLink( message, link, linkName, CompletionHandler );
                 } else {
                     Action handler = null;
+                    Action<string> failed = null;
                     handler = delegate {
                         Facebook.instance.postMessageWithLink( message, link, linkName, CompletionHandler );
                         FacebookManager.loginSucceededEvent -= handler;
+                        FacebookManager.loginFailedEvent -= failed;
+                    };
+                    failed = delegate {
+                        FacebookManager.loginSucceededEvent -= handler;
+                        FacebookManager.loginFailedEvent -= failed;
                     };
                     FacebookManager.loginSucceededEvent += handler;
+                    FacebookManager.loginFailedEvent += failed;
                     FacebookLogin( true );
                 }
             }
@@ -222,11 +250,18 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 Facebook.instance.post("me/og.likes", new Dictionary<string, object> { { "object", objectLink } }, CompletionHandler);
             } else {
                 Action handler = null;
+                Action<string> failed = null;
                 handler = delegate {
                     Facebook.instance.post("me/og.likes", new Dictionary<string, object> { { "object", objectLink } }, CompletionHandler);
                     FacebookManager.loginSucceededEvent -= handler;
+                    FacebookManager.loginFailedEvent -= failed;
+                };
+                failed = delegate {
+                    FacebookManager.loginSucceededEvent -= handler;
+                    FacebookManager.loginFailedEvent -= failed;
                 };
                 FacebookManager.loginSucceededEvent += handler;
+                FacebookManager.loginFailedEvent += failed;
                 FacebookLogin( true );
             }
         } else {
@@ -360,6 +395,22 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
     
     
     #region Events
+    
+    /// <summary>
+    /// Both publish login handlers unsubscribe on either outcome; only a success sets the flag.
+    /// </summary>
+    private void EventFacebookPublishGranted()
+    {
+        this.facebookLoginPublish = true;
+        FacebookManager.loginSucceededEvent -= EventFacebookPublishGranted;
+        FacebookManager.loginFailedEvent -= EventFacebookPublishRefused;
+    }
+    
+    private void EventFacebookPublishRefused(string error)
+    {
+        FacebookManager.loginSucceededEvent -= EventFacebookPublishGranted;
+        FacebookManager.loginFailedEvent -= EventFacebookPublishRefused;
+    }
     
     /// <summary>
     /// Unsubscribing here makes each subscription set the flag once. TwitterLogin subscribes again

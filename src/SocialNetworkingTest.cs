@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.IO;
 
 /// <summary>
 /// Test page for social sign-in and posting, switching between two button sets.
@@ -124,11 +125,8 @@ public class SocialNetworkingTest : MonoBehaviour
         
         if(GUI.Button(new Rect(startX, currentY += buttonYIncrement, buttonWidth, buttonHeight), "Facebook Screenshot"))
         {
-			// save the screenshot to the disk. Path relative to the Application.persistentDataPath
-			Application.CaptureScreenshot(SCREENSHOT_FILE_NAME);
-
-            SocialNetworkingManager.Instance.FacebookPostImage("Hello world - Facebook screenshot",
-                                                                 Application.persistentDataPath + "/"+SCREENSHOT_FILE_NAME);
+            StartCoroutine(CaptureScreenshotThen(path =>
+                SocialNetworkingManager.Instance.FacebookPostImage("Hello world - Facebook screenshot", path)));
         }
         
         if(GUI.Button(new Rect(startX, currentY += buttonYIncrement, buttonWidth, buttonHeight), "Facebook Like"))
@@ -180,11 +178,8 @@ public class SocialNetworkingTest : MonoBehaviour
         
         if(GUI.Button(new Rect(startX, currentY += buttonYIncrement, buttonWidth, buttonHeight), "Twitter Image"))
         {
-			// save the screenshot to the disk. Path relative to the Application.persistentDataPath
-			Application.CaptureScreenshot(SCREENSHOT_FILE_NAME);
-			
-			SocialNetworkingManager.Instance.TwitterPostImage("Hello world - Twitter image!",
-																Application.persistentDataPath + "/"+SCREENSHOT_FILE_NAME);
+            StartCoroutine(CaptureScreenshotThen(path =>
+                SocialNetworkingManager.Instance.TwitterPostImage("Hello world - Twitter image!", path)));
         }
         
         if(GUI.Button(new Rect(startX, currentY += buttonYIncrement, buttonWidth, buttonHeight), "Twitter FollowUs"))
@@ -196,5 +191,25 @@ public class SocialNetworkingTest : MonoBehaviour
         {
 			SocialNetworkingManager.Instance.TwitterLogout();
 		}
+	}
+
+	/// <summary>
+	/// The capture is written only at the end of the frame, so the previous file is removed first
+	/// and the post waits until the new one is there.
+	/// </summary>
+	private IEnumerator CaptureScreenshotThen(Action<string> post)
+	{
+		string path = Application.persistentDataPath + "/" + SCREENSHOT_FILE_NAME;
+		if (File.Exists(path))
+		{
+			File.Delete(path);
+		}
+		// save the screenshot to the disk. Path relative to the Application.persistentDataPath
+		Application.CaptureScreenshot(SCREENSHOT_FILE_NAME);
+		while (!File.Exists(path))
+		{
+			yield return null;
+		}
+		post(path);
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Prime31 Facebook and Twitter plugins for Android. Nobody is signed in here:
-// sessions are never valid, logins never succeed (their events are never raised), and a post
-// answers its completion handler with the error "not signed in". Calls are recorded in PluginCalls.
+// sessions are never valid, logins never end (their events are never raised) unless a test answers
+// a Facebook login (FacebookManager.AnswerLoginForTest), and a post answers its completion handler
+// with the error "not signed in". Calls are recorded in PluginCalls.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -57,16 +58,41 @@ public static class FacebookAndroid
 {
     public static void init(string appId) { PluginCalls.Record("FacebookAndroid", "init", appId); }
 
-    public static bool isSessionValid() { return false; }
+    internal static bool sessionValid;
+
+    public static bool isSessionValid() { return sessionValid; }
 
     public static void loginWithSingleSignOn(string[] permissions) { PluginCalls.Record("FacebookAndroid", "loginWithSingleSignOn", permissions); }
 
-    public static void logout() { PluginCalls.Record("FacebookAndroid", "logout"); }
+    public static void logout()
+    {
+        PluginCalls.Record("FacebookAndroid", "logout");
+        sessionValid = false;
+    }
 }
 
 public class FacebookManager : MonoBehaviour
 {
     public static event Action loginSucceededEvent;
+    public static event Action<string> loginFailedEvent;
+
+    /// <summary>
+    /// Stand-in only, for tests: the login asked for ends as its user answers it. A null error
+    /// succeeds (the session is valid until logout); any other fails or cancels it and leaves the
+    /// session as it was. Nothing in the game or the start calls it.
+    /// </summary>
+    public static void AnswerLoginForTest(string error)
+    {
+        if (error == null)
+        {
+            FacebookAndroid.sessionValid = true;
+            if (loginSucceededEvent != null) loginSucceededEvent();
+        }
+        else if (loginFailedEvent != null)
+        {
+            loginFailedEvent(error);
+        }
+    }
 }
 
 public static class TwitterAndroid

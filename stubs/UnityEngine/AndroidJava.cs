@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public class AndroidJavaObject
+public class AndroidJavaObject : IDisposable
 {
     /// <summary>
     /// Stand-in only: every call made through the bridge, oldest first, e.g.
@@ -55,6 +55,11 @@ public class AndroidJavaObject
     {
         Record(fieldName);
         return Result<FieldType>(fieldName);
+    }
+
+    // No Java object is held here, so there is nothing to release.
+    public void Dispose()
+    {
     }
 
     public override string ToString()

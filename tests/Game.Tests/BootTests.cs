@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -134,6 +135,35 @@ public class BootTests
         Assert.Null(Player.Press("** Switch To Twitter Screen **"));
         Assert.Null(Player.Press("Twitter IsLoggedIn"));
         Assert.Contains("Twitter is logged in: False", Play.Log);
+        Assert.Empty(Play.Errors);
+    }
+
+    // C9: a Facebook post needs a granted publish login: one cancelled leaves the read-only
+    // session without it, so the next post asks again; a post whose login failed is dropped, so
+    // the login that succeeds after a retry posts once.
+    [Fact]
+    public void AFacebookPostWaitsForAGrantedPublishLogin()
+    {
+        Play.Start(scene: GameStart.PluginTestsScene);
+        try
+        {
+            Assert.Null(Player.Press("Facebook Login"));
+            FacebookManager.AnswerLoginForTest(null);
+            Assert.Null(Player.Press("Facebook ReauthWithPublish"));
+            FacebookManager.AnswerLoginForTest("cancelled");
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Null(Player.Press("Facebook Message"));
+                Assert.DoesNotContain(PluginCalls.Log, c => c.StartsWith("Facebook.postMessage("));
+                FacebookManager.AnswerLoginForTest(i == 0 ? "cancelled" : null);
+            }
+            Assert.Single(PluginCalls.Log, c => c.StartsWith("Facebook.postMessage("));
+            Assert.Equal(3, PluginCalls.Log.Count(c => c.Contains("loginWithSingleSignOn(\"email\", \"publish_actions\")")));
+        }
+        finally
+        {
+            Player.Press("Facebook Logout");
+        }
         Assert.Empty(Play.Errors);
     }
 }

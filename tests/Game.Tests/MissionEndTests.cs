@@ -129,8 +129,8 @@ public class MissionEndTests
     }
 
     // G16: while paused the screenshot button captures the screen into persistentDataPath and
-    // shows the share screen with the capture loaded, no alert; the end screen's button opens it
-    // and back returns to the end screen.
+    // shows the share screen with the capture loaded and the score message in its text box, no
+    // alert; the end screen's button opens it and back returns to the end screen.
     [Fact]
     public void ScreenshotShowsTheShareScreen()
     {
@@ -141,6 +141,8 @@ public class MissionEndTests
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
         Assert.Null(EtceteraAndroid.OpenDialog);
         Assert.Equal(Screen.width, Object.FindObjectsOfType<BuildMenuButtonScreen>()[0].imageScreen.mainTexture.width);
+        Play.Wait(2);
+        Assert.Equal(Strings.Get(540), MenuScreenshot.textToSend);
         Play.Tap("ScreenMenuButtonBack");
         Play.Until(() => !Player.IsMenuActive("ScreenMenu"), "share screen closed");
 
