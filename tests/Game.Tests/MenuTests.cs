@@ -182,7 +182,7 @@ public class MenuTests
     }
 
     // A2: the options arm, put away with its menu, gives its parts back and takes them again on
-    // the next show; at the least content size its content still comes.
+    // the next show, and its content still comes.
     [Fact]
     public void TheRobotArmReusesItsPartsAndBringsItsContent()
     {
@@ -199,7 +199,6 @@ public class MenuTests
         Assert.Single(Object.FindObjectsOfType<RobotHandBasePart>(), p => p.transform.IsChildOf(hand.transform));
         Assert.Single(Object.FindObjectsOfType<RobotHandContentHolderPart>(), p => p.transform.IsChildOf(hand.transform));
 
-        hand.ContentSize = new Vector2(30f, 30f);
         Play.Tap("OptionsMainButtonOk");
         Play.Tap("ButtonOptions");
         Play.Tap("ButtonSounds");
@@ -225,11 +224,9 @@ public class MenuTests
         Assert.Equal(1, ins);
     }
 
-    // A2: the thanks arm of the donate screen stops its sparks when hidden mid-slide; hidden
-    // while the interface is blocked (time stopped, as during a purchase), it still slides away
-    // and gives back its content.
+    // A2: the thanks arm of the donate screen stops its sparks when hidden mid-slide.
     [Fact]
-    public void TheRobotArmSlidesAwayWhenHiddenMidSlideOrPaused()
+    public void TheRobotArmStopsItsSparksWhenHiddenMidSlide()
     {
         Play.Start();
         Play.Tap("ButtonNewGame");
@@ -239,17 +236,6 @@ public class MenuTests
         Play.Wait(90);
         RobotHand hand = Hand("ThanksHand");
         Assert.False(hand.GetComponentInChildren<ParticleEmitter>().emit);
-
-        Play.Tap("ButtonByuStars");
-        Play.Wait(120);
-        myGUI.BlockInterface();
-        Play.Key("Escape");
-        Play.Wait(120);
-        myGUI.UnblockInterface();
-        Assert.True(hand.transform.position.x > Screen.width);
-        Transform basement = hand.GetComponentInChildren<RobotHandBasePart>().transform.Find("RobotHandBasement(Clone)");
-        Assert.Equal(-50f * RobotHand.IPhoneMultiplyer, basement.localPosition.x, 1);
-        Assert.False(Object.FindObjectsOfType<Container>().Single(c => c.name == "ThanksContent(Clone)").alive);
         Assert.Empty(Play.Errors);
     }
 

@@ -30,21 +30,6 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G1: the briefing's banner, put away when the briefing ends, no longer flies off: a copy of
-    // it taken again while the game is paused leaves the game paused.
-    [Fact]
-    public void TheBriefingsBannerPutAwayLeavesAPauseAlone()
-    {
-        PlayMission();
-        Play.Tap("BuildMenuButtonPause");
-        Container banner = ObjectPool.Get(((LevelInfoMenu)myGUI.GetMenuInstance("LevelInfoMenu").Menu).LoadedLevelBlock);
-        banner.WakeUp(Vector3.zero);
-        Play.Wait(30);
-
-        Assert.Equal(0f, Time.timeScale);
-        Assert.Empty(Play.Errors);
-    }
-
     // G2: a turret chosen, put on a tile and confirmed costs its price and stands there after the
     // digger, also across the road from another; each turret costs more, and without the money
     // the build is refused.

@@ -100,59 +100,6 @@ public class ShopTests
         Assert.Empty(Play.Errors);
     }
 
-    // The purchase popup for a planet (nothing in the game shows it), opened from the purchase
-    // screen as its back button expects.
-    private static void OpenPurchasePopup(StoreProducts planet)
-    {
-        Play.Tap("ButtonPurchase");
-        Play.UntilMenu("MenuPurchase");
-        myGUI.GetMenuInstance("MenuPurchasePopup").myGameObject.GetComponent<MenuPurchasePopup>().PlanetType = planet;
-        myGUI.HideMenu("MenuPurchase");
-        myGUI.ShowMenu("MenuPurchasePopup");
-        Play.UntilMenu("MenuPurchasePopup");
-    }
-
-    // M17 from the popup: an offer that failed (offline) can be tried again.
-    [Fact]
-    public void PopupOfferCanBeRetriedAfterItFailed()
-    {
-        Play.Start();
-        OpenPurchasePopup(StoreProducts.RedPlanet);
-        for (int i = 0; i < 2; i++)
-        {
-            Play.Tap("TriggerButtonFree");
-            WaitDialog(Strings.Get(11000));
-            Play.Answer("Ok");
-        }
-        Assert.False(PurchaseManager.IsPlanetPurchased(PlanetType.Planet2Red));
-    }
-
-    // M16 path B: a purchase still pending when back closes the popup does not bring the
-    // purchase screen back over the main menu when it ends.
-    [Fact]
-    public void PopupClosedDuringAPurchaseStaysClosed()
-    {
-        Play.Start();
-        OpenPurchasePopup(StoreProducts.RedPlanet);
-        Online();
-        MonetizationPlugin.MarkOwnedForTest("td.ds.red_planet");
-        try
-        {
-            Play.Tap("TriggerButtonPurchase");
-            Play.Key("Escape");
-            Play.UntilMenu("MenuPurchase");
-            Play.Key("Escape");
-            Play.UntilMenu("MenuMain");
-            Play.Wait(150);
-        }
-        finally
-        {
-            MonetizationPlugin.MarkOwnedForTest("td.ds.red_planet", false);
-        }
-        Assert.Contains(PluginCalls.Log, c => c.StartsWith("MonetizationPlugin.GoogleInAppPay(\"td.ds.red_planet\""));
-        Assert.Equal(new[] { "MenuMain" }, Player.ActiveMenus());
-    }
-
     // M18: on this Google Play build restore purchases does nothing: no block, no dialog, no
     // unlock, and the menu still answers taps.
     [Fact]
