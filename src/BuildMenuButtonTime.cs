@@ -73,7 +73,7 @@ public sealed class BuildMenuButtonTime : ButtonBase, IColliderController
     }
 
     /// <summary>
-    /// Touch release also runs Action, so a Released call and this may both toggle speed.
+    /// Touch release toggles speed through Released, with its disabled and pause check.
     /// </summary>
     public void OnTouchUp()
     {
@@ -84,6 +84,6 @@ public sealed class BuildMenuButtonTime : ButtonBase, IColliderController
             _towerInfo = null;
         }
 
-        Action();
+        Released();
     }
 }

@@ -312,6 +312,7 @@ public class CameraGame : MonoBehaviour
 		Vector3 vector = CameraGame.Inst.defaultGamePosition;
 		if (CameraGame.Inst.cameraTransform.localPosition != vector && !CameraGame.Inst.rotatingToDefault)
 		{
+			CameraGame.Inst.rotatingToDefault = true;
 			// The tween ignores time scale so the reset still plays while the game is paused.
 			iTween.MoveTo(CameraGame.Inst.cameraTransform.gameObject, iTween.Hash(new object[]
 			{
@@ -464,6 +465,7 @@ public class CameraGame : MonoBehaviour
 		// requested position.
 		CameraGame.Inst.targetPos = targetPosition - Vector3.up * CameraGame._iPhoneZDelta;
 		CameraGame.Inst.targetZoom = targetZoom;
+		CameraGame.Inst.autoRotateEnabled = autoRotate;
 		CameraGame.ScrollLock = true;
 		// This pauses gameplay. The camera keeps moving because Update runs per frame and does not
 		// scale by deltaTime.

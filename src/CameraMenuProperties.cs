@@ -27,7 +27,7 @@ public class CameraMenuProperties : MonoBehaviour
 	}
 
 	[SerializeField]
-	private float m_FieldOfView = 400f;
+	private float m_FieldOfView = CameraGame.DefaultMenuFoV;
 
 	private float m_DeltaTime = 0.1f;
 }

@@ -616,9 +616,11 @@ public class Const
 		{
 			// Yielding the WWW suspends the coroutine until the request finishes.
 			yield return www;
-			if( www.error != null && errorDel != null )
+			if( www.error != null )
 			{
-				errorDel( www.error );
+				if( errorDel != null )
+					errorDel( www.error );
+				yield break;
 			}
 			var tex = www.texture;
 			if( tex != null )

@@ -333,8 +333,9 @@ public class GamePlay : MonoBehaviour
         PriceLimit = (int)GameSettings.settings.system.price_limit;
         PriceGrowth = GameSettings.settings.system.price_growth;
 
-        // These handlers are added on every Initialize call without being removed, so each reload
-        // adds another set. They read the static values at save time, not at subscription time.
+        // These handlers are added on every Initialize call; EventManager.reset, which Main runs
+        // just before it, drops the previous scene's. They read the static values at save time,
+        // not at subscription time.
         EventManager.onBeforeSave += delegate { Persist.SetValue(SavedParam.LastVisitedPlanet, (int)LastVisitedPlanet); };
         EventManager.onBeforeSave += delegate { Persist.SetValue(SavedParam.LastPlayedMission, LastPlayedMission); };
         EventManager.onBeforeSave += delegate { Persist.SetValue(SavedParam.LastGameState, (int)LastGameState); };

@@ -18,7 +18,7 @@ public class Gateflash : MonoBehaviour {
 	}
 
 	void Update () {
-		if(isstart)
+		if(isstart || overtime > 0)
 		{
 			light.enabled = true;
 			overtime += Time.deltaTime;

@@ -64,7 +64,7 @@ public sealed class MenuBuildTurret : MenuBase
         // создаем всякие объекты всплывающего буттона
         _digger = diggerPrefab;
 
-        _cursors = new Dictionary<GameObject, GameObject>();
+        if (_cursors == null) _cursors = new Dictionary<GameObject, GameObject>();
 
         
         // строим позиции
@@ -119,22 +119,22 @@ public sealed class MenuBuildTurret : MenuBase
 
         if (args.Contains("WorldHitPoint"))
         {
-            if (State == MenuState.TurretSelect || State == MenuState.TurretApprove) 
+            if (State == MenuState.TurretDrag || State == MenuState.TurretApprove) 
             {
                 Vector3 v = (Vector3)args["WorldHitPoint"];
                 SetBuildPoint(v);
             }
         }
 
-        // Cash is withdrawn first; the turret is spawned and counted only if the purchase
-        // succeeds. The pooled container is fetched just to read its unit type and is returned in
-        // both branches.
+        // Cash is withdrawn only for a tile that can still be built on; the turret is spawned and
+        // counted only if the purchase succeeds. The pooled container is fetched just to read its
+        // unit type and is returned in both branches.
         if (args.Contains("SpawnTurret"))
         {
             Container container = ObjectPool.Get(_turretToSpawn);
             XmlTagsUnitType unitType = container.Shoot.UnitType;
 
-            if (!GamePlay.WithdrawCash((int)TowerCost.GetTowerBuildCostByType(unitType)))
+            if (!Map.Tiles[_pointToBuild].Buildable || !GamePlay.WithdrawCash((int)TowerCost.GetTowerBuildCostByType(unitType)))
             {
                 container.ReturnToPool();
             }
@@ -155,12 +155,12 @@ public sealed class MenuBuildTurret : MenuBase
     }
 
     /// <summary>
-    /// Re-placing the buttons every frame keeps them attached to the tile while the game camera
-    /// scrolls.
+    /// Re-placing the buttons every frame in approval keeps them attached to the tile while the
+    /// game camera scrolls.
     /// </summary>
     private void Update()
     {
-        if (State == MenuState.TurretSelect|| State == MenuState.TurretApprove)
+        if (State == MenuState.TurretApprove)
         {
             HideConfirmButtons();
             ShowConfirmButtons();
@@ -405,11 +405,11 @@ public sealed class MenuBuildTurret : MenuBase
                 // Nothing
                 break;
 
-            // Lifting the finger in select mode moves to approval, which shows the confirm
+            // Lifting the finger in drag mode moves to approval, which shows the confirm
             // buttons.
             case TouchPhase.Ended:
 
-                if (State == MenuState.TurretSelect)
+                if (State == MenuState.TurretDrag)
                 {
 
                     State = MenuState.TurretApprove;                    

@@ -103,14 +103,13 @@ public class Tile
     {
         get
         {
-            // Requires exactly Plato; a value combined with the Buildable flag does not equal
-            // Plato, so setting Buildable to true makes this getter return false.
+            // Requires exactly Plato; setting Buildable to true makes the tile Plato, to false Rock.
             bool build = TerrType == TerrainType.Plato && hasRadarPower && reserved == null && unit == null;
             return build;
         }
         set
         {
-            TerrType = value ? TerrainType.Plato | TerrainType.Buildable : TerrainType.Plato;
+            TerrType = value ? TerrainType.Plato : TerrainType.Rock;
         }
     }
 
@@ -358,6 +357,7 @@ public class Tile
         get { return tileObject; }
         set
         {
+            if (colliderHolder != null) Object.Destroy(colliderHolder);
             if (value != null)
             {
                 // Only canyon bottoms are placed at the tile height; every other prefab sits at

@@ -106,6 +106,7 @@ public abstract class iMove : ContainerComponent
         nextTile = currentTile;
 		resetTimePerCellBonus();
         idleCounter = 0;
+        freeze = 0;
 		behave = UnitBehave.Idle;
 		
         ////hotfix:

@@ -154,6 +154,18 @@ public class MissionEndTests
         Play.UntilMenu("MenuEndMission");
     }
 
+    // A texture that cannot be loaded answers its error only, not a texture too.
+    [Fact]
+    public void AFailedTextureLoadAnswersTheErrorOnly()
+    {
+        Play.Start();
+        int loaded = 0, failed = 0;
+        string missing = "file://" + Path.Combine(Application.persistentDataPath, "missing.png");
+        GameObject.Find("Main").GetComponent<Main>().StartCoroutine(Const.TextureFromFileAtPath(missing, t => loaded++, e => failed++));
+        Play.Wait(5);
+        Assert.Equal(new[] { 0, 1 }, new[] { loaded, failed });
+    }
+
     // G17: the tweet button is locked and kept off screen on every wake: it cannot be tapped and
     // nothing is posted, even online.
     [Fact]
@@ -199,6 +211,9 @@ public class MissionEndTests
     {
         Lose();
         Assert.Equal(GameState.Loose, GamePlay.State);
+        float yaw = CameraGame.Get().transform.eulerAngles.y;
+        Play.Wait(10);
+        Assert.NotEqual(yaw, CameraGame.Get().transform.eulerAngles.y); // the camera turns round the base
         Assert.Null(Player.Find("ButtonMenuEndMissionContinue"));
         Assert.Equal((int)GameState.Loose, Persist.GetValue<int>(SavedParam.LastGameState));
 

@@ -32,7 +32,7 @@ public class MissionTests
 
     // G2: a turret chosen, put on a tile and confirmed costs its price and stands there after the
     // digger, also across the road from another; each turret costs more, and without the money
-    // the build is refused.
+    // the build is refused: no OK is offered.
     [Fact]
     public void ABuiltTurretCostsItsPriceAndStandsOnTheChosenTile()
     {
@@ -45,10 +45,56 @@ public class MissionTests
         Assert.Equal(300 - 100 - 105, GamePlay.Money);
         Play.Tap("BuildMenuButtonItem1");
         Assert.Null(Player.TapCell(0, 3));
-        Play.Tap("BuildMenuButtonOk");
+        Assert.NotNull(Player.Tap("BuildMenuButtonOk"));
         Play.Wait(60);
         Assert.Equal(2, TowerController.towerList.Count);
         Assert.Equal(300 - 100 - 105, GamePlay.Money);
+        Assert.Empty(Play.Errors);
+    }
+
+    // The build menu offers OK and Cancel only for a chosen turret: not in selection, not after
+    // Cancel; a turret dragged over the map is put where the finger is lifted.
+    [Fact]
+    public void OkAndCancelAreOfferedOnlyForAChosenTurretWhereTheFingerIsLifted()
+    {
+        PlayMission();
+        Assert.NotNull(Player.Tap("BuildMenuButtonOk"));
+        Assert.NotNull(Player.Tap("BuildMenuButtonCancel"));
+        Play.Tap("BuildMenuButtonItem1");
+        Assert.Null(Player.TapCell(0, 5));
+        Play.Tap("BuildMenuButtonCancel");
+        Assert.Null(Player.TapCell(0, 5));
+        Assert.NotNull(Player.Tap("BuildMenuButtonOk"));
+
+        Play.Tap("BuildMenuButtonItem1");
+        Vector2 road = CameraGame.Get().WorldToScreenPoint(Map.Tiles[1, 6].Center);
+        Vector2 plateau = CameraGame.Get().WorldToScreenPoint(Map.Tiles[2, 6].Center);
+        EngineHost.QueueTouch(road, TouchPhase.Began);
+        EngineHost.Step(1);
+        EngineHost.QueueTouch(new Touch { position = plateau, deltaPosition = plateau - road, phase = TouchPhase.Moved });
+        EngineHost.Step(1);
+        EngineHost.QueueTouch(plateau, TouchPhase.Ended);
+        Play.Wait(5);
+        Play.Tap("BuildMenuButtonOk");
+        Play.Until(() => TowerController.towerList.Count == 1, "the turret stands", 90);
+        Assert.Equal(Map.Tiles[2, 6].Center, TowerController.towerList.Single().myTransform.position);
+        Assert.Equal(300 - 100, GamePlay.Money);
+        Assert.Empty(Play.Errors);
+    }
+
+    // A second OK for a tile the first one took spends nothing.
+    [Fact]
+    public void ASecondOkForATakenTileCostsNothing()
+    {
+        PlayMission();
+        Play.Tap("BuildMenuButtonItem1");
+        Assert.Null(Player.TapCell(0, 5));
+        MenuBase menu = myGUI.GetMenuInstance("MenuBuildTurret").Menu;
+        menu.Command(iTween.Hash("SpawnTurret", true));
+        menu.Command(iTween.Hash("SpawnTurret", true));
+        Play.Until(() => TowerController.towerList.Count == 1, "the turret stands", 90);
+        Assert.Equal(300 - 100, GamePlay.Money);
+        Assert.Equal(105f, TowerCost.GetTowerBuildCostByType(XmlTagsUnitType.minigun));
         Assert.Empty(Play.Errors);
     }
 
@@ -93,9 +139,8 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G4: the units the bomb kills drop tech boxes; tapping them adds their tech. The mission is
-    // begun as the README's is, the help screen's tap leaving the build menu in approval after the
-    // bomb: a box tap that approval refuses brings it back to selection, so every second collects.
+    // G4: the units the bomb kills drop tech boxes; each tap on one adds its tech. The mission is
+    // begun as the README's is, the help screen closed by a tap.
     [Fact]
     public void TappingTheTechBoxesTheBombDropsAddsTech()
     {
@@ -106,12 +151,12 @@ public class MissionTests
         Play.Until(() => UnitController.UnitCount == 3, "the first wave's units", 1800);
         Play.Tap("BuildMenuButtonBomb");
         Assert.NotNull(Player.Find("TechBox#3"));
-        for (int tap = 0; tap < 4 && Player.Find("TechBox") != null; tap++)
+        for (int tap = 0; tap < 3; tap++)
         {
             Play.Tap("TechBox");
         }
 
-        Assert.True(GamePlay.Tech >= 2);
+        Assert.Equal(3, GamePlay.Tech);
         Assert.Empty(Play.Errors);
     }
 
@@ -124,10 +169,6 @@ public class MissionTests
         Play.BuildMinigun(0, 4);
         Play.Until(() => Player.Find("TechBox") is GameObject box && Player.OnScreen(box), "a tech box", 1800);
         Play.Tap("TechBox");
-        if (GamePlay.Tech == 0)
-        {
-            Play.Tap("TechBox");
-        }
 
         Assert.Equal(1, GamePlay.Tech);
         Assert.False(Player.IsMenuActive("MenuUpgradeTurret"));
@@ -169,12 +210,17 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G7: the time button switches between double and normal speed.
+    // G7: the time button switches between double and normal speed; while the briefing holds the
+    // game it does nothing.
     [Fact]
     public void TheTimeButtonTogglesDoubleSpeed()
     {
         Play.Start();
-        Play.PlayGreenMission();
+        PlayerPrefs.SetInt("TutorialSeen", 1);
+        Play.StartGreenMission();
+        Play.Tap("BuildMenuButtonTime");
+        Assert.Equal(0f, Time.timeScale);
+        Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
 
         Play.Tap("BuildMenuButtonTime");
         Assert.Equal(2f, Time.timeScale);
@@ -233,6 +279,23 @@ public class MissionTests
         Assert.Equal(1, PlayerPrefs.GetInt(Const.gameshop));
         Assert.True(GamePlay.IsBillingPaused());
         Assert.Equal(0f, Time.timeScale);
+        Assert.Empty(Play.Errors);
+    }
+
+    // A unit frozen and then killed comes back from the pool unfrozen and walks.
+    [Fact]
+    public void AFrozenUnitKilledComesBackUnfrozen()
+    {
+        PlayMission();
+        Play.Until(() => UnitController.UnitCount > 0, "a unit comes", 1800);
+        Play.Tap("BuildMenuButtonFreeze");
+        Container frozen = UnitController.unitList.Single();
+        Play.Tap("BuildMenuButtonBomb");
+        Play.Until(() => UnitController.unitList.Contains(frozen), "the unit back from the pool", 300);
+
+        Vector3 position = frozen.myTransform.position;
+        Play.Wait(60);
+        Assert.NotEqual(position, frozen.myTransform.position);
         Assert.Empty(Play.Errors);
     }
 
