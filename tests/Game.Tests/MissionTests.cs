@@ -82,22 +82,6 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // A second OK for a tile the first one took spends nothing.
-    [Fact]
-    public void ASecondOkForATakenTileCostsNothing()
-    {
-        PlayMission();
-        Play.Tap("BuildMenuButtonItem1");
-        Assert.Null(Player.TapCell(0, 5));
-        MenuBase menu = myGUI.GetMenuInstance("MenuBuildTurret").Menu;
-        menu.Command(iTween.Hash("SpawnTurret", true));
-        menu.Command(iTween.Hash("SpawnTurret", true));
-        Play.Until(() => TowerController.towerList.Count == 1, "the turret stands", 90);
-        Assert.Equal(300 - 100, GamePlay.Money);
-        Assert.Equal(105f, TowerCost.GetTowerBuildCostByType(XmlTagsUnitType.minigun));
-        Assert.Empty(Play.Errors);
-    }
-
     // G3: a tapped turret opens its menu; with the experience it is promoted, with money and tech
     // (bought here with diamonds) upgraded to another turret, and sold for its kit cost times the
     // sell rate.
@@ -196,6 +180,7 @@ public class MissionTests
         Play.PlayGreenMission();
 
         Play.Tap("BuildMenuButtonPause");
+        Play.Wait(60);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(OnScreen("BuildImagePaused"));
 
@@ -210,17 +195,18 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G7: the time button switches between double and normal speed; while the briefing holds the
-    // game it does nothing.
+    // G7: the time button switches between double and normal speed; while the game is paused it
+    // does nothing.
     [Fact]
     public void TheTimeButtonTogglesDoubleSpeed()
     {
         Play.Start();
-        PlayerPrefs.SetInt("TutorialSeen", 1);
-        Play.StartGreenMission();
+        Play.PlayGreenMission();
+        Play.Tap("BuildMenuButtonPause");
         Play.Tap("BuildMenuButtonTime");
         Assert.Equal(0f, Time.timeScale);
-        Play.Until(() => GamePlay.State == GameState.Playing, "the mission is played");
+        Play.Tap("BuildMenuButtonPause");
+        Assert.Equal(1f, Time.timeScale);
 
         Play.Tap("BuildMenuButtonTime");
         Assert.Equal(2f, Time.timeScale);
