@@ -139,6 +139,11 @@ public class RobotHand : ContainerComponent, IRobotSlider
         if (_isLeft)
         {
             myTransform.position = new Vector3(-_defaultOnSideXPosition, _sizes.YPosition);
+
+            // Parts from the pool may come from a right-side arm, mirrored.
+            _containerBasePart.myTransform.localEulerAngles = Vector3.zero;
+            _containerMovingPart.myTransform.localEulerAngles = Vector3.zero;
+            _containerContentHolderPart.myTransform.localEulerAngles = Vector3.zero;
         }
         else
         {
