@@ -139,21 +139,18 @@ public class RobotHand : ContainerComponent, IRobotSlider
         if (_isLeft)
         {
             myTransform.position = new Vector3(-_defaultOnSideXPosition, _sizes.YPosition);
-
-            // Parts from the pool may come from a right-side arm, mirrored.
-            _containerBasePart.myTransform.localEulerAngles = Vector3.zero;
-            _containerMovingPart.myTransform.localEulerAngles = Vector3.zero;
-            _containerContentHolderPart.myTransform.localEulerAngles = Vector3.zero;
         }
         else
         {
             myTransform.position = new Vector3(Const.ScreenWidth + _defaultOnSideXPosition, _sizes.YPosition);
-
-            // The right-side arm mirrors its parts by turning them 180 degrees about Y.
-            _containerBasePart.myTransform.localEulerAngles = new Vector3(0, 180, 0);
-            _containerMovingPart.myTransform.localEulerAngles = new Vector3(0, 180, 0);
-            _containerContentHolderPart.myTransform.localEulerAngles = new Vector3(0, 180, 0);
         }
+
+        // The right-side arm mirrors its parts by turning them 180 degrees about Y; a left arm
+        // turns back parts the pool hands on from a right one.
+        Vector3 turn = _isLeft ? Vector3.zero : new Vector3(0, 180, 0);
+        _containerBasePart.myTransform.localEulerAngles = turn;
+        _containerMovingPart.myTransform.localEulerAngles = turn;
+        _containerContentHolderPart.myTransform.localEulerAngles = turn;
     }
 
     public override void Hibernate_DontCallMeManually()

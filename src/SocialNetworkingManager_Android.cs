@@ -96,6 +96,29 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
         }
     }
     
+    /// <summary>
+    /// Asks for a publish login and posts once it succeeds. The handlers start as null so the
+    /// delegates can refer to themselves; both unsubscribe after the login ends, so a failed one
+    /// drops the post.
+    /// </summary>
+    private void PostAfterPublishLogin(Action post)
+    {
+        Action handler = null;
+        Action<string> failed = null;
+        handler = delegate {
+            post();
+            FacebookManager.loginSucceededEvent -= handler;
+            FacebookManager.loginFailedEvent -= failed;
+        };
+        failed = delegate {
+            FacebookManager.loginSucceededEvent -= handler;
+            FacebookManager.loginFailedEvent -= failed;
+        };
+        FacebookManager.loginSucceededEvent += handler;
+        FacebookManager.loginFailedEvent += failed;
+        FacebookLogin( true );
+    }
+    
     public override void FacebookLogout ()
     {
         if(!string.IsNullOrEmpty(this.facebookAppId)) {
@@ -135,22 +158,7 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 if(IsSessionValid() && this.facebookLoginPublish) {
                     Facebook.instance.postImage( bytes, message, CompletionHandler );
                 } else {
-                    // The handlers start as null so the delegates can refer to themselves; both
-                    // unsubscribe after the login ends, so a failed one drops this post.
-                    Action handler = null;
-                    Action<string> failed = null;
-                    handler = delegate {
-                        Facebook.instance.postImage( bytes, message, CompletionHandler );
-                        FacebookManager.loginSucceededEvent -= handler;
-                        FacebookManager.loginFailedEvent -= failed;
-                    };
-                    failed = delegate {
-                        FacebookManager.loginSucceededEvent -= handler;
-                        FacebookManager.loginFailedEvent -= failed;
-                    };
-                    FacebookManager.loginSucceededEvent += handler;
-                    FacebookManager.loginFailedEvent += failed;
-                    FacebookLogin( true );
+                    PostAfterPublishLogin(() => Facebook.instance.postImage( bytes, message, CompletionHandler ));
                 }
             }
         } else {
@@ -165,20 +173,7 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
             if(IsSessionValid() && this.facebookLoginPublish) {
                 Facebook.instance.postMessageWithLinkAndLinkToImage(message, link, linkName, imagePath, caption, CompletionHandler );
             } else {
-                Action handler = null;
-                Action<string> failed = null;
-                handler = delegate {
-                    Facebook.instance.postMessageWithLinkAndLinkToImage(message, link, linkName, imagePath, caption, CompletionHandler );
-                    FacebookManager.loginSucceededEvent -= handler;
-                    FacebookManager.loginFailedEvent -= failed;
-                };
-                failed = delegate {
-                    FacebookManager.loginSucceededEvent -= handler;
-                    FacebookManager.loginFailedEvent -= failed;
-                };
-                FacebookManager.loginSucceededEvent += handler;
-                FacebookManager.loginFailedEvent += failed;
-                FacebookLogin( true );
+                PostAfterPublishLogin(() => Facebook.instance.postMessageWithLinkAndLinkToImage(message, link, linkName, imagePath, caption, CompletionHandler ));
             }
         } else {
             throw new Exception("SocialNetworkingManager is not initialized! Call Init method properly!");
@@ -193,20 +188,7 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 if(IsSessionValid() && this.facebookLoginPublish) {
                     Facebook.instance.postMessage( message, CompletionHandler );
                 } else {
-                    Action handler = null;
-                    Action<string> failed = null;
-                    handler = delegate {
-                        Facebook.instance.postMessage( message, CompletionHandler );
-                        FacebookManager.loginSucceededEvent -= handler;
-                        FacebookManager.loginFailedEvent -= failed;
-                    };
-                    failed = delegate {
-                        FacebookManager.loginSucceededEvent -= handler;
-                        FacebookManager.loginFailedEvent -= failed;
-                    };
-                    FacebookManager.loginSucceededEvent += handler;
-                    FacebookManager.loginFailedEvent += failed;
-                    FacebookLogin( true );
+                    PostAfterPublishLogin(() => Facebook.instance.postMessage( message, CompletionHandler ));
                 }
             }
         } else {
@@ -221,20 +203,7 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 if(IsSessionValid() && this.facebookLoginPublish) {
                     Facebook.instance.postMessageWithLink( message, link, linkName, CompletionHandler );
                 } else {
-                    Action handler = null;
-                    Action<string> failed = null;
-                    handler = delegate {
-                        Facebook.instance.postMessageWithLink( message, link, linkName, CompletionHandler );
-                        FacebookManager.loginSucceededEvent -= handler;
-                        FacebookManager.loginFailedEvent -= failed;
-                    };
-                    failed = delegate {
-                        FacebookManager.loginSucceededEvent -= handler;
-                        FacebookManager.loginFailedEvent -= failed;
-                    };
-                    FacebookManager.loginSucceededEvent += handler;
-                    FacebookManager.loginFailedEvent += failed;
-                    FacebookLogin( true );
+                    PostAfterPublishLogin(() => Facebook.instance.postMessageWithLink( message, link, linkName, CompletionHandler ));
                 }
             }
         } else {
@@ -249,20 +218,7 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
                 // The like is posted to "me/og.likes" with objectLink as "object".
                 Facebook.instance.post("me/og.likes", new Dictionary<string, object> { { "object", objectLink } }, CompletionHandler);
             } else {
-                Action handler = null;
-                Action<string> failed = null;
-                handler = delegate {
-                    Facebook.instance.post("me/og.likes", new Dictionary<string, object> { { "object", objectLink } }, CompletionHandler);
-                    FacebookManager.loginSucceededEvent -= handler;
-                    FacebookManager.loginFailedEvent -= failed;
-                };
-                failed = delegate {
-                    FacebookManager.loginSucceededEvent -= handler;
-                    FacebookManager.loginFailedEvent -= failed;
-                };
-                FacebookManager.loginSucceededEvent += handler;
-                FacebookManager.loginFailedEvent += failed;
-                FacebookLogin( true );
+                PostAfterPublishLogin(() => Facebook.instance.post("me/og.likes", new Dictionary<string, object> { { "object", objectLink } }, CompletionHandler));
             }
         } else {
             throw new Exception("SocialNetworkingManager is not initialized! Call Init method properly!");
