@@ -283,9 +283,7 @@ public class CameraGame : MonoBehaviour
 			CameraGame.Inst.zoomValue = 0f;
 		}
 		float y = CameraGame.CalculateCoordinate(CameraGame.Inst.cameraPosHighEnd, CameraGame.Inst.cameraPosLowEnd);
-		// Zoom adds 1 on desktop where Init added 0, so after any zoom the desktop height sits one
-		// unit above the curve used at Init.
-		CameraGame.Inst.cameraTransform.localPosition = new Vector3(CameraGame.Inst.cameraTransform.localPosition.x, y + ((!Main.IsIphoneVersion) ? 1f : CameraGame._iPhoneZDelta), CameraGame.Inst.cameraTransform.localPosition.z);
+		CameraGame.Inst.cameraTransform.localPosition = new Vector3(CameraGame.Inst.cameraTransform.localPosition.x, y + ((!Main.IsIphoneVersion) ? 0f : CameraGame._iPhoneZDelta), CameraGame.Inst.cameraTransform.localPosition.z);
 		CameraGame.Inst.UpdateInternalDisposition();
 	}
 

@@ -232,13 +232,13 @@ public class GamePlay : MonoBehaviour
 
     private static void GlobalStatsLogWin()
     {
-        string key = GetMissionKey();
+        string key = GetMissionKey() + "-win";
         int win = 0;
         if (PlayerPrefs.HasKey(key))
         {
             win = PlayerPrefs.GetInt(key);
         }
-        PlayerPrefs.SetInt(key, 0);
+        PlayerPrefs.SetInt(key, win + 1);
     }
 
     private static void SaveMissionResults()

@@ -146,6 +146,12 @@ public class MenuPurchasePopup : MenuBase
 
     private void OnPurchaseButtonTrigger(object sender, EventArgs e)
     {
+        // Stops a second tap from starting another purchase while one is pending.
+        if (_unlockInProcess)
+        {
+            return;
+        }
+
         // Locks the free button while the purchase is pending so an offer cannot run in parallel.
         if (_freeButton != null)
         {

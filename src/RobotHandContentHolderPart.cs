@@ -182,11 +182,22 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 
 	public override void WakeUp_DontCallMeManually()
 	{
+		// A copy that gave its pieces back at hibernate takes them again.
+		if (_topNearImage == null) {
+			Init_DontCallMeManually();
+		}
 		_fixed = true;
 	}
 
 	public override void Hibernate_DontCallMeManually()
 	{
+		foreach (Container piece in new[] { _topNearImage, _topFarImage, _topResizableVerticalImage, _topResizableHorizontalImage, _bottomNearImage, _bottomFarImage, _bottomResizableVerticalImage, _bottomResizableHorizontalImage, _contentBackgroundImage }) {
+			if (piece != null) {
+				piece.ReturnToPool();
+			}
+		}
+		_topNearImage = null;
+		_contentBackgroundImage = null;
 	}
 	
 	public void SlideOut(float slideTime, Vector2 targetSize)

@@ -181,8 +181,8 @@ public class MenuTests
         Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
     }
 
-    // A2: the options arm, put away with its menu, gives its parts back and takes them again on
-    // the next show, and its content still comes.
+    // A2: the options arm, put away with its menu, gives its parts and their frame pieces back
+    // and takes them again on the next show, and its content still comes.
     [Fact]
     public void TheRobotArmReusesItsPartsAndBringsItsContent()
     {
@@ -199,7 +199,10 @@ public class MenuTests
         Assert.Single(Object.FindObjectsOfType<RobotHandBasePart>(), p => p.transform.IsChildOf(hand.transform));
         Assert.Single(Object.FindObjectsOfType<RobotHandContentHolderPart>(), p => p.transform.IsChildOf(hand.transform));
 
+        RobotHandContentHolderPart holder = hand.GetComponentInChildren<RobotHandContentHolderPart>();
         Play.Tap("OptionsMainButtonOk");
+        Play.Wait(200);
+        Assert.Single(holder.GetComponentsInChildren<Container>()); // its frame pieces went back to the pool
         Play.Tap("ButtonOptions");
         Play.Tap("ButtonSounds");
         Assert.True(Player.IsMenuActive("OptionsSound"));
