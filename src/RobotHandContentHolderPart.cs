@@ -137,10 +137,11 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 
 	/// <summary>
 	/// Far images are parented to near images, so moving a near piece carries its far piece
-	/// vertically with it.
+	/// vertically with it. The pieces are taken on each wake-up, as Hibernate gives them back.
 	/// </summary>
-	public override void Init_DontCallMeManually()
+	public override void WakeUp_DontCallMeManually()
 	{
+		_fixed = true;
 		_targetSize = _minContentBackgroundSize;
 
 		_topNearImage = ObjectPool.Get(_nearImagePrefab);
@@ -180,15 +181,6 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 		_bottomNearImage.myTransform.localEulerAngles = new Vector3(180, 0, 0);
 	}
 
-	public override void WakeUp_DontCallMeManually()
-	{
-		// A copy that gave its pieces back at hibernate takes them again.
-		if (_topNearImage == null) {
-			Init_DontCallMeManually();
-		}
-		_fixed = true;
-	}
-
 	public override void Hibernate_DontCallMeManually()
 	{
 		foreach (Container piece in new[] { _topNearImage, _topFarImage, _topResizableVerticalImage, _topResizableHorizontalImage, _bottomNearImage, _bottomFarImage, _bottomResizableVerticalImage, _bottomResizableHorizontalImage, _contentBackgroundImage }) {
@@ -196,7 +188,6 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 				piece.ReturnToPool();
 			}
 		}
-		_topNearImage = null;
 		_contentBackgroundImage = null;
 	}
 	
