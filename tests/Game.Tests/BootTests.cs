@@ -7,7 +7,7 @@ namespace Game.Tests;
 
 public class BootTests
 {
-    // C1: the menu scene boots through Main's stages to the main menu.
+    // The menu scene boots through Main's stages to the main menu.
     [Fact]
     public void TheMenuSceneBootsToTheMainMenu()
     {
@@ -21,7 +21,7 @@ public class BootTests
         Assert.Empty(Play.Errors);
     }
 
-    // C4: the app paused or losing focus in a mission pauses the game and sets the volumes saved
+    // The app paused or losing focus in a mission pauses the game and sets the volumes saved
     // in Persist.
     [Theory]
     [InlineData("OnApplicationPause", true)]
@@ -43,7 +43,7 @@ public class BootTests
         Assert.Empty(Play.Errors);
     }
 
-    // C5, M21: the big gift's billing request grants nothing by itself; the bridge's result "3"
+    // The big gift's billing request grants nothing by itself; the bridge's result "3"
     // does.
     [Fact]
     public void TheGiftIsGrantedOnlyByTheBillingResult()
@@ -64,7 +64,7 @@ public class BootTests
         Assert.Empty(Play.Errors);
     }
 
-    // C6: the ping gets no answer, so there is no connection and a planet offer says so.
+    // The ping gets no answer, so there is no connection and a planet offer says so.
     [Fact]
     public void WithoutNetworkAPlanetOfferAnswersNoConnection()
     {
@@ -80,7 +80,7 @@ public class BootTests
         Assert.False(PlayerPrefs.HasKey(StoreProducts.RedPlanet.ToString()));
     }
 
-    // C7: the offerwall poll 10 s after the start asks nothing offline and unlocks nothing.
+    // The offerwall poll 10 s after the start asks nothing offline and unlocks nothing.
     [Fact]
     public void TheOfferPollAtStartUnlocksNothingOffline()
     {
@@ -93,7 +93,7 @@ public class BootTests
         Assert.Empty(Play.Errors);
     }
 
-    // C8: a Russian system gives the Russian texts; a language chosen in the options is saved and
+    // A Russian system gives the Russian texts; a language chosen in the options is saved and
     // wins over it at the next start.
     [Fact]
     public void TheSystemLanguagePicksTheTextsUntilALanguageIsSaved()
@@ -119,7 +119,7 @@ public class BootTests
         }
     }
 
-    // C9: the start's plugin test scene holds the two OnGUI pages, whose pressed buttons reach the
+    // The start's plugin test scene holds the two OnGUI pages, whose pressed buttons reach the
     // plugin stand-ins: a web page, a prompt answered; Twitter is not signed in.
     [Fact]
     public void ThePluginTestPagesReachThePluginStandIns()
@@ -138,7 +138,7 @@ public class BootTests
         Assert.Empty(Play.Errors);
     }
 
-    // C9: a Facebook post needs a granted publish login: one cancelled leaves the read-only
+    // A Facebook post needs a granted publish login: one cancelled leaves the read-only
     // session without it, so the next post asks again; a post whose login failed is dropped, so
     // the login that succeeds after a retry posts once.
     [Fact]

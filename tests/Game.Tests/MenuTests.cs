@@ -7,7 +7,7 @@ namespace Game.Tests;
 
 public class MenuTests
 {
-    // C2: back in the menu after a win on an even mission, the review prompt opens and the new
+    // Back in the menu after a win on an even mission, the review prompt opens and the new
     // skill points choose MenuSkills as the first menu.
     [Fact]
     public void AWinOnAnEvenMissionAsksForAReviewBackInTheMenu()
@@ -26,7 +26,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // C3: Main.LoadLevel takes a green mission through the Loader scene; a red one on a fresh save
+    // Main.LoadLevel takes a green mission through the Loader scene; a red one on a fresh save
     // shows MenuPurchase instead.
     [Fact]
     public void LoadLevelPassesTheLoaderButStopsAtAnUnboughtPlanet()
@@ -44,7 +44,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // M1: a mission quit from its menu is saved; at the next start Play offers MenuLoadGame, and
+    // A mission quit from its menu is saved; at the next start Play offers MenuLoadGame, and
     // OK resumes that mission with its saved money.
     [Fact]
     public void PlayResumesTheMissionSavedOnQuit()
@@ -62,7 +62,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // M2: New game over a saved game opens the planets (no load dialog), and its mission starts
+    // New game over a saved game opens the planets (no load dialog), and its mission starts
     // with the starting money, not the saved money.
     [Fact]
     public void NewGameStartsAfreshOverASavedGame()
@@ -80,7 +80,7 @@ public class MenuTests
         Assert.Equal((int)GameSettings.settings.system.starting_money, GamePlay.Money);
     }
 
-    // M3: a tap on a planet turns the ring to it and a second tap opens its missions; a swipe
+    // A tap on a planet turns the ring to it and a second tap opens its missions; a swipe
     // turns the ring to another planet, whose missions ButtonSelect opens.
     [Fact]
     public void PlanetsAreChosenByTapAndBySwipe()
@@ -106,7 +106,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // M4: a locked mission button does not start its mission; an open one loads its scene.
+    // A locked mission button does not start its mission; an open one loads its scene.
     [Fact]
     public void AnOpenMissionStartsAndALockedOneDoesNot()
     {
@@ -125,7 +125,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // M4 after a resume: a mission picked from the list once the resumed one was quit starts
+    // After a resume: a mission picked from the list once the resumed one was quit starts
     // afresh, with the starting money, not the resumed mission's.
     [Fact]
     public void AMissionPickedAfterAResumedOneStartsAfresh()
@@ -146,7 +146,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // M22: one back key goes one step: a menu put away (the purchases) does not answer it on the
+    // One back key goes one step: a menu put away (the purchases) does not answer it on the
     // graphics options, and back on the missions after a mission gives the planets, each time
     // (the planets, shown by that key press, answer it only from the next frame).
     [Fact]
@@ -181,7 +181,7 @@ public class MenuTests
         Assert.Equal(new[] { "MenuPlanets" }, Player.ActiveMenus());
     }
 
-    // A2: the options arm, put away with its menu, gives its parts and their frame pieces back
+    // The options arm, put away with its menu, gives its parts and their frame pieces back
     // and takes them again on the next show, and its content still comes.
     [Fact]
     public void TheRobotArmReusesItsPartsAndBringsItsContent()
@@ -209,7 +209,7 @@ public class MenuTests
         Assert.Empty(Play.Errors);
     }
 
-    // A2: the stars arm of the planets tells once that its holder slid out and once that it slid
+    // The stars arm of the planets tells once that its holder slid out and once that it slid
     // back in.
     [Fact]
     public void TheRobotArmTellsOnceThatItsHolderSlid()
@@ -227,7 +227,7 @@ public class MenuTests
         Assert.Equal(1, ins);
     }
 
-    // A2: the thanks arm of the donate screen stops its sparks when hidden mid-slide.
+    // The thanks arm of the donate screen stops its sparks when hidden mid-slide.
     [Fact]
     public void TheRobotArmStopsItsSparksWhenHiddenMidSlide()
     {

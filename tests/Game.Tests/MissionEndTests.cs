@@ -29,7 +29,7 @@ public class MissionEndTests
         Play.UntilMenu("MenuEndMission", 1200);
     }
 
-    // G11: nothing in this build shows MenuBuyGateLifeConfirm; shown here as the buy buttons show
+    // Nothing in this build shows MenuBuyGateLifeConfirm; shown here as the buy buttons show
     // theirs. OK asks the billing bridge for item 8; only the answer "8" adds the restorations.
     [Fact]
     public void BuyingTheGateRestorationAddsItOnlyWhenTheBillingAnswers()
@@ -51,7 +51,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G12: quit asks first; No stays, OK saves and goes back to the mission menu.
+    // Quit asks first; No stays, OK saves and goes back to the mission menu.
     [Fact]
     public void QuittingTheMissionSavesAndReturnsToTheMenu()
     {
@@ -70,7 +70,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G13: the end screen's retry reloads the mission at once; pressed in the quit menu during the
+    // The end screen's retry reloads the mission at once; pressed in the quit menu during the
     // mission it asks through MenuRestart, whose OK does the same.
     [Fact]
     public void RetryLogsTheRetryAndReloadsTheMission()
@@ -94,7 +94,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G14: the help button opens the help screen, its close button closes it, and its reset
+    // The help button opens the help screen, its close button closes it, and its reset
     // forgets the tutorial was seen, so the help screen comes back by itself.
     [Fact]
     public void HelpScreenOpensClosesAndResetBringsTheTutorialBack()
@@ -112,7 +112,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G15: the music button in the sound options opens the device's music picker and mutes the
+    // The music button in the sound options opens the device's music picker and mutes the
     // game.
     [Fact]
     public void DeviceMusicOpensThePickerAndMutesTheGame()
@@ -128,7 +128,7 @@ public class MissionEndTests
         Play.Until(() => !Player.IsMenuActive("MenuSoundGame"), "sound options closed");
     }
 
-    // G16: while paused the screenshot button captures the screen into persistentDataPath and
+    // While paused the screenshot button captures the screen into persistentDataPath and
     // shows the share screen with the capture loaded and the score message in its text box, no
     // alert; the end screen's button opens it and back returns to the end screen.
     [Fact]
@@ -168,7 +168,7 @@ public class MissionEndTests
         Assert.Equal(new[] { 0, 1 }, new[] { loaded, failed });
     }
 
-    // G17: the tweet button is locked and kept off screen on every wake: it cannot be tapped and
+    // The tweet button is locked and kept off screen on every wake: it cannot be tapped and
     // nothing is posted, even online.
     [Fact]
     public void TheLockedTweetButtonPostsNothing()
@@ -181,7 +181,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G18: all waves out, turrets having killed units, with lives left wins: stars, +3 skill
+    // All waves out, turrets having killed units, with lives left wins: stars, +3 skill
     // points on the first completion, progress saved; Continue plays the next mission.
     [Fact]
     public void WinningShowsTheEndScreenSavesProgressAndContinues()
@@ -206,7 +206,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G18: lives run out as units reach the base: the end screen without Continue; Escape goes
+    // Lives run out as units reach the base: the end screen without Continue; Escape goes
     // back to the menu.
     [Fact]
     public void LosingShowsTheEndScreenAndEscapeGoesToTheMenu()
@@ -225,7 +225,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G19: back in the menu after missions whose stars opened another (one star each for green
+    // Back in the menu after missions whose stars opened another (one star each for green
     // 1 and 2; mission 4 needs two), the notice lists it; the planets and back wait while it is
     // up, and OK hides it.
     [Fact]
@@ -255,7 +255,7 @@ public class MissionEndTests
         Assert.Empty(Play.Errors);
     }
 
-    // G20: a new save gets the first-launch diamonds and bombs once.
+    // A new save gets the first-launch diamonds and bombs once.
     [Fact]
     public void FirstLaunchGrantsDiamondsAndBombsOnce()
     {

@@ -6,11 +6,11 @@ using Xunit;
 namespace Game.Tests;
 
 /// <summary>
-/// The player's jobs inside a mission (JOBS.md B3): green mission 1, briefing closed.
+/// The player's jobs inside a mission: green mission 1, briefing closed.
 /// </summary>
 public class MissionTests
 {
-    // G1: the briefing stops the game and disables the buttons; a tap ends it and the mission is played.
+    // The briefing stops the game and disables the buttons; a tap ends it and the mission is played.
     [Fact]
     public void TheBriefingHoldsTheButtonsUntilATapStartsTheMission()
     {
@@ -30,7 +30,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G2: a turret chosen, put on a tile and confirmed costs its price and stands there after the
+    // A turret chosen, put on a tile and confirmed costs its price and stands there after the
     // digger, also across the road from another; each turret costs more, and without the money
     // the build is refused: no OK is offered.
     [Fact]
@@ -82,7 +82,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G3: a tapped turret opens its menu; with the experience it is promoted, with money and tech
+    // A tapped turret opens its menu; with the experience it is promoted, with money and tech
     // (bought here with diamonds) upgraded to another turret, and sold for its kit cost times the
     // sell rate.
     [Fact]
@@ -123,7 +123,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G4: the units the bomb kills drop tech boxes; each tap on one adds its tech. The mission is
+    // The units the bomb kills drop tech boxes; each tap on one adds its tech. The mission is
     // begun as the README's is, the help screen closed by a tap.
     [Fact]
     public void TappingTheTechBoxesTheBombDropsAddsTech()
@@ -159,7 +159,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G5: the first wave starts when its indicator reaches the mark: units come.
+    // The first wave starts when its indicator reaches the mark: units come.
     [Fact]
     public void TheFirstWaveStartsWithUnits()
     {
@@ -172,7 +172,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G6: the pause button and Escape stop the game and show the pause panel; the button resumes it.
+    // The pause button and Escape stop the game and show the pause panel; the button resumes it.
     [Fact]
     public void PauseStopsTimeAndShowsThePausePanelUntilResumed()
     {
@@ -195,7 +195,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G7: the time button switches between double and normal speed; while the game is paused it
+    // The time button switches between double and normal speed; while the game is paused it
     // does nothing.
     [Fact]
     public void TheTimeButtonTogglesDoubleSpeed()
@@ -216,7 +216,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G8: with FrenzyBase learned the frenzy button is shown; a tap starts a frenzy, in which a
+    // With FrenzyBase learned the frenzy button is shown; a tap starts a frenzy, in which a
     // standing turret fires twice as fast (every 0.15 s, its kit's reload being 0.3 s).
     [Fact]
     public void TheLearnedFrenzyButtonMakesTurretsFireFaster()
@@ -239,7 +239,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G9: fire costs 30 diamonds and makes a standing turret fire every 0.1 s; the bomb spends a
+    // Fire costs 30 diamonds and makes a standing turret fire every 0.1 s; the bomb spends a
     // free charge and blasts every unit; freeze costs 30 diamonds; with too few the diamond shop
     // opens and the game waits for billing.
     [Fact]
@@ -285,7 +285,7 @@ public class MissionTests
         Assert.Empty(Play.Errors);
     }
 
-    // G10: a life bought with diamonds is saved; No on another offer closes it and takes nothing.
+    // A life bought with diamonds is saved; No on another offer closes it and takes nothing.
     [Fact]
     public void BuyingALifeSpendsDiamondsAndSavesTheLives()
     {

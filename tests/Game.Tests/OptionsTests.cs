@@ -23,7 +23,7 @@ public class OptionsTests
         Play.Tap(button);
     }
 
-    // M5: the 3 points of a won mission go into the skill tree; Cancel keeps the save, Done saves.
+    // The 3 points of a won mission go into the skill tree; Cancel keeps the save, Done saves.
     [Fact]
     public void SkillPointsFromAWinAreSpentAndSavedOnlyByDone()
     {
@@ -55,7 +55,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M5: the skill tree shown again within the second its content takes to fade out keeps its
+    // The skill tree shown again within the second its content takes to fade out keeps its
     // new content, whose done button closes it again.
     [Fact]
     public void TheSkillTreeShownAgainAtOnceKeepsItsContent()
@@ -71,7 +71,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M6: the options hub opens by its button or the Menu key; OK and Escape go back.
+    // The options hub opens by its button or the Menu key; OK and Escape go back.
     [Fact]
     public void OptionsOpenAndCloseToTheMainMenu()
     {
@@ -86,7 +86,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M7: volumes set in the menu (shown as a percentage) and in a mission reach the channels and
+    // Volumes set in the menu (shown as a percentage) and in a mission reach the channels and
     // come back after a restart.
     [Fact]
     public void VolumesSetInMenuAndGameAreKeptAfterARestart()
@@ -113,7 +113,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M8: the graphics choice is written to PlayerPrefs IsLightVersion and relocks the buttons.
+    // The graphics choice is written to PlayerPrefs IsLightVersion and relocks the buttons.
     [Fact]
     public void GraphicsQualityIsSavedAsIsLightVersion()
     {
@@ -129,7 +129,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M9: a language button saves Lang and reloads the menu scene in that language.
+    // A language button saves Lang and reloads the menu scene in that language.
     [Fact]
     public void ChangingTheLanguageReloadsTheMenuInIt()
     {
@@ -145,7 +145,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M10: another slot starts its own save; clearing a slot erases its progress and save.
+    // Another slot starts its own save; clearing a slot erases its progress and save.
     [Fact]
     public void SlotsArePickedAndCleared()
     {
@@ -171,7 +171,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M11: credits after the congratulations (they scroll to the end) and from the main menu
+    // Credits after the congratulations (they scroll to the end) and from the main menu
     // (Escape). The congratulations follow a win on the last black mission (45 stars): the test
     // shows them as myGUI.Init does then.
     [Fact]
@@ -193,7 +193,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M12: on Android the leaderboards button is locked: a tap opens nothing.
+    // On Android the leaderboards button is locked: a tap opens nothing.
     [Fact]
     public void LeaderboardsAreLockedOnAndroid()
     {
@@ -204,7 +204,7 @@ public class OptionsTests
         Assert.True(Player.IsMenuActive("OptionsMain"));
     }
 
-    // M13: the mail button opens a feedback mail, hides its bubble for good and logs MailFeedback.
+    // The mail button opens a feedback mail, hides its bubble for good and logs MailFeedback.
     [Fact]
     public void FeedbackMailOpensAMailtoLink()
     {
@@ -216,7 +216,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M14: more games exits through the bridge (exitforct); the "Facebook" button asks for moreGame.
+    // More games exits through the bridge (exitforct); the "Facebook" button asks for moreGame.
     [Fact]
     public void MoreGamesButtonsCallTheBridge()
     {
@@ -229,7 +229,7 @@ public class OptionsTests
         Assert.Empty(Play.Errors);
     }
 
-    // M15: this build (ct_support) never shows MenuQuitGame: more games hands the exit to the
+    // This build (ct_support) never shows MenuQuitGame: more games hands the exit to the
     // bridge, whose exit dialog's OK answers "102", which quits; Cancel stays. The quit menu (shown
     // as MoreGamesButton would without the bridge): No goes back to MenuMain, OK quits.
     [Fact]

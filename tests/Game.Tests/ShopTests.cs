@@ -26,7 +26,7 @@ public class ShopTests
         Play.Until(() => EtceteraAndroid.OpenDialog != null && EtceteraAndroid.OpenDialog.Title == title, "dialog " + title);
     }
 
-    // M16 path A: the unlock popup's yes asks the bridge to bill; nothing is granted until the
+    // The unlock popup's yes asks the bridge to bill; nothing is granted until the
     // bridge answers "4" (red planet): then the planet key and BuyPlanet are set and scene 1 reloads.
     [Fact]
     public void PlanetBillingUnlocksOnlyOnTheBridgeAnswer()
@@ -50,7 +50,7 @@ public class ShopTests
         Assert.Empty(Play.Errors);
     }
 
-    // M16 path B: the Google Play purchase answers USER_CANCELED, an error alert shows and the
+    // The Google Play purchase answers USER_CANCELED, an error alert shows and the
     // planet stays locked.
     [Fact]
     public void CancelledStorePurchaseKeepsThePlanetLocked()
@@ -66,7 +66,7 @@ public class ShopTests
         Assert.Empty(Play.Errors);
     }
 
-    // M17: offline, the free (offerwall) unlock opens the no-connection alert and unlocks nothing.
+    // Offline, the free (offerwall) unlock opens the no-connection alert and unlocks nothing.
     [Fact]
     public void OfferwallUnlockOfflineShowsAlertAndUnlocksNothing()
     {
@@ -81,7 +81,7 @@ public class ShopTests
         Assert.True(Player.IsMenuActive("MenuPurchase"));
     }
 
-    // C7 and M17 online: an offer opened but not completed comes back locked, so neither its
+    // Online: an offer opened but not completed comes back locked, so neither its
     // status check nor the offer poll after the start unlocks the planet.
     [Fact]
     public void AnOfferStillLockedUnlocksNothingOnline()
@@ -100,7 +100,7 @@ public class ShopTests
         Assert.Empty(Play.Errors);
     }
 
-    // M18: on this Google Play build restore purchases does nothing: no block, no dialog, no
+    // On this Google Play build restore purchases does nothing: no block, no dialog, no
     // unlock, and the menu still answers taps.
     [Fact]
     public void RestorePurchasesDoesNothingOnGooglePlay()
@@ -125,7 +125,7 @@ public class ShopTests
         return GamePlay.SkillManager.SkillPoints;
     }
 
-    // M19: a donation offline (no-connection alert) or cancelled by the store (error alert)
+    // A donation offline (no-connection alert) or cancelled by the store (error alert)
     // grants no skill points.
     [Fact]
     public void DonationOfflineOrCancelledGrantsNothing()
@@ -142,7 +142,7 @@ public class ShopTests
         Assert.False(PlayerPrefs.HasKey("Donated_Donate1"));
     }
 
-    // M19: a donation (the first tier) that the store reports as bought, made so by the test,
+    // A donation (the first tier) that the store reports as bought, made so by the test,
     // gives 3 skill points and the thank-you alert.
     [Fact]
     public void DonationBoughtGivesSkillPoints()
@@ -165,7 +165,7 @@ public class ShopTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // M20: each pack asks the bridge for its product (0, 1, 2) and grants nothing by itself; the
+    // Each pack asks the bridge for its product (0, 1, 2) and grants nothing by itself; the
     // shop shows the count, the bridge answer "1" adds 70 diamonds, and the close button and
     // Escape close the shop.
     [Fact]
@@ -195,7 +195,7 @@ public class ShopTests
         Assert.True(Player.IsMenuActive("MenuMain"));
     }
 
-    // M21: the little gift asks for product 9; its answer sets the gift flags, and the next
+    // The little gift asks for product 9; its answer sets the gift flags, and the next
     // mission's HUD grants 200 money and 100 tech once.
     [Fact]
     public void LittleGiftGrantsMoneyAndTechInTheNextMission()
@@ -216,7 +216,7 @@ public class ShopTests
         Assert.Equal(0, PlayerPrefs.GetInt("MenulittleGiftShopbuy"));
     }
 
-    // M22: back does nothing while a shop is open; the shop's No and the skills help's hide close
+    // Back does nothing while a shop is open; the shop's No and the skills help's hide close
     // them; back and Escape walk missions → planets → main menu.
     [Fact]
     public void BackAndEscapeReturnToThePreviousMenu()
