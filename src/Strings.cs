@@ -53,13 +53,13 @@ public class Strings : MonoBehaviour
         XmlNodeList list = xml.SelectNodes("//root/string");
         if (list != null)
         {
-            foreach (XmlNode xn in list)
+            foreach (XmlNode node in list)
             {
-                if (xn.Attributes != null)
+                if (node.Attributes != null)
                 {
                     // The file stores line breaks as the two characters \ and n; they are turned
                     // into real newlines here. A repeated id throws on Add.
-                    _stringList.Add(int.Parse(xn.Attributes["id"].Value), xn.InnerText.Replace("\\n", "\n"));
+                    _stringList.Add(int.Parse(node.Attributes["id"].Value), node.InnerText.Replace("\\n", "\n"));
                 }
             }
         }
@@ -74,26 +74,26 @@ public class Strings : MonoBehaviour
     private static ToolkitTextComponent GetTextFromPool(FontType type, Transform parent)
     {
         // Any font type other than Small gets the big prefab.
-        var theContainer = type == FontType.Small ? ObjectPool.Get(_smallStringPrefab) : ObjectPool.Get(_bigStringPrefab);
-        theContainer.WakeUp(parent);
-        return theContainer.myGameObject.GetComponent<ToolkitTextComponent>();
+        var container = type == FontType.Small ? ObjectPool.Get(_smallStringPrefab) : ObjectPool.Get(_bigStringPrefab);
+        container.WakeUp(parent);
+        return container.myGameObject.GetComponent<ToolkitTextComponent>();
     }
 
     public static ToolkitTextComponent Create(string str, Transform anchor, Vector3 anchorOffset, HorizontalAlign horizontalAlign, VerticalAlign verticalAlign, FontType fontType, float scale, params object[] textParams)
     {
-        ToolkitTextComponent repr = GetTextFromPool(fontType, anchor);
-        repr.SetTextProperties(str, anchor, anchorOffset, horizontalAlign, verticalAlign, scale, textParams);
+        ToolkitTextComponent textComponent = GetTextFromPool(fontType, anchor);
+        textComponent.SetTextProperties(str, anchor, anchorOffset, horizontalAlign, verticalAlign, scale, textParams);
 
-        return repr;
+        return textComponent;
     }
 
     public static ToolkitTextComponent Create(int StrID, Transform anchor, Vector3 anchorOffset, HorizontalAlign horizontalAlign, VerticalAlign verticalAlign, FontType fontType, float scale, params object[] textParams)
     {
         // Unlike Get, an unknown id throws KeyNotFoundException here.
-        string strRepr = _stringList[StrID];
-        ToolkitTextComponent repr = GetTextFromPool(fontType, anchor);
-        repr.SetTextProperties(strRepr, anchor, anchorOffset, horizontalAlign, verticalAlign, scale, textParams);
-        return repr;
+        string text = _stringList[StrID];
+        ToolkitTextComponent textComponent = GetTextFromPool(fontType, anchor);
+        textComponent.SetTextProperties(text, anchor, anchorOffset, horizontalAlign, verticalAlign, scale, textParams);
+        return textComponent;
     }
     /// <summary>
     /// An unknown id is logged and shown as *id*, for example *42*, so the gap is visible on screen
