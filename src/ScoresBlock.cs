@@ -55,8 +55,8 @@ public class ScoresBlock : ContainerComponent
 
         if (keyPrefab != null && valuePrefab != null)
         {
-            float delta = 0;
-            float value_sum = 0f;
+            float score = 0;
+            float totalScore = 0f;
             // The multiplier is 1 plus the difficulty's bonus; with a 0.5 bonus and a raw total of
             // 1000 the shown total is 1500. First throws if no difficulty matches.
             float multiplier = 1f + GameSettings.settings.difficulty_list.First(x => x.value == GamePlay.SelectedDifficult).
@@ -70,22 +70,22 @@ public class ScoresBlock : ContainerComponent
 
             string valueText = string.Empty;
 
-            delta = GamePlay.GameScores.getUnitScores(); value_sum += delta;
-            valueText += ((int)delta).ToString(CultureInfo.InvariantCulture); valueText += "\n";
+            score = GamePlay.GameScores.getUnitScores(); totalScore += score;
+            valueText += ((int)score).ToString(CultureInfo.InvariantCulture); valueText += "\n";
 
-            delta = GamePlay.GameScores.getMoneyScores(); value_sum += delta;
-            valueText += ((int)delta).ToString(CultureInfo.InvariantCulture); valueText += "\n";
+            score = GamePlay.GameScores.getMoneyScores(); totalScore += score;
+            valueText += ((int)score).ToString(CultureInfo.InvariantCulture); valueText += "\n";
 
-            delta = GamePlay.GameScores.getTechScores(); value_sum += delta;
-            valueText += ((int)delta).ToString(CultureInfo.InvariantCulture); valueText += "\n";
+            score = GamePlay.GameScores.getTechScores(); totalScore += score;
+            valueText += ((int)score).ToString(CultureInfo.InvariantCulture); valueText += "\n";
 
             // Rank score counts toward the total but gets no line of its own.
-            delta = GamePlay.GameScores.getRankScores(); value_sum += delta;
+            score = GamePlay.GameScores.getRankScores(); totalScore += score;
             // Appends nothing, so the total follows directly after the tech line.
             valueText += string.Empty; valueText += string.Empty;
 
-            value_sum *= multiplier;
-            valueText += ((int)value_sum).ToString(CultureInfo.InvariantCulture);
+            totalScore *= multiplier;
+            valueText += ((int)totalScore).ToString(CultureInfo.InvariantCulture);
 
             value.TextBox.Text = valueText;
             value.WakeUp(myTransform, new Vector3(valuePosition.x, valuePosition.y, 0));

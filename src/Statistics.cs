@@ -181,27 +181,27 @@ public class StatisticsData
 	}
 	
 	public int getTotalUnitKillCount() {
-		int n = 0;
+		int total = 0;
 		for (int i = 0; i < size; i++) {
-			n += unitKillCounters[i];
+			total += unitKillCounters[i];
 		}
-		return n;
+		return total;
 	}
 	
 	public int getTotalUnitEnterBaseCount() {
-		int n = 0;
+		int total = 0;
 		for (int i = 0; i < size; i++) {
-			n += unitEnterBaseCounters[i];
+			total += unitEnterBaseCounters[i];
 		}
-		return n;
+		return total;
 	}
 	
 	public int getTotalTowerCreateCount() {
-		int n = 0;
+		int total = 0;
 		for (int i = 0; i < size; i++) {
-			n += towerCreateCounters[i];
+			total += towerCreateCounters[i];
 		}
-		return n;
+		return total;
 	}
 	
 	public int getTowerCreateCount(XmlTagsUnitType type) {
@@ -242,13 +242,13 @@ public class StatisticsData
 	/// Returns the highest rank over all types, and 0 when nothing was killed.
 	/// </summary>
 	public int getTotalUnitMaxRank() {
-		int n = 0;
+		int maxRank = 0;
 		for (int i = 0; i < size; i++) {
-			if (unitKillMaxRanks[i] > n) {
-				n = unitKillMaxRanks[i];
+			if (unitKillMaxRanks[i] > maxRank) {
+				maxRank = unitKillMaxRanks[i];
 			}
 		}
-		return n;
+		return maxRank;
 	}
 	
 	public int getUnitMaxRank(XmlTagsUnitType type) {
