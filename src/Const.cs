@@ -247,7 +247,7 @@ public class Const
             // Half of the extra normalized width, used to offset a centered layout; on iPhone the
             // reference width is iPhoneNormalizedWidth (1152) rather than ScreenWidth (1024), so
             // at 1363.2 this gives (1363.2 - 1152) / 2 = 105.6 against 169.6 on other builds.
-            var result = (ScreenWidthNormalized
+            return (ScreenWidthNormalized
                           -
                           (
                               Main.IsIphoneVersion
@@ -256,7 +256,6 @@ public class Const
                           )
                          ) /
                          2.0f;
-            return result;
         }
     }
 
@@ -269,11 +268,10 @@ public class Const
         {
             // Always measures against ScreenWidth, whatever Main.IsIphoneVersion says; at 1363.2
             // this is (1363.2 - 1024) / 2 = 169.6.
-            var result = (ScreenWidthNormalized
+            return (ScreenWidthNormalized
                           -
                           ScreenWidth
                          ) / 2.0f;
-            return result;
         }
     }
 
@@ -300,10 +298,9 @@ public class Const
     {
         get
         {
-            var result = Application.platform == RuntimePlatform.Android
+            return Application.platform == RuntimePlatform.Android
                              ? "FACEBOOK_APP_ID_ANDROID"
                              : "FACEBOOK_APP_ID_OTHER";
-            return result;
         }
     }
 
@@ -311,10 +308,9 @@ public class Const
     {
         get
         {
-            var result = Application.platform == RuntimePlatform.Android
+            return Application.platform == RuntimePlatform.Android
                              ? "FACEBOOK_APP_SECRET_ANDROID"
                              : "FACEBOOK_APP_SECRET_OTHER";
-            return result;
         }
     }
 

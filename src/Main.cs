@@ -89,7 +89,7 @@ public class Main : MonoBehaviour {
 
         if (needReload)
         {
-            Application.LoadLevel(1);
+            Application.LoadLevel((int)Scenes.Menu);
         }
 
         Debug.Log("RecvAndroidMessage _____________________________ sdk init ");
@@ -243,7 +243,7 @@ public class Main : MonoBehaviour {
     {
         LevelInfoMenu.IsLevelLoaded = false;
 
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == (int)Scenes.Menu)
         {
             Time.timeScale = 1.0f;
         }
@@ -336,7 +336,7 @@ public class Main : MonoBehaviour {
                     break;
 
                 case 1:
-                    if (Application.loadedLevel != 1)
+                    if (Application.loadedLevel != (int)Scenes.Menu)
                     {
                         // Loads on all planets except Main Menu
                         Instantiate(SkyBoxPrefab);
@@ -357,7 +357,7 @@ public class Main : MonoBehaviour {
                     break;
                 
                 case 4:
-                    if (Application.loadedLevel == 1)
+                    if (Application.loadedLevel == (int)Scenes.Menu)
                     {
                         Instantiate(MainMenuScenePrefab, Vector3.zero, Quaternion.identity);
                     }
@@ -596,7 +596,7 @@ public class Main : MonoBehaviour {
         }
 
         // Skip pausing/unpausing during menu loading and in menu levels
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == (int)Scenes.Menu)
         {
             return;
         }
