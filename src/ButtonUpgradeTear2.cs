@@ -14,29 +14,29 @@ public sealed class ButtonUpgradeTear2 : ButtonBase
 	protected override void Action()
 	{
 		TowerGunController selectedTurretScript = (parentMenu as MenuUpgradeTurret).SelectedTurretScript;
-		int num = 0;
-		int num2 = 0;
+		int moneyCost = 0;
+		int techCost = 0;
 		if (selectedTurretScript != null)
 		{
-			num = TowerCost.GetUpgradeCostForKitByType(selectedTurretScript.UnitType, selectedTurretScript.Ranking.CurrentKit);
-			num2 = TowerCost.GetTechUpgradeCostForKitByType(selectedTurretScript.UnitType, selectedTurretScript.Ranking.CurrentKit);
+			moneyCost = TowerCost.GetUpgradeCostForKitByType(selectedTurretScript.UnitType, selectedTurretScript.Ranking.CurrentKit);
+			techCost = TowerCost.GetTechUpgradeCostForKitByType(selectedTurretScript.UnitType, selectedTurretScript.Ranking.CurrentKit);
 		}
 		else
 		{
 			RadarGunController selectedTurretRadarScript = (parentMenu as MenuUpgradeTurret).SelectedTurretRadarScript;
-			num = TowerCost.GetUpgradeCostForKitByType(selectedTurretRadarScript.UnitType, selectedTurretRadarScript.Ranking.CurrentKit);
-			num2 = TowerCost.GetTechUpgradeCostForKitByType(selectedTurretRadarScript.UnitType, selectedTurretRadarScript.Ranking.CurrentKit);
+			moneyCost = TowerCost.GetUpgradeCostForKitByType(selectedTurretRadarScript.UnitType, selectedTurretRadarScript.Ranking.CurrentKit);
+			techCost = TowerCost.GetTechUpgradeCostForKitByType(selectedTurretRadarScript.UnitType, selectedTurretRadarScript.Ranking.CurrentKit);
 		}
 		// A zero money or tech cost stops the upgrade, with no charge and no replacement.
-		if (num == 0 || num2 == 0)
+		if (moneyCost == 0 || techCost == 0)
 		{
 			return;
 		}
-		if (GamePlay.Money >= num && GamePlay.Tech >= num2)
+		if (GamePlay.Money >= moneyCost && GamePlay.Tech >= techCost)
 		{
 			// Both costs are withdrawn before the menu is asked to replace the turret.
-			GamePlay.WithdrawCash(num);
-			GamePlay.WithdrawTech(num2);
+			GamePlay.WithdrawCash(moneyCost);
+			GamePlay.WithdrawTech(techCost);
 			parentMenu.Command(iTween.Hash("ReplaceTurret", TurretToSpawn));
 			parentMenu.Hide();
 		}

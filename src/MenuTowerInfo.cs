@@ -83,14 +83,14 @@ public class MenuTowerInfo : ContainerComponent
 
 	public void showPromoteInfo(Container towerContainer)
 	{
-		int num = (int)towerContainer.Shoot.UnitType;
-		showImage(num);
+		int imageIndex = (int)towerContainer.Shoot.UnitType;
+		showImage(imageIndex);
 		// Reads the kit at Rank + 1, so a tower at its top rank would index past the kit list.
 		showDescription(GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].parsed_kit_list[towerContainer.Shoot.Rank + 1].promote_string_id);
-		int num2 = (int)GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].parsed_kit_list[towerContainer.Shoot.Rank + 1].cost_promote;
-		showMoney(num2, num2 <= GamePlay.Money);
+		int promoteCost = (int)GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].parsed_kit_list[towerContainer.Shoot.Rank + 1].cost_promote;
+		showMoney(promoteCost, promoteCost <= GamePlay.Money);
 		hideTech();
-		if (num2 > GamePlay.Money)
+		if (promoteCost > GamePlay.Money)
 		{
 			SoundManager.instance.speech.Play(SoundTrack.Gameplay_NotEnoughMoney);
 		}
@@ -98,20 +98,20 @@ public class MenuTowerInfo : ContainerComponent
 
 	public void showSellInfo(Container towerContainer)
 	{
-		int num = (int)towerContainer.Shoot.UnitType;
-		showImage(num);
+		int imageIndex = (int)towerContainer.Shoot.UnitType;
+		showImage(imageIndex);
 		hideDescription();
 		// Sale value is the current kit's cost times the sell rate, truncated toward zero; cost
 		// 150 at rate 0.6 shows 90.
-		float num2 = GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].parsed_kit_list[towerContainer.Shoot.Rank].cost * GameSettings.settings.system.sellrate;
-		showMoney((int)num2, true);
+		float saleValue = GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].parsed_kit_list[towerContainer.Shoot.Rank].cost * GameSettings.settings.system.sellrate;
+		showMoney((int)saleValue, true);
 		hideTech();
 	}
 
 	public void showTowerInfo(Container towerContainer)
 	{
-		int num = (int)towerContainer.Shoot.UnitType;
-		showImage(num);
+		int imageIndex = (int)towerContainer.Shoot.UnitType;
+		showImage(imageIndex);
 		string text = Strings.Get(GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].title_string_id) + "\n" + Strings.Get(GameSettings.settings.parsed_building_list[towerContainer.Shoot.UnitType].desc_string_id);
 		showDescription(text);
 		hideMoney();

@@ -43,9 +43,9 @@ public class MenuTowerUpgradeInfo : MenuBase
 		image = ObjectPool.Get(imagePrefabs[(int)unitType]);
 		image.WakeUp(imageContainer, Vector3.zero);
 		// Uses CurrentKit + 1, so this is only valid while a further kit exists.
-		int num = (int)GameSettings.settings.parsed_building_list[unitType].parsed_kit_list[tower.Shoot.Ranking.CurrentKit + 1].cost_promote;
-		textMoney.Text = num.ToString();
-		textMoney.TextColor = ((num <= GamePlay.Money) ? Const.green : Const.red);
+		int promoteCost = (int)GameSettings.settings.parsed_building_list[unitType].parsed_kit_list[tower.Shoot.Ranking.CurrentKit + 1].cost_promote;
+		textMoney.Text = promoteCost.ToString();
+		textMoney.TextColor = ((promoteCost <= GamePlay.Money) ? Const.green : Const.red);
 		textMoney.UpdateText();
 		textTech.Text = string.Empty;
 		textTech.UpdateText();
