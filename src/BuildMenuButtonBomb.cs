@@ -9,7 +9,7 @@ public sealed class BuildMenuButtonBomb : BlinkingButton
 	public GameObject explosion;
 	public GameObject explosion1;
 	public GameObject showdiamond;
-	private Container _background;
+	private Container _label;
 	public TextBox BombNumber;
 	public GameObject skillname;
 	public GameObject iconbackground;
@@ -24,11 +24,11 @@ public sealed class BuildMenuButtonBomb : BlinkingButton
 		}
 		// Free charges are spent before diamonds; with a charge left, no diamonds are checked or
 		// taken.
-		int Times = PlayerPrefs.GetInt(Const.BombTimes);
-		if (Times > 0) {
-			Times--;
+		int freeCharges = PlayerPrefs.GetInt(Const.BombTimes);
+		if (freeCharges > 0) {
+			freeCharges--;
 			consume = false;
-			PlayerPrefs.SetInt(Const.BombTimes, Times);
+			PlayerPrefs.SetInt(Const.BombTimes, freeCharges);
 		} else {
 		diamonds = PlayerPrefs.GetInt(Const.Diamonds);
 			if (diamonds < Const.ConsumeDiamond) {
@@ -42,14 +42,14 @@ public sealed class BuildMenuButtonBomb : BlinkingButton
 		}
 		
 		if (explosion != null && CameraGame.GetExplation() != null) {
-			var posIcon = ObjectPool.Get(explosion);
+			var explosionEffect = ObjectPool.Get(explosion);
 
-			var androidPos = CameraGame.GetExplation().position;
+			var explosionPosition = CameraGame.GetExplation().position;
 
 			// Lowers the explosion effect by 15 units.
-			androidPos.y -= 15.0f;
+			explosionPosition.y -= 15.0f;
 
-			posIcon.WakeUp(androidPos);
+			explosionEffect.WakeUp(explosionPosition);
 			SoundManager.instance.fx.Play(SoundTrack.large_explosion);
    		}
 		if (consume) {
@@ -73,7 +73,7 @@ public sealed class BuildMenuButtonBomb : BlinkingButton
 				continue;
 			}
 			
-			var posIcon = ObjectPool.Get(explosion1);
+			var unitExplosion = ObjectPool.Get(explosion1);
 			
 			unit.HP.receiveDamage(CastableEffectType.KineticDamage, 1000000f);
 			// Restarts from the end after every kill because the damage may change the list.
@@ -91,19 +91,19 @@ public sealed class BuildMenuButtonBomb : BlinkingButton
 			ifshow=false;
 			if(skillname!=null)
 			{
-				_background = ObjectPool.Get(skillname);
+				_label = ObjectPool.Get(skillname);
 				
-				_background.Image.SetImageSize(new Vector2(70, 40));
+				_label.Image.SetImageSize(new Vector2(70, 40));
 			
-				_background.WakeUp(myTransform,new Vector3(0,55,0));
+				_label.WakeUp(myTransform,new Vector3(0,55,0));
    			}
 			if(showdiamond!=null)
 			{
-				_background = ObjectPool.Get(showdiamond);
+				_label = ObjectPool.Get(showdiamond);
 				
-				_background.Image.SetImageSize(new Vector2(15, 10));
+				_label.Image.SetImageSize(new Vector2(15, 10));
 			
-				_background.WakeUp(myTransform,new Vector3(30,-45,0));
+				_label.WakeUp(myTransform,new Vector3(30,-45,0));
    			}
 		}
 		if (_blink != null){
@@ -128,11 +128,11 @@ public sealed class BuildMenuButtonBomb : BlinkingButton
 				BombNumber.Text = string.Empty;
 				// The diamond label shows only when no free charges remain; otherwise it is pushed
 				// far off-screen.
-				_background.ImageObject.transform.localPosition=new Vector3(30,-45,0);
+				_label.ImageObject.transform.localPosition=new Vector3(30,-45,0);
 			}
 			else
 			{
-                _background.ImageObject.transform.localPosition=new Vector3(1000000,-45,0);
+                _label.ImageObject.transform.localPosition=new Vector3(1000000,-45,0);
 			}
 			BombNumber.UpdateText();
 		}
