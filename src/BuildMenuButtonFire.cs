@@ -13,7 +13,7 @@ public sealed class BuildMenuButtonFire : ButtonBase
 		}
 		int diamonds = PlayerPrefs.GetInt(Const.Diamonds);
 		if (diamonds < Const.ConsumeDiamond) {
-				PlayerPrefs.SetInt(Const.gameshop,1);
+				PlayerPrefs.SetInt(Const.gameshop,Const.SkillsDiamond);
 			GamePlay.SwitchBillingPause();
 			myGUI.ShowMenu("MenuDiamondShop");
 			return;
