@@ -150,10 +150,10 @@ public class ButtonFrenzy : ButtonBase, IColliderController
     {
         myGUI.HideMenu("MenuBuildTurret");
 
-        Container all = ObjectPool.Get(towerInfoPrefab.gameObject);
-        all.WakeUp();
-        _towerInfo = all.myGameObject.GetComponent<MenuTowerInfo>();
-        all.myTransform.position = ((Main.IsIphoneVersion ? _towerInfo.IPhonePosition : _towerInfo.IPadPosition)) - Vector2.right * Const.ScreenWidthDelta * CameraGUI.OrthoSizeScale;
+        Container infoContainer = ObjectPool.Get(towerInfoPrefab.gameObject);
+        infoContainer.WakeUp();
+        _towerInfo = infoContainer.myGameObject.GetComponent<MenuTowerInfo>();
+        infoContainer.myTransform.position = ((Main.IsIphoneVersion ? _towerInfo.IPhonePosition : _towerInfo.IPadPosition)) - Vector2.right * Const.ScreenWidthDelta * CameraGUI.OrthoSizeScale;
         _towerInfo.showDescriptions(13026);
     }
 

@@ -54,14 +54,14 @@ public class ButtonMenuBuildTurret : ButtonBase
 		// _localOnScreenPosition is not applied here.
 		myTransform.localPosition = _localOutOfScreenPosition;
 
-		var checkMoney = CalculateTowerAvailability();
+		var hasMoney = CalculateTowerAvailability();
 		// The icon is re-pooled only when affordability flips, not every frame.
-		if (checkMoney == _gotMoney)
+		if (hasMoney == _gotMoney)
 		{
 			return;
 		}
 
-		_gotMoney = checkMoney;
+		_gotMoney = hasMoney;
 		WakeUpIcon(_gotMoney ? _fullColorIcon : _fadedIcon);
 	}
 

@@ -13,9 +13,9 @@ public class BuyLifeButtonOk : ButtonBase
 		myGUI.HideMenu("MenuBuyMoneyConfirm");
 		
 		// Deducts the diamond cost with no balance check, so the saved count can go below zero.
-		int diamoneds = PlayerPrefs.GetInt(Const.Diamonds);
-		diamoneds -= Const.ConsumeDiamond;
-		PlayerPrefs.SetInt(Const.Diamonds,diamoneds);
+		int diamonds = PlayerPrefs.GetInt(Const.Diamonds);
+		diamonds -= Const.ConsumeDiamond;
+		PlayerPrefs.SetInt(Const.Diamonds,diamonds);
 		
 		// Gives five lives once the diamonds are taken.
 		GamePlay.IfreeChangeLives(5);

@@ -74,7 +74,6 @@ public sealed class MenuBuildTurret : MenuBase
         buttons[3].WakeUp(myTransform, _buttonPositions[3]);
 
         //корректируем z для всех элементов кроме bacground
-        int i = 0;
         foreach (var button in buttons)
         {
             Vector3 buttonPosition = button.myTransform.position;   
@@ -121,8 +120,8 @@ public sealed class MenuBuildTurret : MenuBase
         {
             if (State == MenuState.TurretDrag || State == MenuState.TurretApprove) 
             {
-                Vector3 v = (Vector3)args["WorldHitPoint"];
-                SetBuildPoint(v);
+                Vector3 hitPoint = (Vector3)args["WorldHitPoint"];
+                SetBuildPoint(hitPoint);
             }
         }
 
@@ -354,9 +353,9 @@ public sealed class MenuBuildTurret : MenuBase
     /// <summary>
     /// Re-applies the current point so the cursor colour follows tile changes.
     /// </summary>
-    private void OnMapSelectionRefreshed(bool param)
+    private void OnMapSelectionRefreshed(bool selectionMode)
     {
-        if (param == true)
+        if (selectionMode == true)
         {
             SetBuildPoint(_pointToBuild);
         }

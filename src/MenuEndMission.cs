@@ -81,7 +81,7 @@ public sealed class MenuEndMission : MenuBase
         // At three stars or more the retry button is removed, since the score cannot be improved.
         if (GamePlay.CalculateStars() >= 3)
         {
-            HideRertyButton();
+            HideRetryButton();
         }
     }
 
@@ -89,7 +89,7 @@ public sealed class MenuEndMission : MenuBase
     /// Finds the retry button by a case-insensitive name match; removing it shifts later indices,
     /// so positions must already be applied.
     /// </summary>
-    private void HideRertyButton()
+    private void HideRetryButton()
     {
         Container button = null;
         foreach (var createdElement in _createdElements)

@@ -189,11 +189,11 @@ public class MenuNextWave : MenuBase
         }
     }
     
-    private GameObject GetIcon(string UnitName)
+    private GameObject GetIcon(string unitName)
     {
         // Unknown names fall back to the trike icon.
         GameObject icon = IconsPrefabs[(int)UnitIndex.trike];
-        switch (UnitName)
+        switch (unitName)
         {
             case "Trike":
                 icon = IconsPrefabs[(int)UnitIndex.trike];

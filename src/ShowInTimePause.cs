@@ -5,9 +5,9 @@ public class ShowInTimePause : MonoBehaviour
 {
 	static Vector3 _showDirection = Vector3.zero;
 
-	 void MoveItemTo(GameObject _showObject, Vector3 _shwPiont, float _showTime)
+	 void MoveItemTo(GameObject showObject, Vector3 showPoint, float showTime)
 	{
-		_showObject.transform.Translate(_showDirection * Time.realtimeSinceStartup * _showTime);
+		showObject.transform.Translate(_showDirection * Time.realtimeSinceStartup * showTime);
 	}
 
 	void Update()
