@@ -105,7 +105,7 @@ public class CameraGame : MonoBehaviour
 		// assigned.
 		this.SetDefaultConfig();
 		this.UpdateInternalDisposition();
-		this.mapCenter = new Vector3((float)Map.Width / 2f, 0f, (float)Map.Length / 2f);
+		this.mapCenter = new Vector3(Map.Width / 2f, 0f, Map.Length / 2f);
 		// Init starts the holder and targetPos at the same point, so Update does not pan on the
 		// first frame.
 		CameraGame.setPosition(this.mapCenter);
@@ -124,7 +124,7 @@ public class CameraGame : MonoBehaviour
 	{
 		// Scene index 1 is treated as the menu throughout this class, which sets the light, the
 		// near clip and the camera offset.
-		if (Application.loadedLevel == 1)
+		if (Application.loadedLevel == (int)Scenes.Menu)
 		{
 			this.lightTransform.eulerAngles = new Vector3(164f, 24f, 0f);
 			this.cameraTransform.gameObject.GetComponent<Camera>().nearClipPlane = this.defalutMenuCameraNear;
@@ -151,8 +151,8 @@ public class CameraGame : MonoBehaviour
 		}
 		// Panning runs along the camera's yaw-only target axes, so the drag direction follows the
 		// view rotation and never tilts into the ground.
-		Vector3 b = CameraGame.Inst.cameraTarget.right * dx * CameraGame.Inst.moveSensitivity + CameraGame.Inst.cameraTarget.forward * dz * CameraGame.Inst.moveSensitivity;
-		CameraGame.Inst.targetPos += b;
+		Vector3 panOffset = CameraGame.Inst.cameraTarget.right * dx * CameraGame.Inst.moveSensitivity + CameraGame.Inst.cameraTarget.forward * dz * CameraGame.Inst.moveSensitivity;
+		CameraGame.Inst.targetPos += panOffset;
 		int width = Map.Width;
 		int length = Map.Length;
 		// Clamps the pan target to the map rectangle from 0 to Width on x and 0 to Length on z.
@@ -161,17 +161,17 @@ public class CameraGame : MonoBehaviour
 		{
 			CameraGame.Inst.targetPos.x = 0f;
 		}
-		else if (CameraGame.Inst.targetPos.x > (float)width)
+		else if (CameraGame.Inst.targetPos.x > width)
 		{
-			CameraGame.Inst.targetPos.x = (float)width;
+			CameraGame.Inst.targetPos.x = width;
 		}
 		if (CameraGame.Inst.targetPos.z < 0f)
 		{
 			CameraGame.Inst.targetPos.z = 0f;
 		}
-		else if (CameraGame.Inst.targetPos.z > (float)length)
+		else if (CameraGame.Inst.targetPos.z > length)
 		{
-			CameraGame.Inst.targetPos.z = (float)length;
+			CameraGame.Inst.targetPos.z = length;
 		}
 	}
 
@@ -187,7 +187,7 @@ public class CameraGame : MonoBehaviour
 		{
 			return;
 		}
-		if (Application.loadedLevel == 1)
+		if (Application.loadedLevel == (int)Scenes.Menu)
 		{
 			return;
 		}
@@ -201,13 +201,13 @@ public class CameraGame : MonoBehaviour
 		{
 			if (this.autoRotateEnabled)
 			{
-				Vector3 vector = this.targetPos - this.myTransform.position;
-				if (vector.sqrMagnitude > 0.0001f)
+				Vector3 toTarget = this.targetPos - this.myTransform.position;
+				if (toTarget.sqrMagnitude > 0.0001f)
 				{
 					// This eases 10% of the remaining distance per frame, a per-frame rate that
 					// does not depend on Time.deltaTime. It snaps once the squared distance is at
 					// most 0.0001.
-					this.myTransform.position += vector * 0.1f;
+					this.myTransform.position += toTarget * 0.1f;
 				}
 				else
 				{
@@ -222,17 +222,17 @@ public class CameraGame : MonoBehaviour
 		}
 		if (this.autoRotateEnabled && this.targetZoom != this.zoomValue)
 		{
-			float num = this.targetZoom - this.zoomValue;
+			float zoomDelta = this.targetZoom - this.zoomValue;
 			// This only eases when zooming in toward a larger target. Any negative difference, or
 			// one of 0.005 or less, is applied in a single step, although Zoom still scales it by
 			// zoomSens.
-			if (num > 0.005f)
+			if (zoomDelta > 0.005f)
 			{
-				CameraGame.Zoom(num * 0.1f);
+				CameraGame.Zoom(zoomDelta * 0.1f);
 			}
 			else
 			{
-				CameraGame.Zoom(num);
+				CameraGame.Zoom(zoomDelta);
 			}
 		}
 		if (this.isRotatedAtLoading)
@@ -302,13 +302,13 @@ public class CameraGame : MonoBehaviour
 
 	public static bool resetInGame()
 	{
-		if (Application.loadedLevel == 1)
+		if (Application.loadedLevel == (int)Scenes.Menu)
 		{
 			return false;
 		}
 		bool result = false;
-		Vector3 vector = CameraGame.Inst.defaultGamePosition;
-		if (CameraGame.Inst.cameraTransform.localPosition != vector && !CameraGame.Inst.rotatingToDefault)
+		Vector3 defaultGamePosition = CameraGame.Inst.defaultGamePosition;
+		if (CameraGame.Inst.cameraTransform.localPosition != defaultGamePosition && !CameraGame.Inst.rotatingToDefault)
 		{
 			CameraGame.Inst.rotatingToDefault = true;
 			// The tween ignores time scale so the reset still plays while the game is paused.
@@ -392,7 +392,7 @@ public class CameraGame : MonoBehaviour
 	{
 		Transform dummy = ObjectPool.GetDummy();
 		dummy.position = this.myTransform.position;
-		if (Application.loadedLevel != 1)
+		if (Application.loadedLevel != (int)Scenes.Menu)
 		{
 			// Outside the menu the look point is raised by _iPhoneZDelta on every platform.
 			// EnableAutoRotate subtracts the same amount from its target to compensate.
@@ -408,19 +408,19 @@ public class CameraGame : MonoBehaviour
 	/// </summary>
 	private static float CalculateCoordinate(float high, float low)
 	{
-		float num = CameraGame.Inst.zoomValue;
+		float zoom = CameraGame.Inst.zoomValue;
 		if (low > high)
 		{
-			float num2 = low;
+			float swap = low;
 			low = high;
-			high = num2;
-			num = 100f - num;
+			high = swap;
+			zoom = 100f - zoom;
 		}
-		float num3 = 100f - num;
+		float inverseZoom = 100f - zoom;
 		// (100 - zoom)^2 / 10000 runs from 1 at zoom 0 to 0 at zoom 100, so zoom 0 returns high
 		// and zoom 100 returns low. When low > high the arguments are swapped and zoom is
 		// mirrored, which keeps that mapping.
-		return num3 * num3 * Mathf.Abs(high - low) / 10000f + low;
+		return inverseZoom * inverseZoom * Mathf.Abs(high - low) / 10000f + low;
 	}
 
 	public static Transform GetExplation()
@@ -491,12 +491,12 @@ public class CameraGame : MonoBehaviour
 	{
 		// On a win the camera focuses on the map center at zoom 75. On a loss it focuses on the
 		// rally cell.
-		CameraGame.EnableAutoRotate(new Vector3((float)Map.Width * 0.5f, 0f, (float)Map.Length * 0.5f), 75f);
+		CameraGame.EnableAutoRotate(new Vector3(Map.Width * 0.5f, 0f, Map.Length * 0.5f), 75f);
 	}
 
 	private static void OnLooseGame()
 	{
-		CameraGame.EnableAutoRotate(new Vector3((float)Map.RallyCell.x, 0f, (float)Map.RallyCell.z), 75f);
+		CameraGame.EnableAutoRotate(new Vector3(Map.RallyCell.x, 0f, Map.RallyCell.z), 75f);
 	}
 
 	private void RotateAtLevelStart()
@@ -537,7 +537,7 @@ public class CameraGame : MonoBehaviour
 	/// This is scaled by the reference height over the actual screen height, so a drag of the same
 	/// physical size pans the same map distance on different resolutions.
 	/// </summary>
-	private float moveSensitivity = 0.04f * (float)Const.ScreenHeight / (float)Screen.height;
+	private float moveSensitivity = 0.04f * Const.ScreenHeight / Screen.height;
 
 	private bool scrollLock;
 
