@@ -154,7 +154,7 @@ public class GamePlay : MonoBehaviour
     /// per initialization. It tests for exactly zero, which DecreaseLives respects by never going
     /// below zero.
     /// </summary>
-    private static void CheckLose(float number)
+    private static void CheckLose(float interval)
     {
         if (_lives == 0)
         {
@@ -348,7 +348,7 @@ public class GamePlay : MonoBehaviour
 
         // Level index 1 is treated differently from missions here and for the music below: money,
         // lives and tech are saved only outside that level.
-        if (Application.loadedLevel != 1)
+        if (Application.loadedLevel != (int)Scenes.Menu)
         {
             EventManager.onBeforeSave += () => Persist.SetValue(SavedParam.Money.ToString(), Money);
             EventManager.onBeforeSave += () => Persist.SetValue(SavedParam.Lives.ToString(), Lives);
@@ -433,7 +433,7 @@ public class GamePlay : MonoBehaviour
         PriceLimit = (int)GameSettings.settings.system.price_limit;
         PriceGrowth = GameSettings.settings.system.price_growth;
 
-        if (Application.loadedLevel != 1)
+        if (Application.loadedLevel != (int)Scenes.Menu)
         {
             SoundManager.instance.background.StopAll();
             SoundManager.instance.background.Play(SoundTrack.BackgroundMission);
@@ -548,7 +548,7 @@ public class GamePlay : MonoBehaviour
         {
             starsCount = 3;
         }
-        else if((float)_lives / (float)GameSettings.settings.system.starting_lives >= 0.5f)
+        else if((float)_lives / GameSettings.settings.system.starting_lives >= 0.5f)
         {
             starsCount = 2;
         }
