@@ -173,7 +173,7 @@ public class SaluteObject : MonoBehaviour
     private void SetRandomPosition(bool isInit)
     {
         // x lies in 0.15–0.84 of the viewport, keeping launches away from the edges.
-        float randomX = 0.15f + ((float)Random.Range(0, 70) / 100.0f);
+        float randomX = 0.15f + Random.Range(0, 70) / 100.0f;
         // z = 20 puts the point 20 units in front of the GUI camera.
         this.gameObject.transform.position = _cameraGUI.ViewportToWorldPoint(new Vector3(randomX, isInit ? -0.7f : 0.0f, 20));
     }

@@ -104,8 +104,7 @@ public class Tile
         get
         {
             // Requires exactly Plato; setting Buildable to true makes the tile Plato, to false Rock.
-            bool build = TerrType == TerrainType.Plato && hasRadarPower && reserved == null && unit == null;
-            return build;
+            return TerrType == TerrainType.Plato && hasRadarPower && reserved == null && unit == null;
         }
         set
         {
@@ -543,11 +542,11 @@ public class Tile
         {
             _destructableChunks.Remove(chunk);
         }
-        DestructablePartsHP temp = _destructableChunks.FirstOrDefault();
-        if (temp != null)
+        DestructablePartsHP firstChunk = _destructableChunks.FirstOrDefault();
+        if (firstChunk != null)
         {
             // While chunks remain, the occupant passes to the first one still listed.
-            Unit = temp.ParentContainer;
+            Unit = firstChunk.ParentContainer;
         }
         else
         {

@@ -180,8 +180,8 @@ public abstract class iMove : ContainerComponent
 	/// </summary>
 	public virtual float GetFullTimePerCell(TerrainType type)
 	{
-		float val = GetTimePerCell(type);
-		return val + val * timePerCellBonus; 
+		float baseTime = GetTimePerCell(type);
+		return baseTime + baseTime * timePerCellBonus; 
 	}
 	
 	public float GetTimePerCell(TerrainType terr)
@@ -246,10 +246,10 @@ public abstract class iMove : ContainerComponent
 			curMoveDirection = nextTile.Center - myTransform.position;
 			curMoveDirection.y = 0;
 			
-			Vector3 curMoveDirectionHelicopter = myTransform.forward;
-			curMoveDirectionHelicopter.y = 0;
+			Vector3 flatForward = myTransform.forward;
+			flatForward.y = 0;
 			
-			float angle = Vector3.Angle(curMoveDirectionHelicopter, curMoveDirection);
+			float angle = Vector3.Angle(flatForward, curMoveDirection);
 			
 			if (Mathf.Abs(angle) > 40)
 				return false;
