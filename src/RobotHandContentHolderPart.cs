@@ -23,7 +23,7 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 
 	private float _slideTime = 1.0f;
 
-	private static float _gearRotationSpeed = 360.0f / 100;
+	private static float _gearDegreesPerUnit = 360.0f / 100;
 
 	private Transform _socket;
 
@@ -288,8 +288,8 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 			// The two gears turn opposite ways by an angle proportional to the distance travelled,
 			// 3.6 degrees per unit.
 			var offsetY = topNearImagePosition.y - _topNearImage.myTransform.localPosition.y;
-			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).TopGear, _slideTime, new Vector3(0, 0,-offsetY * _gearRotationSpeed));
-			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).BottomGearGear, _slideTime, new Vector3(0, 0, offsetY * _gearRotationSpeed));
+			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).TopGear, _slideTime, new Vector3(0, 0,-offsetY * _gearDegreesPerUnit));
+			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).BottomGear, _slideTime, new Vector3(0, 0, offsetY * _gearDegreesPerUnit));
 		}
 
 		// A target at the minimum on both axes moves nothing, so the slide-out is over at once.
@@ -315,8 +315,8 @@ public class RobotHandContentHolderPart : ContainerComponent, IRobotSlider, ISoc
 		// travelled.
 		var offsetY = _topNearImage.myTransform.localPosition.y - _heightDefaultOffset;
 		if (offsetY > 0) {
-			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).TopGear, _slideTime, new Vector3(0, 0, offsetY * _gearRotationSpeed));
-			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).BottomGearGear, _slideTime, new Vector3(0, 0, -offsetY * _gearRotationSpeed));
+			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).TopGear, _slideTime, new Vector3(0, 0, offsetY * _gearDegreesPerUnit));
+			ZImageRotator.RotateAdd(((RobotHandMovingPart)Anchor).BottomGear, _slideTime, new Vector3(0, 0, -offsetY * _gearDegreesPerUnit));
 		}
 
 		y = -_heightDefaultOffset;

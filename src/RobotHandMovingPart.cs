@@ -73,7 +73,7 @@ public class RobotHandMovingPart : ContainerComponent, IRobotSlider, ISocketHold
 		get { return _topGearImage.myGameObject; }
 	}
 
-	public GameObject BottomGearGear
+	public GameObject BottomGear
 	{
 		get { return _bottomGearImage.myGameObject; }
 	}

@@ -239,11 +239,11 @@ public class SlidingTopBottomMenuPart : ContainerComponent
 		this._rightLampBlock = ObjectPool.Get(_lampBlockPrefab);
 		this._rightLampBlock.WakeUp(myTransform, _rightTopLampBlockPosition);
 		this._rightLampBlock.myGameObject.GetComponent<LampBlock>().Blink(true);
-		Blinker blinkButton = this._buttons[0].myGameObject.GetComponent<BlinkingButton>().Blinker;
+		Blinker buttonBlinker = this._buttons[0].myGameObject.GetComponent<BlinkingButton>().Blinker;
 		float blinkDuration = this._leftLampBlock.myGameObject.GetComponent<LampBlock>().BlinkDuration;
-		blinkButton.BlinkDuration = blinkDuration;
-		blinkButton.BlinkInterval = interval;
-		blinkButton.Blink(Time.realtimeSinceStartup + interval);
+		buttonBlinker.BlinkDuration = blinkDuration;
+		buttonBlinker.BlinkInterval = interval;
+		buttonBlinker.Blink(Time.realtimeSinceStartup + interval);
 	}
 	
 	public void Hide()
