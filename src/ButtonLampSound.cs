@@ -50,14 +50,14 @@ public class ButtonLampSound : ButtonTriggerBase
             case SoundType.FX:
                 // Volume is Index over the number of sibling lamps; with the mute lamp plus ten
                 // lamps, Index 5 gives 5 / 11.
-                SoundManager.instance.fx.SetVolume((float)Index / (float)btnLampSoundList.Count);
-                SoundManager.instance.stackedFx.SetVolume((float)Index / (float)btnLampSoundList.Count);
-                SoundManager.instance.speech.SetVolume((float)Index / (float)btnLampSoundList.Count);
-                Persist.SetValue(SavedParam.FxVolume.ToString(), (float)Index / (float)btnLampSoundList.Count);
+                SoundManager.instance.fx.SetVolume((float)Index / btnLampSoundList.Count);
+                SoundManager.instance.stackedFx.SetVolume((float)Index / btnLampSoundList.Count);
+                SoundManager.instance.speech.SetVolume((float)Index / btnLampSoundList.Count);
+                Persist.SetValue(SavedParam.FxVolume.ToString(), (float)Index / btnLampSoundList.Count);
                 break;
             case SoundType.Music:
-                SoundManager.instance.background.SetVolume((float)Index / (float)btnLampSoundList.Count);
-                Persist.SetValue(SavedParam.MusicVolume.ToString(), (float)Index / (float)btnLampSoundList.Count);
+                SoundManager.instance.background.SetVolume((float)Index / btnLampSoundList.Count);
+                Persist.SetValue(SavedParam.MusicVolume.ToString(), (float)Index / btnLampSoundList.Count);
                 break;
         }
         // The player's choice is kept for the next start (SoundManager reads it back).

@@ -12,7 +12,7 @@ public class CameraMenuProperties : MonoBehaviour
 	{
 		// Each failed check doubles the wait (0.1, 0.2, 0.4 seconds and so on). Polling continues
 		// without limit until OrbitRotator.Instance exists.
-		yield return new WaitForSeconds(this.m_DeltaTime);
+		yield return new WaitForSeconds(this.m_CheckDelay);
 		if (OrbitRotator.Instance != null)
 		{
 			Camera theCamera = base.gameObject.GetComponent<Camera>();
@@ -20,7 +20,7 @@ public class CameraMenuProperties : MonoBehaviour
 		}
 		else
 		{
-			this.m_DeltaTime *= 2f;
+			this.m_CheckDelay *= 2f;
 			base.StartCoroutine(this.OrbitCheck());
 		}
 		yield break;
@@ -29,5 +29,5 @@ public class CameraMenuProperties : MonoBehaviour
 	[SerializeField]
 	private float m_FieldOfView = CameraGame.DefaultMenuFoV;
 
-	private float m_DeltaTime = 0.1f;
+	private float m_CheckDelay = 0.1f;
 }

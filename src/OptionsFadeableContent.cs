@@ -66,8 +66,8 @@ public class OptionsFadeableContent : FadeableContainerComponent
 			{
 				// Freezes each LED at its current alpha instead of snapping it to a fixed value
 				// while the content fades out.
-				float aplha = led.Image.CurrentAlpha;
-				led.Image.Blinker.StopBlink(aplha);
+				float alpha = led.Image.CurrentAlpha;
+				led.Image.Blinker.StopBlink(alpha);
 			}
 		}
 	}

@@ -14,9 +14,9 @@ public class OptionsGraphicsNormal : ButtonBase
     private void OnGraphicsChanged()
     {
         // True when Simple is the stored or default setting, which locks this button.
-        bool highGraphics = PlayerPrefs.GetInt(SavedParam.IsLightVersion.ToString(), (int) GraphicQualityOption.Simple) == (int)GraphicQualityOption.Simple;
+        bool isSimpleGraphics = PlayerPrefs.GetInt(SavedParam.IsLightVersion.ToString(), (int) GraphicQualityOption.Simple) == (int)GraphicQualityOption.Simple;
 
-        if (highGraphics)
+        if (isSimpleGraphics)
         {
             State = ButtonState.Locked;
         }

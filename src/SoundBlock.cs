@@ -180,21 +180,21 @@ public class SoundBlock : ContainerComponent
     /// </summary>
     private void SetSoundValue()
     {
-        int valueSound;
+        int lampIndex;
 
         if (BlockType == SoundType.FX)
         {
             // Converts stored volume back to a lamp slot; 0.5 * 11 truncates to 5.
-            valueSound = (int)(SoundManager.instance.fx.GetVolume() * _buttonLampSoundList.Count);
+            lampIndex = (int)(SoundManager.instance.fx.GetVolume() * _buttonLampSoundList.Count);
         } 
         else
         {
-            valueSound = (int)(SoundManager.instance.background.GetVolume() * _buttonLampSoundList.Count);
+            lampIndex = (int)(SoundManager.instance.background.GetVolume() * _buttonLampSoundList.Count);
         }
 
         // Volume 1.0 gives 11, which is past the end, so it is clamped to the last lamp (10).
-        valueSound = Mathf.Min(valueSound, _buttonLampSoundList.Count - 1);
+        lampIndex = Mathf.Min(lampIndex, _buttonLampSoundList.Count - 1);
 
-        _buttonLampSoundList[valueSound].myTransform.GetComponent<ButtonLampSound>().Press();
+        _buttonLampSoundList[lampIndex].myTransform.GetComponent<ButtonLampSound>().Press();
     }
 }
