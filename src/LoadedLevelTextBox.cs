@@ -62,25 +62,25 @@ public class LoadedLevelTextBox:TextBox
 
 	    // Indexes into _headers and _vals assume the inspector arrays hold at least five headers
 	    // and three values, each with a TextBox.
-	    TextBox temp=_headers[1].myTransform.GetComponent<TextBox>();
-        temp.TextParamList.Add(Strings.Get(curMission.title_string_id).ToUpper());
-        temp.UpdateText();
+	    TextBox textBox=_headers[1].myTransform.GetComponent<TextBox>();
+        textBox.TextParamList.Add(Strings.Get(curMission.title_string_id).ToUpper());
+        textBox.UpdateText();
 
-        temp = _headers[2].myTransform.GetComponent<TextBox>();
-        temp.StringID = Const.StringIdGameHint;
-        temp.UpdateText();
+        textBox = _headers[2].myTransform.GetComponent<TextBox>();
+        textBox.StringID = Const.StringIdGameHint;
+        textBox.UpdateText();
 
-	    temp = _headers[4].myTransform.GetComponent<TextBox>();
-	    temp.Text = String.Format(Strings.Get(Const.StringIdMisionTargetTemplate), Strings.Get(Const.MissionTargetsDictionary[curMission.task]));
+	    textBox = _headers[4].myTransform.GetComponent<TextBox>();
+	    textBox.Text = String.Format(Strings.Get(Const.StringIdMisionTargetTemplate), Strings.Get(Const.MissionTargetsDictionary[curMission.task]));
         // Without the wave-count key row the target line is nudged up by 10 units.
         if (GamePlay.VictoryTrigger.MissionTask != Task.SurviveWaves)
-            (temp).transform.Translate(0, 10, 0);
-        temp.UpdateText();
+            textBox.transform.Translate(0, 10, 0);
+        textBox.UpdateText();
 
-		temp = _vals[0].myTransform.GetComponent<TextBox>();
+		textBox = _vals[0].myTransform.GetComponent<TextBox>();
 		// An empty parameter keeps the value slot blank for missions that are not wave-based.
-		temp.TextParamList.Add(GamePlay.VictoryTrigger.MissionTask == Task.SurviveWaves ? UnitsWave.getRemainingWavesCount().ToString(CultureInfo.InvariantCulture) : string.Empty);
-        temp.UpdateText();
+		textBox.TextParamList.Add(GamePlay.VictoryTrigger.MissionTask == Task.SurviveWaves ? UnitsWave.getRemainingWavesCount().ToString(CultureInfo.InvariantCulture) : string.Empty);
+        textBox.UpdateText();
 
 		// Rerolls until the random hint differs from the mission's own hint, which is shown
 		// separately below; if every hint in the list equals it, this never ends.
@@ -91,13 +91,13 @@ public class LoadedLevelTextBox:TextBox
 			hintId = GameSettings.settings.hints_list[index].hint_string_id;
 		}while(hintId == curMission.hint_string_id);
 
-		temp = _vals[1].myTransform.GetComponent<TextBox>();
-		temp.StringID = hintId;
-		temp.UpdateText();
+		textBox = _vals[1].myTransform.GetComponent<TextBox>();
+		textBox.StringID = hintId;
+		textBox.UpdateText();
 
-		temp = _vals[2].myTransform.GetComponent<TextBox>();
-		temp.StringID = curMission.hint_string_id;
-		temp.UpdateText();
+		textBox = _vals[2].myTransform.GetComponent<TextBox>();
+		textBox.StringID = curMission.hint_string_id;
+		textBox.UpdateText();
 
         // Defaults to 1 when the loaded scene matches no entry; a later match overrides an earlier
         // one.

@@ -121,18 +121,18 @@ public class MenuContentUnlocked : MenuBase
         }
 
         // Bonus
-        foreach (IGrouping<PlanetType, XmlMission> g in unlockedContentMissions
+        foreach (IGrouping<PlanetType, XmlMission> planetGroup in unlockedContentMissions
             .Where(x => x.planet != GamePlay.LastVisitedPlanet)
             .GroupBy(x => x.planet))
         {
             StringBuilder missionListBuilder = new StringBuilder();
             // FirstOrDefault returns null for a planet with no bonus entry, so this line would
             // throw.
-            missionListBuilder.Append(string.Format(Strings.Get(Const.StringIdNextPlanetUnlock), Strings.Get(GameSettings.settings.system.planetbonus_list.FirstOrDefault(x => x.planet == g.Key).title_string_id)));
+            missionListBuilder.Append(string.Format(Strings.Get(Const.StringIdNextPlanetUnlock), Strings.Get(GameSettings.settings.system.planetbonus_list.FirstOrDefault(x => x.planet == planetGroup.Key).title_string_id)));
             missionListBuilder.Append(Strings.NewLineSymbol);
             missionListBuilder
                 .Append(
-                    ((IEnumerable<XmlMission>)g)
+                    planetGroup
                     .Aggregate(
                     string.Empty, 
                     (x, y) => x += (string.IsNullOrEmpty(x) ? Strings.Get(y.title_string_id) : string.Format(", {0}", Strings.Get(y.title_string_id)))));

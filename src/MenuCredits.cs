@@ -51,7 +51,7 @@ public class MenuCredits : MenuBase
 
         // Requires a child named "Line" with a Renderer; otherwise Init throws.
         screenLineTransform = myTransform.Find("Line");
-        screenLineRenderer = ((Component)screenLineTransform).GetComponent<Renderer>();
+        screenLineRenderer = screenLineTransform.GetComponent<Renderer>();
         screenLineRenderer.enabled = false;
     }
 
