@@ -67,26 +67,23 @@ public class OrbitRotator : MonoBehaviour
 		Instance = this;
 		m_Transform = base.gameObject.transform;
 		OrbitEntry interpolationOrbitEntry;
-		float num = FindClosestInterpolateAngle(m_Transform.localEulerAngles.y, out interpolationOrbitEntry);
-		OrbitEntry currentPlanetEntry;
-		m_CurrentInterpolatingAngle = num;
+		m_CurrentInterpolatingAngle = FindClosestInterpolateAngle(m_Transform.localEulerAngles.y, out interpolationOrbitEntry);
 		m_CurrentPlanetEntry = interpolationOrbitEntry;
 		m_Interpolating = false;
 		m_InterpolationEasingMultiplier = 0f;
 		// The ring opens on the last visited planet, falling back to the green planet at angle 0
 		// when that planet has no entry.
-		OrbitEntry orbitEntry = m_RotateGradations.FirstOrDefault((OrbitEntry x) => x.PlanetType == GamePlay.LastVisitedPlanet);
-		if (orbitEntry == null)
+		OrbitEntry planetEntry = m_RotateGradations.FirstOrDefault((OrbitEntry x) => x.PlanetType == GamePlay.LastVisitedPlanet);
+		if (planetEntry == null)
 		{
-			OrbitEntry orbitEntry2 = new OrbitEntry();
-			orbitEntry2.PlanetType = PlanetType.Planet1Green;
-			orbitEntry2.Angle = 0f;
-			orbitEntry = orbitEntry2;
+			OrbitEntry fallbackEntry = new OrbitEntry();
+			fallbackEntry.PlanetType = PlanetType.Planet1Green;
+			fallbackEntry.Angle = 0f;
+			planetEntry = fallbackEntry;
 		}
-		currentPlanetEntry = orbitEntry;
-		m_CurrentPlanetEntry = currentPlanetEntry;
+		m_CurrentPlanetEntry = planetEntry;
 		Vector3 eulerAngles = Vector3.zero;
-		eulerAngles.y = currentPlanetEntry.Angle;
+		eulerAngles.y = planetEntry.Angle;
 		m_Transform.localEulerAngles = eulerAngles;
 	}
 
@@ -95,23 +92,21 @@ public class OrbitRotator : MonoBehaviour
 	/// </summary>
 	public void ShowPlanet(PlanetType planetType)
 	{
-		OrbitEntry orbitEntry = m_RotateGradations.FirstOrDefault((OrbitEntry x) => x.PlanetType == planetType);
-		OrbitEntry orbitEntry2;
-		if (orbitEntry == null)
+		OrbitEntry planetEntry = m_RotateGradations.FirstOrDefault((OrbitEntry x) => x.PlanetType == planetType);
+		if (planetEntry == null)
 		{
-			OrbitEntry orbitEntry3 = new OrbitEntry();
-			orbitEntry3.PlanetType = PlanetType.Planet1Green;
-			orbitEntry3.Angle = 0f;
-			orbitEntry = orbitEntry3;
+			OrbitEntry fallbackEntry = new OrbitEntry();
+			fallbackEntry.PlanetType = PlanetType.Planet1Green;
+			fallbackEntry.Angle = 0f;
+			planetEntry = fallbackEntry;
 		}
-		orbitEntry2 = orbitEntry;
-		m_CurrentPlanetEntry = orbitEntry2;
+		m_CurrentPlanetEntry = planetEntry;
 		m_CurrentInterpolatingAngle = m_CurrentPlanetEntry.Angle;
 		m_Interpolating = false;
 		m_InterpolationEasingMultiplier = 0f;
-		Vector3 value = Vector3.zero;
-		value.y = orbitEntry2.Angle;
-		m_Transform.localEulerAngles = value;
+		Vector3 eulerAngles = Vector3.zero;
+		eulerAngles.y = planetEntry.Angle;
+		m_Transform.localEulerAngles = eulerAngles;
 	}
 
 	private void Update()
@@ -120,8 +115,8 @@ public class OrbitRotator : MonoBehaviour
 		{
 			return;
 		}
-		Vector2 vector = Vector2.zero;
-		bool flag = false;
+		Vector2 swipeSpeed = Vector2.zero;
+		bool swiped = false;
 		if (myGUI.Initialized && myGUI.IsActiveMenu("MenuPlanets"))
 		{
 			switch (Application.platform)
@@ -129,21 +124,21 @@ public class OrbitRotator : MonoBehaviour
 			default:
 				if (Input.GetMouseButton(0))
 				{
-					float num = Input.GetAxis("Mouse X") * Time.deltaTime * m_SpeedMultiplyer;
+					float mouseDelta = Input.GetAxis("Mouse X") * Time.deltaTime * m_SpeedMultiplyer;
 					// Dividing by screen width makes the same swipe fraction give the same spin on
 					// any resolution.
-					num = num / (float)Screen.width * Const.ScreenWidthNormalized;
-					m_MouseStartDelta += num;
+					mouseDelta = mouseDelta / Screen.width * Const.ScreenWidthNormalized;
+					m_MouseStartDelta += mouseDelta;
 					if (m_MouseMoveStarted)
 					{
-						flag = true;
-						vector.x = num;
+						swiped = true;
+						swipeSpeed.x = mouseDelta;
 						m_MouseStartDelta = 0f;
 					}
 					else if (Math.Abs(m_MouseStartDelta) > m_MouseIgnoreDelta)
 					{
-						flag = true;
-						vector.x = m_MouseStartDelta;
+						swiped = true;
+						swipeSpeed.x = m_MouseStartDelta;
 						m_MouseMoveStarted = true;
 						m_MouseStartDelta = 0f;
 					}
@@ -152,33 +147,33 @@ public class OrbitRotator : MonoBehaviour
 			case RuntimePlatform.IPhonePlayer:
 			case RuntimePlatform.Android:
 			{
-				int num2 = Input.touches.Length;
-				if (num2 <= 0)
+				int touchCount = Input.touches.Length;
+				if (touchCount <= 0)
 				{
 					break;
 				}
-				float num3 = 0f;
+				float fingerDelta = 0f;
 				Touch[] touches = Input.touches;
 				for (int i = 0; i < touches.Length; i++)
 				{
 					Touch touch = touches[i];
-					float num4 = (touch.deltaPosition * Time.deltaTime * m_SpeedMultiplyer).x;
-					num4 = num4 / (float)Screen.width * Const.ScreenWidthNormalized;
+					float touchDelta = (touch.deltaPosition * Time.deltaTime * m_SpeedMultiplyer).x;
+					touchDelta = touchDelta / Screen.width * Const.ScreenWidthNormalized;
 					// Averaging over all touches keeps a multi-finger swipe from spinning faster
 					// than a single finger.
-					num3 += num4 / (float)num2;
+					fingerDelta += touchDelta / touchCount;
 				}
-				m_FingerStartDelta += num3;
+				m_FingerStartDelta += fingerDelta;
 				if (m_FingerMoveStarted)
 				{
-					flag = true;
-					vector.x += num3 * 6f;
+					swiped = true;
+					swipeSpeed.x += fingerDelta * 6f;
 					m_FingerStartDelta = 0f;
 				}
 				else if (Math.Abs(m_FingerStartDelta) > m_FingerIgnoreDelta)
 				{
-					flag = true;
-					vector.x += m_FingerStartDelta;
+					swiped = true;
+					swipeSpeed.x += m_FingerStartDelta;
 					m_FingerMoveStarted = true;
 					m_FingerStartDelta = 0f;
 				}
@@ -188,10 +183,10 @@ public class OrbitRotator : MonoBehaviour
 		}
 		// Input drives the ring only while planet selection is open and mission selection is not;
 		// otherwise the spin coasts and decays.
-		if (flag && (bool)MenuPlanetSelection.Instance && !MenuMissionSelection.Instance)
+		if (swiped && (bool)MenuPlanetSelection.Instance && !MenuMissionSelection.Instance)
 		{
 			m_Interpolating = false;
-			m_CurrentSpeed = vector;
+			m_CurrentSpeed = swipeSpeed;
 		}
 		else
 		{
@@ -213,12 +208,12 @@ public class OrbitRotator : MonoBehaviour
 				}
 				// Angles are compared mod 360, so the target is moved by a full turn when it lies
 				// more than half a turn away, making the ease take the short way round.
-				float num5 = m_CurrentInterpolatingAngle - y;
-				if (num5 > 180f)
+				float angleGap = m_CurrentInterpolatingAngle - y;
+				if (angleGap > 180f)
 				{
 					m_CurrentInterpolatingAngle -= 360f;
 				}
-				else if (num5 < -180f)
+				else if (angleGap < -180f)
 				{
 					m_CurrentInterpolatingAngle += 360f;
 				}
@@ -231,41 +226,39 @@ public class OrbitRotator : MonoBehaviour
 				m_Transform.localEulerAngles = localEulerAngles;
 			}
 		}
-		Vector3 localEulerAngles2 = m_Transform.localEulerAngles;
+		Vector3 spunAngles = m_Transform.localEulerAngles;
 		// Applied every frame, in both branches, so a released ring keeps coasting as its speed
 		// decays.
-		localEulerAngles2.y += m_RotationSpeed * m_CurrentSpeed.x;
-		m_Transform.localEulerAngles = localEulerAngles2;
+		spunAngles.y += m_RotationSpeed * m_CurrentSpeed.x;
+		m_Transform.localEulerAngles = spunAngles;
 	}
 
 	private float FindClosestInterpolateAngle(float curAngle, out OrbitEntry interpolationOrbitEntry)
 	{
-		float result = curAngle;
+		float closestAngle = curAngle;
 		interpolationOrbitEntry = null;
-		float num = float.MaxValue;
-		OrbitEntry[] rotateGradations = m_RotateGradations;
-		foreach (OrbitEntry orbitEntry in rotateGradations)
+		float closestDistance = float.MaxValue;
+		foreach (OrbitEntry orbitEntry in m_RotateGradations)
 		{
 			float angle = orbitEntry.Angle;
-			float num2 = angle;
 			// localEulerAngles.y reads back in 0..360, so an entry more than half a turn below the
 			// current angle is lifted by 360 to compare the near side. At 350 an entry at 0
 			// becomes 360, 10 away.
-			if (curAngle - 180f > num2)
+			if (curAngle - 180f > angle)
 			{
-				num2 += 360f;
+				angle += 360f;
 			}
-			float num3 = Mathf.Abs(curAngle - num2);
+			float distance = Mathf.Abs(curAngle - angle);
 			// Written so a NaN distance never wins; on ties the earlier entry is kept. With no
 			// entries the angle is returned unchanged and the entry is null.
-			if (!(num3 >= num))
+			if (!(distance >= closestDistance))
 			{
-				num = num3;
-				result = num2;
+				closestDistance = distance;
+				closestAngle = angle;
 				interpolationOrbitEntry = orbitEntry;
 			}
 		}
-		return result;
+		return closestAngle;
 	}
 
 	public void UseCurrentPlanet()
