@@ -389,37 +389,37 @@ public class SkillBlock : ContainerComponent
 	/// </summary>
 	public void ChangeSkill(ButtonSkillType buttonSkillType)
 	{
-		int indexProcent = 0;
+		int bonusPercent = 0;
 		if (SkillTargets[0] == SkillTarget.Base && _skillType == SkillType.Radius)
 		{
-			indexProcent = 5;
-			SkillsFadeableCOntent.whitskill = "基地防御加成";
+			bonusPercent = 5;
+			SkillsFadeableCOntent.bonusLabel = "基地防御加成";
 		}
 		else if (_skillType == SkillType.Damage || _skillType == SkillType.Combo || _skillType == SkillType.IgnoreArmor ||
 		         _skillType == SkillType.RadiusExplosion || _skillType == SkillType.Vulnerability ||
 		         _skillType == SkillType.BonusTech || _skillType == SkillType.BuffRadar
 		         || _skillType == SkillType.BuffBase || _skillType == SkillType.Frenzy)
 		{
-			indexProcent = 5;
-			SkillsFadeableCOntent.whitskill = "攻击力加成";
+			bonusPercent = 5;
+			SkillsFadeableCOntent.bonusLabel = "攻击力加成";
 		}
 		else if (_skillType == SkillType.Radius)
 		{
-			indexProcent = 5;
-			SkillsFadeableCOntent.whitskill = "射程半径加成";
+			bonusPercent = 5;
+			SkillsFadeableCOntent.bonusLabel = "射程半径加成";
 		}
 		else if (_skillType == SkillType.BonusMoney)
 		{
-			indexProcent = 5;
-			SkillsFadeableCOntent.whitskill = "金币加成";
+			bonusPercent = 5;
+			SkillsFadeableCOntent.bonusLabel = "金币加成";
 		}
 		else if (_skillType == SkillType.HealBase)
 		{
-			indexProcent = 5;
-			SkillsFadeableCOntent.whitskill = "基地防御加成";
+			bonusPercent = 5;
+			SkillsFadeableCOntent.bonusLabel = "基地防御加成";
 		}
-		// Any skill type not matched above leaves indexProcent at 0 and keeps the previous label.
-		Debug.Log("_______________ SkillsFadeableCOntent.whitskill=" + SkillsFadeableCOntent.whitskill);
+		// Any skill type not matched above leaves bonusPercent at 0 and keeps the previous label.
+		Debug.Log("_______________ SkillsFadeableCOntent.bonusLabel=" + SkillsFadeableCOntent.bonusLabel);
 		if (buttonSkillType == ButtonSkillType.Up)
 		{
 			if (GamePlay.SkillManager.UpgradeSkill(SkillPriority, SkillTargets))
@@ -436,8 +436,8 @@ public class SkillBlock : ContainerComponent
 					});
 				}
 				// GetInt returns 0 for a missing key, so the first upgrade stores 5.
-				int heard = PlayerPrefs.GetInt(SkillsFadeableCOntent.whitskill);
-				PlayerPrefs.SetInt(SkillsFadeableCOntent.whitskill, heard + indexProcent);
+				int storedPercent = PlayerPrefs.GetInt(SkillsFadeableCOntent.bonusLabel);
+				PlayerPrefs.SetInt(SkillsFadeableCOntent.bonusLabel, storedPercent + bonusPercent);
 			}
 		}
 		else
@@ -453,10 +453,10 @@ public class SkillBlock : ContainerComponent
 						skillBlockList[x].myTransform.GetComponent<SkillBlock>().BtnLampSkillsList[(int)_skillLevel].Press();
 					});
 				}
-				int heard = PlayerPrefs.GetInt(SkillsFadeableCOntent.whitskill);
+				int storedPercent = PlayerPrefs.GetInt(SkillsFadeableCOntent.bonusLabel);
 				// Subtracts the same 5 that an upgrade added, so an upgrade followed by a
 				// downgrade leaves the stored value unchanged.
-				PlayerPrefs.SetInt(SkillsFadeableCOntent.whitskill, heard - indexProcent);
+				PlayerPrefs.SetInt(SkillsFadeableCOntent.bonusLabel, storedPercent - bonusPercent);
 			}
 		}
 	}

@@ -50,7 +50,7 @@ public class SkillsFadeableCOntent : FadeableContainerComponent
 	/// Holds both the label and the PlayerPrefs key of the bonus last touched by
 	/// SkillBlock.ChangeSkill.
 	/// </summary>
-	public static string whitskill = "攻击力加成";
+	public static string bonusLabel = "攻击力加成";
 
 	public override void Init_DontCallMeManually()
 	{
@@ -124,22 +124,22 @@ public class SkillsFadeableCOntent : FadeableContainerComponent
 		}
 	}
 
-	public void OnShowDamageDescription(string number)
+	public void OnShowDamageDescription(string text)
 	{
 		if (_hintTextBox != null)
 		{
 			// A StringID of -1 makes the box show the raw Text instead of a looked-up string.
 			_hintTextBox.TextBox.StringID = -1;
-			_hintTextBox.TextBox.Text = number;
+			_hintTextBox.TextBox.Text = text;
 			_hintTextBox.TextBox.UpdateText();
 		}
 	}
 
-	private void OnShowGameDescription(float number)
+	private void OnShowGameDescription(float stringId)
 	{
 		if (_hintTextBox != null)
 		{
-			_hintTextBox.TextBox.StringID = (int)number;
+			_hintTextBox.TextBox.StringID = (int)stringId;
 			_hintTextBox.TextBox.UpdateText();
 		}
 	}
@@ -153,7 +153,7 @@ public class SkillsFadeableCOntent : FadeableContainerComponent
 		}
 		// The hint shows the label followed by the stored total; for example, a stored 10 is shown
 		// as the label followed by "10%".
-		OnShowDamageDescription(whitskill + PlayerPrefs.GetInt(whitskill).ToString() + "%");
+		OnShowDamageDescription(bonusLabel + PlayerPrefs.GetInt(bonusLabel).ToString() + "%");
 	}
 
 	public override void Hibernate_DontCallMeManually()
