@@ -48,15 +48,15 @@ public class ButtonBlock : ContainerComponent
         if (BackgroundButtonWindow != null)
         {
             // The layer is set on the prefab's own ImageBlock, not on the pooled container.
-            ImageBlock bkw = BackgroundButtonWindow.GetComponent<ImageBlock>();
+            ImageBlock imageBlock = BackgroundButtonWindow.GetComponent<ImageBlock>();
 
-            bkw.ImageLayer = SpriteLayer.l22_MenuBackgrounds;
+            imageBlock.ImageLayer = SpriteLayer.l22_MenuBackgrounds;
 
             backgroundButtonWindow = ObjectPool.Get(BackgroundButtonWindow);
             
             backgroundButtonWindow.Image.SetImageSize(backgroundButtonWindowSize);
 
-            bkw.ImageLayer = SpriteLayer.l22_MenuBackgrounds;
+            imageBlock.ImageLayer = SpriteLayer.l22_MenuBackgrounds;
         }
 
         if (BackgroundButtonScreen != null)
@@ -68,8 +68,8 @@ public class ButtonBlock : ContainerComponent
         {
             // The string id is written onto the prefab's TextBox before the pooled copy is
             // fetched.
-            TextBox tb = TextBoxButton.transform.GetComponent<TextBox>();
-            tb.StringID = textBoxButtonId;
+            TextBox textBox = TextBoxButton.transform.GetComponent<TextBox>();
+            textBox.StringID = textBoxButtonId;
 
             textBoxButton = ObjectPool.Get(TextBoxButton);
         }

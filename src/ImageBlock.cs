@@ -63,14 +63,14 @@ public sealed class ImageBlock : ImageBase
 
 	    _fader = new Fader(this);
 	    _blinker = new Blinker(this);
-	    foreach (var t in _spritesImage)
-		    t.hidden = false;
+	    foreach (var sprite in _spritesImage)
+		    sprite.hidden = false;
     }
 
     public override void Hibernate_DontCallMeManually()
     {
-		foreach (var t in _spritesImage)
-			t.hidden = true;
+		foreach (var sprite in _spritesImage)
+			sprite.hidden = true;
     }
 
 

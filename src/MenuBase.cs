@@ -465,9 +465,9 @@ public abstract class MenuBase : ContainerComponent, IColliderController
 		myTransform.position = FinalOnscreenPosition;
 	}
 	
-    protected void MoveItemTo(GameObject _showObject, Vector3 _showPiont, float _showTime)
+    protected void MoveItemTo(GameObject item, Vector3 position, float time)
     {
-        _showObject.transform.position = _showPiont;
+        item.transform.position = position;
     }
 
 

@@ -65,10 +65,10 @@ public class PopupButtonBlock : ContainerComponent
         }
         if (TextBoxButton != null)
         {
-            TextBox temp = TextBoxButton.transform.GetComponent<TextBox>();
+            TextBox textBox = TextBoxButton.transform.GetComponent<TextBox>();
             // The string id is written into the prefab before pooling, so the pooled text box
             // shows this caption.
-            temp.StringID = textBoxButtonId;
+            textBox.StringID = textBoxButtonId;
             textBoxButton = ObjectPool.Get(TextBoxButton);
         }
     }

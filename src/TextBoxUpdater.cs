@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class TextBoxUpdater : ContainerComponent
 {
-	private TextBox	_tb;
+	private TextBox	_textBox;
 
 	public override void Init_DontCallMeManually()
 	{
@@ -11,7 +11,7 @@ public class TextBoxUpdater : ContainerComponent
 	
 	public override void WakeUp_DontCallMeManually()
 	{
-		_tb = parentContainer.myGameObject.GetComponent<TextBox>();
+		_textBox = parentContainer.myGameObject.GetComponent<TextBox>();
 		EventManager.onSkillPointsChange += UpdateSkillPointsTextBox;
 		UpdateSkillPointsTextBox(GamePlay.SkillManager.SkillPoints);
 	}
@@ -23,7 +23,7 @@ public class TextBoxUpdater : ContainerComponent
 
 	public void UpdateSkillPointsTextBox(float skillPoints)
 	{
-		_tb.SetText(skillPoints.ToString(CultureInfo.InvariantCulture));
-		_tb.UpdateText();
+		_textBox.SetText(skillPoints.ToString(CultureInfo.InvariantCulture));
+		_textBox.UpdateText();
 	}
 }

@@ -342,7 +342,7 @@ public class ToolkitTextComponent : ContainerComponent, IBlinkable, IFadeable, I
 			return;
 		}
 		
-		var anchorPixelPos = Vector3.zero;
+		var viewportPos = Vector3.zero;
 	
 		// Layers 8 and 9 are treated as UI parents, where the offset is local; other anchors are
 		// game world objects.
@@ -354,8 +354,8 @@ public class ToolkitTextComponent : ContainerComponent, IBlinkable, IFadeable, I
 		{
 			// The world anchor is mapped through the viewport from the game camera onto the GUI
 			// camera, so the label follows the object on screen.
-			anchorPixelPos = CameraGame.Get().WorldToViewportPoint(anchor.position);
-			var worldPos = CameraGUI.Get().ViewportToWorldPoint(anchorPixelPos);
+			viewportPos = CameraGame.Get().WorldToViewportPoint(anchor.position);
+			var worldPos = CameraGUI.Get().ViewportToWorldPoint(viewportPos);
 			worldPos += anchorOffset;
 			worldPos.z = _drawLayerZ;
 			Mesh.transform.position = worldPos;
