@@ -383,10 +383,10 @@ public sealed class myGUI : MonoBehaviour
         // Scans the missions of every planet. If a scene name occurs more than once, the last
         // match wins. No match leaves 0, which blocks the prompt. Example: a win on missions 2, 4
         // or 6 asks for a review, while missions 1 and 3 or any loss never do.
-        foreach (var item in Const.PlanetMissionDict)
-            foreach (var subitem in
-                from subitem in item.Value where subitem.SceneName == _lastLoadedLevelName select subitem)
-                lastLevel = subitem.Index;
+        foreach (var planet in Const.PlanetMissionDict)
+            foreach (var mission in
+                from mission in planet.Value where mission.SceneName == _lastLoadedLevelName select mission)
+                lastLevel = mission.Index;
 
         // Уточняем: был пройден уровень (проиграли новичку - не повод спрашивать), а номер уровня - 
         // четный (нам важны уровни вида 2, 4, 6 ...).
@@ -418,8 +418,8 @@ public sealed class myGUI : MonoBehaviour
             HideMenu((string)args["HideMenu"]);
         
         // Растаскиваем по активным меню.
-        foreach (var de in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
-            de.Value.Menu.Command(args);
+        foreach (var entry in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
+            entry.Value.Menu.Command(args);
     }
 
     #endregion
@@ -440,8 +440,8 @@ public sealed class myGUI : MonoBehaviour
         menuContainer.Menu.Show();
 
         // Перебираю все открытые меню.
-        foreach (var de in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
-            de.Value.Menu.FocusLost = true;
+        foreach (var entry in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
+            entry.Value.Menu.FocusLost = true;
 
         return menuContainer;
     }
@@ -476,8 +476,8 @@ public sealed class myGUI : MonoBehaviour
     {
         // Only menus whose IsActive is true are hidden. Unlike Command and ProcessTouch, the alive
         // flag is not checked here.
-        foreach (var de in Inst._menus.Where(de => de.Value != null && de.Value.Menu.IsActive))
-            de.Value.Menu.Hide();
+        foreach (var entry in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.Menu.IsActive))
+            entry.Value.Menu.Hide();
     }
 
     public static void SetActiveMenu(string menuName, bool isActive)
@@ -511,9 +511,9 @@ public sealed class myGUI : MonoBehaviour
             // Every alive menu in the dictionary gets FocusLost, possibly including the one just
             // opened.
             foreach (
-                var de in
+                var entry in
                 Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
-                de.Value.Menu.FocusLost = true;
+                entry.Value.Menu.FocusLost = true;
 
             return menuContainer;
         }
@@ -545,23 +545,23 @@ public sealed class myGUI : MonoBehaviour
     /// Ищет префаб в бандле по имени. Префаб инстанцируется, деактивируется
     /// и сохраняется в словарь.
     /// </summary>
-    /// <param name="Name">Имя префаба.</param>
+    /// <param name="menuName">Имя префаба.</param>
     /// <returns>Ссылку на префаб после проверок на загруженность префаба и
     /// его контейнера в память.</returns>
-    public static Container GetMenuInstance(string Name)
+    public static Container GetMenuInstance(string menuName)
     {
         Container menuInstance;
 
         // Попытка найти экземпляр в словаре.
-        if (!Inst._menus.TryGetValue(Name, out menuInstance))
+        if (!Inst._menus.TryGetValue(menuName, out menuInstance))
         {
             // Prefabs are matched by exact object name. Names must be unique, because a second
             // match would make Dictionary.Add throw.
-            foreach (var t in
-                from t in Inst.MenuPrefabs where t.name == Name select t)
+            foreach (var prefab in
+                from prefab in Inst.MenuPrefabs where prefab.name == menuName select prefab)
             {
-                menuInstance = ObjectPool.Get(t);
-                Inst._menus.Add(Name, menuInstance);
+                menuInstance = ObjectPool.Get(prefab);
+                Inst._menus.Add(menuName, menuInstance);
             }
         }
         // Returns null when the menu is not cached and no prefab matches. Nothing is cached in
@@ -585,8 +585,8 @@ public sealed class myGUI : MonoBehaviour
 
         // Every alive menu receives every touch, in dictionary order. There is no early stop once
         // a menu handles it.
-        foreach (var de in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
-            de.Value.Menu.ProcessTouch(pos, phase);
+        foreach (var entry in Inst._menus.Where(kvp => kvp.Value != null && kvp.Value.alive))
+            entry.Value.Menu.ProcessTouch(pos, phase);
     }
     #endregion
     #region Blocking Menu
