@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine;
 
 /// <summary>
 /// Both Start and Update are empty, so attaching this adds no behaviour.
