@@ -46,9 +46,9 @@ public class MenuBigGiftShop : MenuBase
         buttons[(int)Item.BuyButton].WakeUp(myTransform,_buttonPositions[(int)Item.BuyButton]);
 
 
-	// point follows the buttons' order, so the buttons array must list close then buy to match
+	// itemIndex follows the buttons' order, so the buttons array must list close then buy to match
 	// Item.
-	var point = 0;    
+	var itemIndex = 0;    
 	    foreach (var button in buttons)
     		{
     			Vector3 buttonPosition=button.myTransform.position;
@@ -59,18 +59,18 @@ public class MenuBigGiftShop : MenuBase
                 // down, and the buy button 130 left and 20 up.
                 if (Screen.width <= 480)
                 {
-                    if (point == (int) Item.CloseButton)
+                    if (itemIndex == (int) Item.CloseButton)
                     {
                         buttonPosition.x = 380;
                         buttonPosition.y -= 30;
                     }
-                    else if (point == (int) Item.BuyButton)
+                    else if (itemIndex == (int) Item.BuyButton)
                     {
                         buttonPosition.x -= 130;
                         buttonPosition.y += 20;
                     }
                 }
-                point++;
+                itemIndex++;
 
                 button.myTransform.position = buttonPosition;
     		}

@@ -49,12 +49,12 @@ public class MenuDiamondShop : MenuBase
         }
         FinalOnscreenPosition.x -= Const.ScreenWidthDelta * CameraGUI.OrthoSizeScale;
         // строим позиции
-        buttons[0].WakeUp(myTransform, _buttonPositions[0]);
-        buttons[1].WakeUp(myTransform, _buttonPositions[1]);
-        buttons[2].WakeUp(myTransform, _buttonPositions[2]);
-        buttons[3].WakeUp(myTransform, _buttonPositions[3]);
-        buttons[4].WakeUp(myTransform, _buttonPositions[4]);
-        buttons[5].WakeUp(myTransform, _buttonPositions[5]);
+        buttons[(int)Item.DiamondItem0].WakeUp(myTransform, _buttonPositions[(int)Item.DiamondItem0]);
+        buttons[(int)Item.DiamondItem1].WakeUp(myTransform, _buttonPositions[(int)Item.DiamondItem1]);
+        buttons[(int)Item.DiamondItem2].WakeUp(myTransform, _buttonPositions[(int)Item.DiamondItem2]);
+        buttons[(int)Item.CloseButton].WakeUp(myTransform, _buttonPositions[(int)Item.CloseButton]);
+        buttons[(int)Item.ShopTitle].WakeUp(myTransform, _buttonPositions[(int)Item.ShopTitle]);
+        buttons[(int)Item.ShopDiamondNumber].WakeUp(myTransform, _buttonPositions[(int)Item.ShopDiamondNumber]);
 
         //корректируем z для всех элементов кроме bacground
         int i = 0;
@@ -66,41 +66,41 @@ public class MenuDiamondShop : MenuBase
             // buttons, which follows the Item order.
             if (Screen.width <= 480)
             {
-                if (i == 0)
+                if (i == (int)Item.DiamondItem0)
                 {
                     buttonPosition.x -= 40;
                     buttonPosition.y += 30;
                 }
                 else
                 {
-                    if (i == 1)
+                    if (i == (int)Item.DiamondItem1)
                     {
                         buttonPosition.x -= 90;
                         buttonPosition.y += 30;
                     }
                     else
                     {
-                        if (i == 2)
+                        if (i == (int)Item.DiamondItem2)
                         {
                             buttonPosition.x -= 130;
                             buttonPosition.y += 30;
                         }
                         else
                         {
-                            if (i == 3)
+                            if (i == (int)Item.CloseButton)
                             {
                                 buttonPosition.y -= 20;
                                 buttonPosition.x -= 140;
                             }
                             else
                             {
-                                if (i == 4)
+                                if (i == (int)Item.ShopTitle)
                                 {
                                     buttonPosition.x -= 80;
                                 }
                                 else
                                 {
-                                    if (i == 5)
+                                    if (i == (int)Item.ShopDiamondNumber)
                                     {
                                         buttonPosition.y -= 20;
                                     }

@@ -207,7 +207,7 @@ public sealed class MenuPurchase : MenuBase
         }
     }
 
-    private static void BlablablaMrFreeman()
+    private static void BackToPreviousMenu()
     {
         myGUI.HideMenu("MenuPurchase");
         // Returns to the menu this purchase screen came from; both mission-selection entries go
@@ -242,7 +242,7 @@ public sealed class MenuPurchase : MenuBase
 
         if (Input.GetKeyDown(KeyCode.Escape)) 
         {
-            BlablablaMrFreeman();
+            BackToPreviousMenu();
         }
     }
 

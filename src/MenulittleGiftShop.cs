@@ -42,7 +42,7 @@ public class MenulittleGiftShop : MenuBase
         buttons[(int)Item.BuyButton].WakeUp(myTransform,_buttonPositions[(int)Item.BuyButton]);
 
 
-	var point = 0;    
+	var itemIndex = 0;    
 	    foreach (var button in buttons)
     		{
     			Vector3 buttonPosition=button.myTransform.position;
@@ -52,17 +52,17 @@ public class MenulittleGiftShop : MenuBase
                 // On narrow screens the buy button moves only 80 left, with no vertical change.
                 if (Screen.width <= 480)
                 {
-                    if (point == (int) Item.CloseButton)
+                    if (itemIndex == (int) Item.CloseButton)
                     {
                         buttonPosition.x = 380;
                         buttonPosition.y -= 30;
                     }
-                    else if (point == (int) Item.BuyButton)
+                    else if (itemIndex == (int) Item.BuyButton)
                     {
                         buttonPosition.x -= 80;
                     }
                 }
-                point++;
+                itemIndex++;
 
                 button.myTransform.position = buttonPosition;
     		}
