@@ -8,11 +8,11 @@ public sealed class ButtonPromote : ButtonBase
 	{
 		TowerGunController selectedTurretScript = (parentMenu as MenuUpgradeTurret).SelectedTurretScript;
 		// The cost is read before the Ranking null check, so a null Ranking would fail here first.
-		int promoteCostForKitByType = TowerCost.GetPromoteCostForKitByType(selectedTurretScript.UnitType, selectedTurretScript.Ranking.CurrentKit);
-		if (GamePlay.Money >= promoteCostForKitByType && selectedTurretScript.Ranking != null && selectedTurretScript.Ranking.Promote())
+		int promoteCost = TowerCost.GetPromoteCostForKitByType(selectedTurretScript.UnitType, selectedTurretScript.Ranking.CurrentKit);
+		if (GamePlay.Money >= promoteCost && selectedTurretScript.Ranking != null && selectedTurretScript.Ranking.Promote())
 		{
 			// Money is withdrawn only after Promote() succeeds.
-			GamePlay.WithdrawCash(promoteCostForKitByType);
+			GamePlay.WithdrawCash(promoteCost);
 		}
 	}
 

@@ -382,7 +382,7 @@ public class SocialNetworkingManager_Android : SocialNetworkingManager
     
     #region Internal Methods
     
-    private void CompletionHandler(string error, object obj)
+    private void CompletionHandler(string error, object result)
     {
         // Only a null error counts as success. Any non-null string, even an empty one, is passed
         // to EventFailed.

@@ -95,9 +95,9 @@ public class SocialNetworkingTest : MonoBehaviour
         {
 			// The list is iterated directly; a null result from the manager would throw here.
 			ArrayList permissions = SocialNetworkingManager.Instance.GetSessionPermissions();
-			foreach (var obj in permissions)
+			foreach (var permission in permissions)
             {
-				Debug.Log(obj);
+				Debug.Log(permission);
 			}
 		}
         
